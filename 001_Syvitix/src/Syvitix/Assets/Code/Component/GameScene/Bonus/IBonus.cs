@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace Syvitix.Assets.Code.Component.GameScene.Bonus
+{
+    /// <summary>
+    /// интерфейс бонуса
+    /// </summary>
+    public interface IBonus
+    {
+        /// <summary>
+        /// Unity invokes this on 2D collisions when the implementing component has a collider.
+        /// </summary>
+        void OnCollisionEnter2D(Collision2D coll);
+    }
+}

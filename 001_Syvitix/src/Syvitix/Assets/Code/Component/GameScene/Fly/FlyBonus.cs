@@ -1,0 +1,44 @@
+using System;
+using Syvitix.Assets.Code.Component.SoundManager;
+using UnityEngine;
+
+namespace Syvitix.Assets.Code.Component.GameScene.Fly
+{
+    public class FlyBonus : FlyAbstract
+    {
+        public override void OnCollisionEnter2D(Collision2D coll)
+        {
+            // Enum.Parse throws ArgumentException when the other object's tag has no matching Tag
+            // member.
+            var tag = (Tag)Enum.Parse(typeof(Tag), coll.gameObject.tag);
+            switch (tag)
+            {
+                case Tag.Wall:
+                case Tag.TopWall:
+                case Tag.Toxic:
+                    Sound.PlaySound(SoundTheme.EatGoldenFly);
+                    Destroy(gameObject);
+                    // Walls and toxic still award the cost here, but show no flying number.
+                    FliesManager.FliesManagerComponent.Instance.DestroyFly(this);
+
+                    SharedUi.ScoreCounter.ScoreCounterComponent.Instance.CurrentScore += Cost();
+                    AchieventsManager.AchievenetsManagerComponent.EatFly(FlyName);
+
+                    break;
+                case Tag.Player:
+                    Sound.PlaySound(SoundTheme.EatGoldenFly);
+                    Destroy(gameObject);
+
+                    // The listener removes the fly from the manager and spawns particles before
+                    // the score is added.
+                    OnCollisionWithPlayerEvent.Invoke();
+
+                    var cost = Cost();
+                    SharedUi.ScoreCounter.ScoreCounterComponent.Instance.CurrentScore += cost;
+                    GameScene.FlyingText.FlyingTextManager.Instance.ShowCountFlying(Cost(), gameObject.transform.position);
+                    AchieventsManager.AchievenetsManagerComponent.EatFly(FlyName);
+                    break;
+            }
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System.Linq;
+using Syvitix.Assets.Code.Util;
+using UnityEngine;
+
+namespace Syvitix.Assets.Code.Component.HeroChosenScene.HeroStickyHomeRest
+{
+    [RequireComponent(typeof (Animator))]
+    public class HeroStickyHomeTableWithTExtComponent : MonoBehaviour
+    {
+        void Start()
+        {
+            // The animation plays only when no egg parents and no resting heroes exist.
+            GetComponent<Animator>().enabled = !PreferencesUtil.Preferences.EggParentsHeroesList.Any()
+                                               && !PreferencesUtil.Preferences.RestoringHeroNameList.Any();
+        }
+    }
+}
