@@ -1,13 +1,12 @@
 using System;
 using System.Collections;
-using Syvitix.Assets.Code.Component.Language;
 using Syvitix.Assets.Code.Util.Coroutine;
 using UnityEngine;
 using UnityEngine.UI;
 
 namespace Syvitix
 {
-    public class DialogConfirmComponent : MonoBehaviour, WaitIsShowStateCoroutine.IWaitShowState
+    public class DialogConfirmComponent : MonoBehaviour, Syvitix.Assets.Code.Util.Coroutine.WaitIsShowStateCoroutine.IWaitShowState
     {
         public Animator Animator;
         public Text ButtonYesText;
@@ -37,7 +36,7 @@ namespace Syvitix
             Animator.SetBool(AnimatorOfferBuyFliesKey, false);
 
             // This completes only after the hide animation's end event sets IsShow to false.
-            yield return new WaitShowStateCoroutine.WaitShowStateCoroutine(this, false);
+            yield return new Syvitix.Assets.Code.Util.Coroutine.WaitShowStateCoroutine.WaitShowStateCoroutine(this, false);
         }
 
         /// <summary>

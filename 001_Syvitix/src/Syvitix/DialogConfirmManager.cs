@@ -1,5 +1,4 @@
 using System;
-using Syvitix.Assets.Code.Component.Language;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -62,6 +62,7 @@ namespace Syvitix
             if (!string.IsNullOrEmpty(serverConnectionResult.error))
             {
                 ShowConnectionErrorAndNavigateBack();
+                return;
             }
 
             _chatInputField.gameObject.SetActive(true);
@@ -74,7 +75,7 @@ namespace Syvitix
             var lines = Regex.Split(_chatText.text, Environment.NewLine);
             var fromIndex = 0;
 
-            if (lines.Length > MaxLineInChat)
+            if (lines.Length >= MaxLineInChat)
             {
                 // Keeps one fewer than the cap so the new message fits. With 8 lines, fromIndex is
                 // 3, which keeps 5 old lines plus 1 new line, 6 in all.

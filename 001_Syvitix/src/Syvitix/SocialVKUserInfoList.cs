@@ -37,6 +37,6 @@ namespace Syvitix
         /// <value>
         ///     The items.
         /// </value>
-        public List<ISocialUserInfo> Items { get; set; }
+        public new List<ISocialUserInfo> Items { get; set; }
     }
 }

@@ -9,6 +9,7 @@ using Syvitix.Assets.Code.Util.PreferencesUtil;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using UnityEngine.SocialPlatforms.GameCenter;
+using PreferencesUtil = Syvitix.Assets.Code.Util.PreferencesUtil;
 
 namespace Syvitix.VkSocialPluginSharing
 {

@@ -18,5 +18,7 @@ namespace VkSocialPlugin.VkResponse
         Get_App_Available_Friends,  // получить друзей, для инвайта
         Invite_Friends, // отправить инвайты в игру
         SendInvitation, // для проверки, отслеживает только в br.html
+        Join_Group,
+        Get_Groups_By_Id,
     }
 }

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using Assets.Code.Util.Purchase;
-using Assets.Code.Util.VungleM;
 using CalreBex;
 using Soomla;
 using Soomla.Store;

@@ -1,9 +1,7 @@
 using System.Collections;
-using Syvitix.Assets.Code.Component.Language;
 using Syvitix.Assets.Code.Component.MainScene;
 using Syvitix.Assets.Code.Component.SharedUi;
 using Syvitix.Assets.Code.Util.Coroutine;
-using Syvitix.Assets.Code.Util.Language;
 using Syvitix.Assets.Code.Util.Scene;
 using UnityEngine;
 using UnityEngine.EventSystems;

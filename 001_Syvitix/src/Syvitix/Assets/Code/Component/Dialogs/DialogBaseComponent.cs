@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Syvitix.Assets.Code.Component.Language;
 using Syvitix.Assets.Code.Util.Coroutine;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,7 +10,7 @@ namespace Syvitix.Assets.Code.Component.Dialogs
     /// Shows and hides through an animator bool. IsShow turns false only when the hide animation
     /// reaches ButFliesOfferAnimationEnd.
     /// </summary>
-    public class DialogBaseComponent : MonoBehaviour, WaitIsShowStateCoroutine.IWaitShowState
+    public class DialogBaseComponent : MonoBehaviour, Syvitix.Assets.Code.Util.Coroutine.WaitIsShowStateCoroutine.IWaitShowState
     {
         public Animator Animator;
         public bool IsShow { get; private set; }
@@ -33,7 +32,7 @@ namespace Syvitix.Assets.Code.Component.Dialogs
 
             // This completes only after IsShow becomes false, so the hide clip must reach its end
             // event.
-            yield return new WaitShowStateCoroutine.WaitShowStateCoroutine(this, false);
+            yield return new Syvitix.Assets.Code.Util.Coroutine.WaitShowStateCoroutine.WaitShowStateCoroutine(this, false);
         }
 
         /// <summary>

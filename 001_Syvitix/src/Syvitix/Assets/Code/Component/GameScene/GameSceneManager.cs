@@ -17,6 +17,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using PreferencesUtil = Syvitix.Assets.Code.Util.PreferencesUtil;
 
 namespace Syvitix.Assets.Code.Component.GameScene
 {
@@ -68,7 +69,7 @@ namespace Syvitix.Assets.Code.Component.GameScene
             _hero.OnHeroDie = OnHeroDie;
             WallManagerComponent.Instance.Run();
             BackgroundComponent.Instance.Run();
-            Analytics.LogGameHero(PreferencesUtil.Preferences.CurrentHeroName);
+            Syvitix.Assets.Code.Util.Analytics.LogGameHero(PreferencesUtil.Preferences.CurrentHeroName);
         }
 
         private void OnHeroDie()
@@ -154,7 +155,7 @@ namespace Syvitix.Assets.Code.Component.GameScene
 
             // The session is logged and the score saved only after the walls have closed, and
             // before the next scene loads.
-            Analytics.LogGameSession(DateTime.Now - _startTime, ScoreCounterComponent.Instance.CurrentScore);
+            Syvitix.Assets.Code.Util.Analytics.LogGameSession(DateTime.Now - _startTime, ScoreCounterComponent.Instance.CurrentScore);
             ScoreCounterComponent.Instance.SaveScore();
 
             yield return new WaitForSeconds(.3f);

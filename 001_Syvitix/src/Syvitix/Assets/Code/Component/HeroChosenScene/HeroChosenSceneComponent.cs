@@ -20,6 +20,7 @@ using Syvitix.Assets.Code.Component.HeroChosenScene.HeroChosenPreviewContainer;
 using Syvitix.Assets.Code.Component.SharedUi.ScoreCounter;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using PreferencesUtil = Syvitix.Assets.Code.Util.PreferencesUtil;
 
 namespace Syvitix.Assets.Code.Component.HeroChosenScene
 {

@@ -1,13 +1,6 @@
 using System.Collections;
-using assets.Code.Model;
-using Assets.Code.Util.Achievement.Achievements;
-using Assets.Code.Util.Difficulties;
-using global::Assets.Code.Component.SceneComponent.Ranking;
-using global::Assets.Code.Util.PlayerService.Cells;
 using Syvitix.Assets.Code.Component.MainScene.LoadingFly;
 using Syvitix.Assets.Code.Component.MenuScene.Logo;
-using Syvitix.Assets.Code.Component.Shop;
-using Syvitix.Assets.Code.Component.SharedUi.MainButton;
 using Syvitix.Assets.Code.Component.SharedUi.ScoreCounter;
 using Syvitix.Assets.Code.Extensions;
 using Syvitix.Assets.Code.Util;
@@ -16,8 +9,6 @@ using Syvitix.Assets.Code.Util.Scene;
 using Syvitix.VkSocialPluginSharing;
 using UnityEngine;
 using UnityEngine.UI;
-using Vkontakte.VK;
-using Playfab = Syvitix.Assets.Code.Util.Playfab;
 
 namespace Syvitix.Assets.Code.Component.MainScene
 {
@@ -87,7 +78,7 @@ namespace Syvitix.Assets.Code.Component.MainScene
             }
 
             // A logged-in user goes to the menu; anyone else goes to the login screen.
-            Scene nextScene = SocialManager.Instance.IsLogined() ? Scene.Menu : Scene.Login;
+            Scene nextScene = SocialManager.Instance.IsLogined() ? Scene.Menu : Scene.VkLoginScene;
 
             // The loading slider follows the progress reported while the next scene opens.
             yield return SceneLoader.OpenNextScene(nextScene, MainCanvas, BackgroundCanvas, ProgressChange);

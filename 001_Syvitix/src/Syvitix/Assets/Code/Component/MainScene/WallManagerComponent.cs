@@ -1,10 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
-using Assets.Code.Component.MainScene.Platform;
 using Assets.Code.Util;
 using Syvitix.Assets.Code.Component.MainScene.MainSceneEffectManager;
 using Syvitix.Assets.Code.Component.SoundManager;
-using Syvitix.Assets.Code.Component.SoundManager.SoundManagers.Platform;
 using Syvitix.Assets.Code.Extensions;
 using Syvitix.Assets.Code.Util.Difficulties;
 using UnityEngine;

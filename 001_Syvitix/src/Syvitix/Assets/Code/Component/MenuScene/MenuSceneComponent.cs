@@ -1,4 +1,3 @@
-using Syvitix.Assets.Code.Common;
 using Syvitix.Assets.Code.Component.Dialogs;
 using Syvitix.Assets.Code.Component.MainScene;
 using Syvitix.Assets.Code.Component.SharedUi.Hearts;
@@ -15,9 +14,9 @@ using UnityEngine.EventSystems;
 using SharedUiManager = Syvitix.Assets.Code.Component.SharedUi.SharedUiManager;
 using Syvitix.Assets.Code.Component.Timered;
 using Syvitix.Assets.Code.Util.TimeUtil;
-using ISceneManager = Syvitix.Assets.Code.Common.ISceneManager;
 using Syvitix.Assets.Code.Component.MenuScene.Logo;
 using Syvitix.Assets.Code.Component.MenuScene.TutorialManagerMenu;
+using PreferencesUtil = Syvitix.Assets.Code.Util.PreferencesUtil;
 
 namespace Syvitix.Assets.Code.Component.MenuScene
 {

@@ -18,6 +18,7 @@ using Syvitix.Assets.Code.Component.SharedUi.Offers;
 using Syvitix.Assets.Code.Util.Promotion;
 using Syvitix.Assets.Code.Component.SharedUi.UiSoundEffects;
 using Newtonsoft.Json;
+using PreferencesUtil = Syvitix.Assets.Code.Util.PreferencesUtil;
 
 namespace Syvitix.Assets.Code.Component.SettingsScene
 {
@@ -117,7 +118,7 @@ namespace Syvitix.Assets.Code.Component.SettingsScene
 
         private void ShowPromoCodeServerResult(PromocodeResponse response)
         {
-            Analytics.LogEvent(AnalyticsEvent.TryActivatePromocode, response.Status == PromocodeResponseStatus.SUCCESS ? 100 : 0);
+            Syvitix.Assets.Code.Util.Analytics.LogEvent(AnalyticsEvent.TryActivatePromocode, response.Status == PromocodeResponseStatus.SUCCESS ? 100 : 0);
             switch (response.Status)
             {
                 case PromocodeResponseStatus.SUCCESS:

@@ -23,6 +23,7 @@ using Syvitix.Assets.Code.Util.Scene;
 using Syvitix.Assets.Code.Util.TimeUtil;
 using UnityEngine;
 using UnityEngine.UI;
+using PreferencesUtil = Syvitix.Assets.Code.Util.PreferencesUtil;
 
 namespace Syvitix.Assets.Code.Component.StickyHomeScene
 {

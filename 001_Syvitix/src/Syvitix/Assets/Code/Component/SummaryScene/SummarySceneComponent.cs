@@ -16,10 +16,11 @@ using Syvitix.VkSocialPluginSharing;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Analytics = Syvitix.Assets.Code.Util.Analytics;
+using PreferencesUtil = Syvitix.Assets.Code.Util.PreferencesUtil;
 
 namespace Syvitix.Assets.Code.Component.SummaryScene
 {
+    using Analytics = Syvitix.Assets.Code.Util.Analytics;
     /// <summary>
     /// Drives the end-of-round screen: fills the score texts, shows at most one prompt dialog per
     /// OnShow, and moves to other scenes. Every navigation coroutine destroys SceneContent and the

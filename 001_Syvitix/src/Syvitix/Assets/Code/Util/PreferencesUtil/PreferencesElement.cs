@@ -14,7 +14,7 @@ namespace Syvitix.Assets.Code.Util.PreferencesUtil
         private T _value;
         private readonly string _keyName;
 
-        public PreferencesElement(string keyName, T defaultValue)
+        public PreferencesElement(string keyName, T defaultValue = default(T))
         {
             _keyName = keyName;
             _value = defaultValue;

@@ -16,7 +16,7 @@ namespace Syvitix.Assets.Code.Util.Scene
         /// <summary>
         /// Returns null when the scene carries no SceneAttr, because of the "as" cast.
         /// </summary>
-        public static SceneAttr GetSceneAttr(this Syvitix.Scene scene)
+        public static SceneAttr GetSceneAttr(this Scene scene)
         {
             return scene.GetAttr() as SceneAttr;
         }

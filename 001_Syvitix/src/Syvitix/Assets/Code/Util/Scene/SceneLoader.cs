@@ -16,11 +16,11 @@ namespace Syvitix.Assets.Code.Util.Scene
 	/// </summary>
 	public static class SceneLoader
 	{
-		public const Syvitix.Scene HomeScene = Syvitix.Scene.Menu;
+		public const Scene HomeScene = Scene.Menu;
 
-		private static readonly Stack<Syvitix.Scene> NavigationStack = new Stack<Syvitix.Scene>();
+		private static readonly Stack<Scene> NavigationStack = new Stack<Scene>();
 
-		public static IEnumerator OpenNextScene(Syvitix.Scene scene, Canvas canvas, Canvas canvasBackground, Action<float> progressChange = null)
+		public static IEnumerator OpenNextScene(Scene scene, Canvas canvas, Canvas canvasBackground, Action<float> progressChange = null)
 		{
 			// The target is pushed before loading, so it counts as active even if the load never
 			// completes.
@@ -33,7 +33,7 @@ namespace Syvitix.Assets.Code.Util.Scene
 			// Pops the current scene so the one below it becomes the back target.
 			RemoveSceneFromNavigationStack();
 			// With an empty stack after the pop, going back falls to the menu scene.
-			var backScene = Syvitix.Scene.Menu;
+			var backScene = Scene.Menu;
 			if (NavigationStack.Any())
 			{
 				backScene = NavigationStack.Peek();
@@ -49,14 +49,14 @@ namespace Syvitix.Assets.Code.Util.Scene
 			}
 		}
 
-		public static Syvitix.Scene GetActiveScene()
+		public static Scene GetActiveScene()
 		{
 			// Throws InvalidOperationException when the stack is empty, for example before any
 			// OpenNextScene call.
 			return NavigationStack.Peek();
 		}
 
-		private static IEnumerator LoadSceneAsync(Syvitix.Scene scene, Canvas canvas, Canvas canvasBackground, Action<float> progressChange = null)
+		private static IEnumerator LoadSceneAsync(Scene scene, Canvas canvas, Canvas canvasBackground, Action<float> progressChange = null)
 		{
 			var sceneAttr = scene.GetSceneAttr();
 
@@ -116,7 +116,7 @@ namespace Syvitix.Assets.Code.Util.Scene
 			}
 		}
 
-		public static void DestroyScene(Syvitix.Scene scene)
+		public static void DestroyScene(Scene scene)
 		{
 			var sceneAttr = scene.GetSceneAttr();
 			SceneManager.UnloadScene(sceneAttr.SceneName);

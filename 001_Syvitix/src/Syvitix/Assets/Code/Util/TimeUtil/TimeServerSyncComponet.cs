@@ -15,7 +15,7 @@ namespace Syvitix.Assets.Code.Util.TimeUtil
 
         private static TimeServerSyncComponet Instance;
 
-        private Coroutine CoroutineSync;
+        private UnityEngine.Coroutine CoroutineSync;
 
         private void Start()
         {

@@ -6,6 +6,7 @@ using Syvitix.Assets.Code.Util.Achievements;
 using Syvitix.Assets.Code.Util.PreferencesUtil;
 using Syvitix.VkSocialPluginSharing;
 using UnityEngine;
+using PreferencesUtil = Syvitix.Assets.Code.Util.PreferencesUtil;
 
 namespace Syvitix.Assets.Code.Component.GameScene.AchieventsManager
 {

@@ -1,6 +1,8 @@
 using Syvitix.Assets.Code.Component.GameScene.LeaderBoardUI;
+using Syvitix.Assets.Code.Component.MainScene;
 using Syvitix.Assets.Code.Util.PreferencesUtil;
 using UnityEngine;
+using PreferencesUtil = Syvitix.Assets.Code.Util.PreferencesUtil;
 
 namespace Syvitix.Assets.Code.Component.GameScene.Background
 {

@@ -221,10 +221,10 @@ namespace Syvitix.Assets.Code.Component.GameScene.FliesManager
         {
             var startTime = DateTime.Now;
             // Particles are shifted by how far the hero has moved since the fly was eaten.
-            var heroStartPosition = new Vector2(Hero.Instace.gameObject.transform.position.x, Hero.Instace.gameObject.transform.position.y);
+            var heroStartPosition = new Vector2(Code.Hero.Instace.gameObject.transform.position.x, Code.Hero.Instace.gameObject.transform.position.y);
             while (DateTime.Now - startTime < _particleDieGenerateTime)
             {
-                var heroCurrentPosition = new Vector2(Hero.Instace.gameObject.transform.position.x, Hero.Instace.gameObject.transform.position.y);
+                var heroCurrentPosition = new Vector2(Code.Hero.Instace.gameObject.transform.position.x, Code.Hero.Instace.gameObject.transform.position.y);
                 var heroDeltaPosition = heroCurrentPosition - heroStartPosition;
                 var newDieParticle = Instantiate(dieParticlePrefab);
                 newDieParticle.transform.SetParent(ParticleContainer.transform, false);

@@ -1,7 +1,6 @@
 using System;
 using Syvitix.Assets.Code.Component.SoundManager;
 using UnityEngine;
-using Tag = Syvitix.Assets.Code.Component.GameScene.Fly.Tag;
 
 namespace Syvitix.Assets.Code.Component.GameScene.Fly
 {

@@ -107,7 +107,7 @@ namespace Syvitix.Assets.Code.Component.GameScene.LeaderBoardUI
         public void OnCollisionWithToxicListener()
         {
             if (OnCollisionWithToxic != null)
-                OnCollisionWithToxic(this);
+                OnCollisionWithToxic.Invoke(this);
         }
 
         /// <summary>

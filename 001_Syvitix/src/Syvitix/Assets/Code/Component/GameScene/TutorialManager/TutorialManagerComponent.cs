@@ -5,12 +5,12 @@ using System.Linq;
 using Syvitix.Assets.Code.Component.GameScene.Bonus;
 using Syvitix.Assets.Code.Component.GameScene.Bubble;
 using Syvitix.Assets.Code.Component.GameScene.Fly;
-using Syvitix.Assets.Code.Component.GameScene.Toxic;
 using Syvitix.Assets.Code.Component.SharedUi.CameraTutrial;
 using Syvitix.Assets.Code.Util;
 using Syvitix.Assets.Code.Util.PreferencesUtil;
 using UnityEngine;
 using Random = UnityEngine.Random;
+using PreferencesUtil = Syvitix.Assets.Code.Util.PreferencesUtil;
 
 namespace Syvitix.Assets.Code.Component.GameScene.TutorialManager
 {
@@ -212,7 +212,7 @@ namespace Syvitix.Assets.Code.Component.GameScene.TutorialManager
             switch (tutorialInGame)
             {
                 case TutorialInGame.Hero:
-                    return Hero.Instace != null;
+                    return Code.Hero.Instace != null;
                 case TutorialInGame.Toxic:
                     // The Toxic step waits until the Hero step has been saved as completed.
                     return IsContains(GetCompletedTutorialInGames(), TutorialInGame.Hero);
@@ -298,7 +298,7 @@ namespace Syvitix.Assets.Code.Component.GameScene.TutorialManager
                 StopCoroutine(_showTapHelpCoroutine);
             }
             CameraTutorialComponent.ShowTutorialInGame(null);
-            Hero.Instace.Switch();
+            Code.Hero.Instace.Switch();
             Time.timeScale = 1;
             MarkTutorialAsShowed(tutorialInGame);
             _isStepActive = false;

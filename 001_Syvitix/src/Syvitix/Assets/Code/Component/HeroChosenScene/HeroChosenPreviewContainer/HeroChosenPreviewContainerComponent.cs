@@ -8,6 +8,7 @@ using Syvitix.Assets.Code.Extensions;
 using Syvitix.Assets.Code.Util;
 using Syvitix.Assets.Code.Util.Coroutine;
 using UnityEngine;
+using PreferencesUtil = Syvitix.Assets.Code.Util.PreferencesUtil;
 
 namespace Syvitix.Assets.Code.Component.HeroChosenScene.HeroChosenPreviewContainer
 {

@@ -1,6 +1,7 @@
 using System.Linq;
 using Syvitix.Assets.Code.Util;
 using UnityEngine;
+using PreferencesUtil = Syvitix.Assets.Code.Util.PreferencesUtil;
 
 namespace Syvitix.Assets.Code.Component.HeroChosenScene.HeroStickyHomeRest
 {

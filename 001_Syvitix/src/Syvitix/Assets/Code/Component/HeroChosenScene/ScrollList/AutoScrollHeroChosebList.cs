@@ -11,6 +11,7 @@ using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
+using PreferencesUtil = Syvitix.Assets.Code.Util.PreferencesUtil;
 
 #endregion
 

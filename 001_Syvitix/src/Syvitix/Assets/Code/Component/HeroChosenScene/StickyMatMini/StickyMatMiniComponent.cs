@@ -3,6 +3,7 @@ using Syvitix.Assets.Code.Util;
 using Syvitix.Assets.Code.Util.Difficulties;
 using UnityEngine;
 using UnityEngine.UI;
+using PreferencesUtil = Syvitix.Assets.Code.Util.PreferencesUtil;
 
 namespace Syvitix.Assets.Code.Component.HeroChosenScene.StickyMatMini
 {

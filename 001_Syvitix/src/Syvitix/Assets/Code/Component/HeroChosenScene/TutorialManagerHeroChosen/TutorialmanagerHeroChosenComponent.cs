@@ -7,6 +7,7 @@ using Syvitix.Assets.Code.Component.SharedUi.ScoreCounter;
 using Syvitix.Assets.Code.Extensions;
 using Syvitix.Assets.Code.Util.Difficulties;
 using UnityEngine;
+using PreferencesUtil = Syvitix.Assets.Code.Util.PreferencesUtil;
 
 namespace Syvitix.Assets.Code.Component.HeroChosenScene.TutorialManagerHeroChosen
 {

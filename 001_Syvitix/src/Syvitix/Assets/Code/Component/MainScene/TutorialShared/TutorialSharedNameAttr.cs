@@ -45,7 +45,7 @@ namespace Syvitix.Assets.Code.Component.MainScene.TutorialShared
         /// Returns a new filtered list each call, in enum declaration order; an empty list if no
         /// tutorial belongs to the scene.
         /// </summary>
-        public static List<TutorialSharedName> GetTutorialListByGameScene(Scene scene)
+        public static List<TutorialSharedName> GetTutorialListByGameScene(this Scene scene)
         {
             return GetTutorialInGameList().Where(s=>s.GetScene() == scene).ToList();
         }

@@ -10,6 +10,7 @@ using Syvitix.Assets.Code.Util;
 using Syvitix.Assets.Code.Util.Scene;
 using UnityEngine;
 using UnityEngine.UI;
+using PreferencesUtil = Syvitix.Assets.Code.Util.PreferencesUtil;
 
 
 namespace Syvitix.Assets.Code.Component.MenuScene.TutorialManagerMenu

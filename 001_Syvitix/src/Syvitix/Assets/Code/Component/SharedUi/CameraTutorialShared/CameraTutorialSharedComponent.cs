@@ -30,7 +30,7 @@ namespace Syvitix.Assets.Code.Component.SharedUi.CameraTutorialShared
             Instance = this;
         }
 
-        public static void ShowTutorialInGame(TutorialSharedName? tutorialSharedName)
+        public static void ShowTutorialInGame(TutorialSharedName? tutorialSharedName = null)
         {
             if (tutorialSharedName == null)
             {

@@ -1,9 +1,8 @@
 namespace Syvitix.Assets.Code.Util.Coroutine.WaitShowStateCoroutine {
     /// <summary>
-    /// Keeps going while IsShow differs from the awaited state and stops once they match. It does
-    /// not implement IEnumerator.
+    /// Keeps going while IsShow differs from the awaited state and stops once they match.
     /// </summary>
-    public class WaitShowStateCoroutine {
+    public class WaitShowStateCoroutine : System.Collections.IEnumerator {
         private readonly WaitIsShowStateCoroutine.IWaitShowState _iWaitShowState;
         private readonly bool _waitState;
         

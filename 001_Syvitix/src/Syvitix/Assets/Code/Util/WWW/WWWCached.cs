@@ -1,11 +1,11 @@
-namespace Syvitix
+namespace Syvitix.Assets.Code.Util.WWW
 {
     using System;
     using UnityEngine;
     using System.Collections;
     using Syvitix.Assets.Code.Extensions;
 
-    public class WWWCachedByMD5 : IEnumerator, IDisposable
+    public class WWWCached : IEnumerator, IDisposable
     {
         private WWW _www;
         private string _filePath;
@@ -15,7 +15,7 @@ namespace Syvitix
        
         public string Error { get; private set; }
         public Texture2D Texture { get; private set; }
-        public WWWCachedByMD5(string url)
+        public WWWCached(string url)
         {                                        
             _url = url;
             string dir = string.Format("{0}/ImageCacheByMD5", Application.persistentDataPath);

@@ -1,0 +1,7 @@
+namespace VkSocialPlugin.VkResponse
+{
+    public class VkGroupResponse
+    {
+        public bool is_member { get; set; }
+    }
+}

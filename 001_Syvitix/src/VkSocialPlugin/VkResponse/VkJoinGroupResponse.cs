@@ -1,0 +1,7 @@
+namespace VkSocialPlugin.VkResponse
+{
+    public class VkJoinGroupResponse
+    {
+        public bool response { get; set; }
+    }
+}

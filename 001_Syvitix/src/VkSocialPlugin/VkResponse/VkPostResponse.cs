@@ -1,0 +1,6 @@
+namespace VkSocialPlugin.VkResponse
+{
+    public class VkPostResponse
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace CalreBex
+{
+    public interface ISystemInfo
+    {
+        string DeviceId { get; }
+        string Version { get; }
+    }
+}

@@ -1,0 +1,5 @@
+public enum JcPurchaseValidationServiceName
+{
+    PurchaseStatusItunes,
+    PurchaseStatusAndroid
+}

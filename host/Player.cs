@@ -1,0 +1,102 @@
+// The host's stand-in for the Unity player: starts MainScene, runs the player loop on the game clock, carries out steps and prints the screen.
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+namespace Host
+{
+    public static class Player
+    {
+        private const float SettleSeconds = 1f;
+        private const float MaxSettleSeconds = 20f;
+
+        /// <summary>Registers the device's plugins, the scenes and the animation events, then loads MainScene and lets the boot settle.</summary>
+        public static void Start()
+        {
+            VkPlugin.VkSender.Register();
+            Scenes.Register();
+            AnimationEvents.Register();
+            Engine.OnFrame = MobileNativeDialog.AnswerPending;
+            SceneManager.OnLoadPrinted = Console.WriteLine;
+            SceneManager.LoadScene(Scenes.MainScene);
+            Settle();
+        }
+
+        /// <summary>Runs frames until the UI takes input again (no transition running) and no request is in flight.</summary>
+        public static void Settle()
+        {
+            Engine.Run(SettleSeconds);
+            Engine.RunUntil(() => EventSystem.current != null && EventSystem.current.enabled && Engine.RequestsInFlight == 0, MaxSettleSeconds);
+        }
+
+        /// <summary>Carries out one step: Type.Method[=arg], key=Escape, hit=TypeA,TypeB, wait=S, focus=false|true, answer=YES|NO.</summary>
+        public static void Step(string step)
+        {
+            var eq = step.IndexOf('=');
+            var name = eq < 0 ? step : step.Substring(0, eq);
+            var arg = eq < 0 ? null : step.Substring(eq + 1);
+            switch (name)
+            {
+                case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg)); break;
+                case "wait": Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture)); return;
+                case "answer": MobileNativeDialog.NextAnswer = (MNDialogResult)Enum.Parse(typeof(MNDialogResult), arg); return;
+                case "focus": Focus(bool.Parse(arg)); break;
+                case "hit":
+                    var parts = arg.Split(',');
+                    Physics2D.Contact(Find(parts[0]).gameObject, Find(parts[1]).gameObject);
+                    break;
+                default: Call(name, arg); break;
+            }
+            Settle();
+        }
+
+        private static void Focus(bool focus)
+        {
+            foreach (var b in Object.FindObjectsOfType<MonoBehaviour>())
+            {
+                Engine.Call(b, "OnApplicationFocus", focus);
+                Engine.Call(b, "OnApplicationPause", !focus);
+            }
+        }
+
+        private static Component Find(string typeName)
+        {
+            var found = Object.FindObjectsOfType<Component>().FirstOrDefault(c => c.GetType().Name == typeName);
+            if (found == null) throw new InvalidOperationException("No live " + typeName);
+            return found;
+        }
+
+        /// <summary>Calls a handler on the live component, as a tap on the button wired to it.</summary>
+        private static void Call(string typeAndMethod, string arg)
+        {
+            var dot = typeAndMethod.LastIndexOf('.');
+            var target = Find(typeAndMethod.Substring(0, dot));
+            var methodName = typeAndMethod.Substring(dot + 1);
+            var method = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .First(m => m.Name == methodName && m.GetParameters().Length == (arg == null ? 0 : 1));
+            object[] args = null;
+            if (arg != null)
+            {
+                var type = method.GetParameters()[0].ParameterType;
+                args = new[] { type.IsEnum ? Enum.Parse(type, arg) : Convert.ChangeType(arg, type, CultureInfo.InvariantCulture) };
+            }
+            var result = method.Invoke(target, args);
+            var routine = result as System.Collections.IEnumerator;
+            if (routine != null) ((MonoBehaviour)target).StartCoroutine(routine);
+        }
+
+        /// <summary>The screen: the loaded scenes and the texts of the active Text components.</summary>
+        public static string Screen()
+        {
+            var scenes = string.Join(", ", Enumerable.Range(0, SceneManager.sceneCount).Select(i => SceneManager.GetSceneAt(i).name));
+            var texts = Object.FindObjectsOfType<Text>().Where(t => !string.IsNullOrEmpty(t.text)).Select(t => t.gameObject.name + ": " + t.text);
+            return "scenes: " + scenes + Environment.NewLine + string.Join(Environment.NewLine, texts.Select(t => "  " + t));
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+// Stand-in for the Flurry analytics SDK: records and prints the events it is given.
+namespace Analytics
+{
+    public sealed class Flurry
+    {
+        public static readonly Flurry Instance = new Flurry();
+
+        public readonly List<string> LoggedEvents = new List<string>();
+
+        private LogLevel _logLevel = LogLevel.CriticalOnly;
+
+        public void SetLogLevel(LogLevel level)
+        {
+            _logLevel = level;
+        }
+
+        public void StartSession(string iOSApiKey, string androidApiKey)
+        {
+            Debug.Log("Flurry session started with " + androidApiKey);
+        }
+
+        public EventRecordStatus LogEvent(string eventName)
+        {
+            LoggedEvents.Add(eventName);
+            if (_logLevel != LogLevel.None)
+            {
+                Debug.Log("Flurry event: " + eventName);
+            }
+            return EventRecordStatus.Recorded;
+        }
+    }
+}

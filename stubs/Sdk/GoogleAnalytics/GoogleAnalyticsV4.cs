@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+// Stand-in for Google Analytics v4's GoogleAnalyticsV4 component: records and prints what it is given.
+public class GoogleAnalyticsV4 : MonoBehaviour
+{
+    public string bundleVersion;
+
+    public readonly List<string> Hits = new List<string>();
+
+    public void StartSession()
+    {
+        Record("session start, version " + bundleVersion);
+    }
+
+    public void LogScreen(string title)
+    {
+        Record("screen " + title);
+    }
+
+    public void LogTiming(string timingCategory, long timingInterval, string timingName, string timingLabel)
+    {
+        Record("timing " + timingCategory + " " + timingInterval + " " + timingName + " " + timingLabel);
+    }
+
+    public void LogEvent(string eventCategory, string eventAction, string eventLabel, long value)
+    {
+        Record("event " + eventCategory + " " + eventAction + " " + eventLabel + " " + value);
+    }
+
+    private void Record(string hit)
+    {
+        Hits.Add(hit);
+        Debug.Log("GoogleAnalytics " + hit);
+    }
+}

@@ -1,0 +1,5 @@
+// Stand-in for Google Play Games' MatchDelegate.
+namespace GooglePlayGames.BasicApi.Multiplayer
+{
+    public delegate void MatchDelegate(TurnBasedMatch match, bool shouldAutoLaunch);
+}

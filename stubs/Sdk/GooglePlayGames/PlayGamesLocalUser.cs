@@ -1,0 +1,36 @@
+using System;
+using UnityEngine.SocialPlatforms;
+
+// Stand-in for Google Play Games' PlayGamesLocalUser: the player on this device.
+namespace GooglePlayGames
+{
+    public class PlayGamesLocalUser : PlayGamesUserProfile, ILocalUser
+    {
+        private readonly PlayGamesPlatform _platform;
+
+        internal PlayGamesLocalUser(PlayGamesPlatform platform)
+            : base("Local Player", "local-player", null)
+        {
+            _platform = platform;
+        }
+
+        public void Authenticate(Action<bool> callback)
+        {
+            _platform.Authenticate(this, callback);
+        }
+
+        public void Authenticate(Action<bool, string> callback)
+        {
+            _platform.Authenticate(this, callback);
+        }
+
+        public void LoadFriends(Action<bool> callback)
+        {
+            _platform.LoadFriends(this, callback);
+        }
+
+        public IUserProfile[] friends { get { return new IUserProfile[0]; } }
+        public bool authenticated { get; internal set; }
+        public bool underage { get { return false; } }
+    }
+}

@@ -1,0 +1,36 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+// Stand-in for Mobile Native Popups' MobileNativeDialog (a native Yes/No dialog). A dialog stays
+// open until the host or a test calls AnswerPending(), which answers every open dialog with
+// NextAnswer (the host sets it from its answer=YES|NO setting; NO by default).
+public class MobileNativeDialog
+{
+    public static MNDialogResult NextAnswer = MNDialogResult.NO;
+    public static readonly List<MobileNativeDialog> Pending = new List<MobileNativeDialog>();
+
+    public event Action<MNDialogResult> OnComplete;
+
+    public readonly string Title;
+    public readonly string Message;
+
+    public MobileNativeDialog(string title, string message)
+    {
+        Title = title;
+        Message = message;
+        Pending.Add(this);
+        Debug.Log("Native dialog: " + title + " / " + message);
+    }
+
+    public static void AnswerPending()
+    {
+        var open = Pending.ToArray();
+        Pending.Clear();
+        foreach (var dialog in open)
+        {
+            Debug.Log("Native dialog answered " + NextAnswer);
+            dialog.OnComplete?.Invoke(NextAnswer);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+// Stand-in for the Soomla store's StoreInfo: the catalogue loaded from the game's IStoreAssets.
+namespace Soomla.Store
+{
+    public static class StoreInfo
+    {
+        public static List<VirtualGood> Goods;
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+// Stand-in for Unity Ads' ShowOptions.
+namespace UnityEngine.Advertisements
+{
+    public class ShowOptions
+    {
+        public Action<ShowResult> resultCallback { get; set; }
+    }
+}

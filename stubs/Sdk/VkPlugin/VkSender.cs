@@ -1,0 +1,82 @@
+// Stand-in for the VK Android plugin's Java class vk.vkplugin.Sender (sign-in and social): registered on the engine's Java bridge;
+// keeps its own logged-in state, user, group membership and friends, and answers each action by calling back the GameObject it was
+// given, as the plugin does through UnitySendMessage, with {"action": VkAction, "status": VkStatus, "response": {...}}.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json;
+using UnityEngine;
+
+namespace VkPlugin
+{
+    public class VkSender : IJavaClass
+    {
+        private const string Separator = "<,>";
+        public const int AvailableFriendsCount = 120;
+
+        public static bool LoggedIn { get; set; }
+        public static readonly HashSet<int> Groups = new HashSet<int>();
+        public static readonly List<string> Invitations = new List<string>();
+        private static readonly Dictionary<string, string> Actions = new Dictionary<string, string>
+        {
+            { "INIT", "init" }, { "LOGIN", "login" }, { "LOGOUT", "logout" }, { "GET_USER", "Get_User" }, { "POST", "Post" },
+            { "JOIN_GROUP", "Join_Group" }, { "GET_GROUPS_BY_ID", "Get_Groups_By_Id" }, { "GET_APP_FRIENDS", "Get_App_Friends" },
+            { "GET_APP_AVIALABLE_FRIENDS", "Get_App_Available_Friends" }, { "INVITE_FRIENDS", "Invite_Friends" }
+        };
+
+        /// <summary>Registers the stand-in on the Java bridge (the host and tests do this, as installing the plugin would).</summary>
+        public static void Register()
+        {
+            AndroidJavaObject.Register("vk.vkplugin.Sender", () => new VkSender());
+        }
+
+        public object GetStatic(string field) { return null; }
+
+        public object CallStatic(string method, object[] args)
+        {
+            if (method == "isLoggedIn") return LoggedIn;
+            if (method != "StartActivityForCallBack") throw new AndroidJavaException("java.lang.NoSuchMethodError: " + method);
+            var gameObjectName = (string)args[0];
+            var action = (string)args[1];
+            var parameters = ((string)args[3] ?? "").Split(new[] { Separator }, StringSplitOptions.None);
+            string answer;
+            if (!Actions.TryGetValue(action, out answer)) throw new AndroidJavaException("vk plugin: unknown action " + action);
+            var response = Handle(action, parameters);
+            var message = JsonConvert.SerializeObject(new { action = answer, status = response == null ? "Error" : "Success", response });
+            new AndroidJavaClass("com.unity3d.player.UnityPlayer").CallStatic("UnitySendMessage", gameObjectName, "OnVkResponse", message);
+            return null;
+        }
+
+        private static object Handle(string action, string[] p)
+        {
+            switch (action)
+            {
+                case "INIT": return new { };
+                case "LOGIN": LoggedIn = true; return new { };
+                case "LOGOUT": LoggedIn = false; return new { };
+            }
+            if (!LoggedIn) return null;
+            switch (action)
+            {
+                case "GET_USER": return new { id = "1", first_name = "Stand-in", last_name = "User", photo_200 = "" };
+                case "GET_GROUPS_BY_ID": return new { is_member = p.Select(int.Parse).All(Groups.Contains) };
+                case "JOIN_GROUP": Groups.Add(int.Parse(p[0])); return new { response = true };
+                case "POST": Console.WriteLine("[VK] post on wall: " + p[0]); return new { };
+                case "GET_APP_FRIENDS": return Page(3, 1, p);
+                case "GET_APP_AVIALABLE_FRIENDS": return Page(AvailableFriendsCount, 1001, p);
+                default:
+                    Invitations.Add(p[0]);
+                    Console.WriteLine("[VK] invitation sent to " + p[0] + ": " + p[1]);
+                    return new { };
+            }
+        }
+
+        private static object Page(int total, int firstId, string[] p)
+        {
+            int count = int.Parse(p[0]), offset = int.Parse(p[1]);
+            var items = Enumerable.Range(offset, Math.Max(0, Math.Min(count, total - offset)))
+                .Select(i => new { id = (firstId + i).ToString(), first_name = "Friend", last_name = (i + 1).ToString(), photo_200 = "" });
+            return new { count = total, items };
+        }
+    }
+}

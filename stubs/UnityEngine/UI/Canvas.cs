@@ -1,0 +1,8 @@
+// Stand-in for Unity's Canvas.
+namespace UnityEngine
+{
+    public sealed class Canvas : Behaviour
+    {
+        public Camera worldCamera { get; set; }
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for Unity's UI Graphic (no rendering).
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public abstract class Graphic : UIBehaviour
+    {
+        [SerializeField]
+        private Color _color = Color.white;
+
+        public virtual Color color
+        {
+            get { return _color; }
+            set { _color = value; }
+        }
+    }
+}

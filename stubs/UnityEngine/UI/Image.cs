@@ -1,0 +1,15 @@
+// Stand-in for Unity's UI Image.
+namespace UnityEngine.UI
+{
+    public class Image : MaskableGraphic
+    {
+        [SerializeField]
+        private Sprite _sprite;
+
+        public Sprite sprite
+        {
+            get { return _sprite; }
+            set { _sprite = value; }
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using Host;
+using Syvitix.Assets.Code.Component.MainScene;
+using Syvitix.Assets.Code.Util.Scene;
+using UnityEngine;
+using Xunit;
+
+namespace Syvitix.Tests
+{
+    [Collection("Engine")]
+    public class BootTests
+    {
+        [Fact]
+        public void BootShowsLoginAndLoggingInOpensTheMenu()
+        {
+            TestGame.Boot();
+            Assert.Equal(new[] { "MainScene", "VkLoginScene" }, TestGame.Scenes());
+
+            Player.Step("VkLoginSceneComponent.OnLoginClick");
+
+            Assert.Equal(new[] { "MainScene", "MenuScene" }, TestGame.Scenes());
+            Assert.True(WallManagerComponent.Instance.ISOpen);
+            Assert.Equal(Scene.Menu, SceneLoader.GetActiveScene());
+        }
+
+        [Fact]
+        public void BackReturnsToTheSceneBelow()
+        {
+            TestGame.Boot(loggedIn: true);
+            Assert.Equal(new[] { "MainScene", "MenuScene" }, TestGame.Scenes());
+
+            Player.Step("SharedUiManager.SettingsClick");
+            Player.Step("SettingsSceneComponent.AboutClick");
+            Assert.Equal(new[] { "MainScene", "AboutScene" }, TestGame.Scenes());
+
+            Player.Step("key=Escape");
+            Assert.Equal(new[] { "MainScene", "SettingsScene" }, TestGame.Scenes());
+            Player.Step("SharedUiManager.DoneClick");
+            Assert.Equal(new[] { "MainScene", "MenuScene" }, TestGame.Scenes());
+        }
+    }
+}
