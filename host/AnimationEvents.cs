@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Host
 {
-    public static class AnimationEvents
+    public static partial class AnimationEvents
     {
         public static void Register()
         {
@@ -13,6 +13,14 @@ namespace Host
             Animator.AddEvent("WallManagerComponent", "IsOpened", false, "OnWallClosedBegin", 0f);
             Animator.AddEvent("WallManagerComponent", "IsOpened", false, "OnWallsHitting", 0.4f);
             Animator.AddEvent("WallManagerComponent", "IsOpened", false, "OnWallClosed", 0.5f);
+            AddGameSceneEvents();
+            AddHeroScenesEvents();
+            AddSharedUiEvents();
         }
+
+        // Each group of scenes declares its clips' events in a file of its own.
+        static partial void AddGameSceneEvents();
+        static partial void AddHeroScenesEvents();
+        static partial void AddSharedUiEvents();
     }
 }

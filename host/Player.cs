@@ -35,7 +35,8 @@ namespace Host
             Engine.RunUntil(() => EventSystem.current != null && EventSystem.current.enabled && Engine.RequestsInFlight == 0, MaxSettleSeconds);
         }
 
-        /// <summary>Carries out one step: Type.Method[=arg], key=Escape, hit=TypeA,TypeB, wait=S, focus=false|true, answer=YES|NO.</summary>
+        /// <summary>Carries out one step: Type.Method[=arg], key=Escape, hit=TypeA,TypeB, wait=S, focus=false|true, answer=YES|NO,
+        /// input=TEXT (typed into the active input field).</summary>
         public static void Step(string step)
         {
             var eq = step.IndexOf('=');
@@ -46,6 +47,7 @@ namespace Host
                 case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg)); break;
                 case "wait": Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture)); return;
                 case "answer": MobileNativeDialog.NextAnswer = (MNDialogResult)Enum.Parse(typeof(MNDialogResult), arg); return;
+                case "input": foreach (var field in Object.FindObjectsOfType<InputField>()) field.text = arg; return;
                 case "focus": Focus(bool.Parse(arg)); break;
                 case "hit":
                     var parts = arg.Split(',');

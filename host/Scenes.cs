@@ -32,30 +32,37 @@ using Scene = Syvitix.Assets.Code.Util.Scene.Scene;
 
 namespace Host
 {
-    public static class Scenes
+    public static partial class Scenes
     {
         public const string MainScene = "MainScene";
 
-        /// <summary>The components each scene holds besides its manager (the type in its SceneAttr), each on its own object.</summary>
-        public static readonly Dictionary<Scene, Type[]> Extra = new Dictionary<Scene, Type[]>();
+        /// <summary>What each scene holds besides its manager (the type in its SceneAttr): adds its objects under the scene's root.</summary>
+        private static readonly Dictionary<Scene, Action<GameObject>> Content = new Dictionary<Scene, Action<GameObject>>();
+
+        // Each group of scenes declares its content in a file of its own.
+        static partial void AddMenuAndSettingsContent();
+        static partial void AddGameAndSummaryContent();
+        static partial void AddHeroScenesContent();
+        static partial void AddSocialContent();
 
         /// <summary>Registers MainScene (build index 0) and a builder for every value of the Scene enum.</summary>
         public static void Register()
         {
+            Content.Clear();
+            AddMenuAndSettingsContent();
+            AddGameAndSummaryContent();
+            AddHeroScenesContent();
+            AddSocialContent();
             SceneManager.Register(MainScene, BuildMainScene);
             foreach (Scene scene in Enum.GetValues(typeof(Scene)))
             {
                 var s = scene;
                 var attr = s.GetSceneAttr();
                 if (attr.SceneName == MainScene) continue;
-                SceneManager.Register(attr.SceneName, () => Build(attr.SceneName, new[] { attr.SceneManagerType }.Concat(Extras(s)).ToArray()));
+                Action<GameObject> content;
+                Content.TryGetValue(s, out content);
+                SceneManager.Register(attr.SceneName, () => Build(attr.SceneName, new[] { attr.SceneManagerType }, content));
             }
-        }
-
-        private static IEnumerable<Type> Extras(Scene scene)
-        {
-            Type[] types;
-            return Extra.TryGetValue(scene, out types) ? types : new Type[0];
         }
 
         private static void BuildMainScene()

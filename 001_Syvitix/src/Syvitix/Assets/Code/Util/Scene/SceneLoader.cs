@@ -20,6 +20,8 @@ namespace Syvitix.Assets.Code.Util.Scene
 
 		private static readonly Stack<Scene> NavigationStack = new Stack<Scene>();
 
+		private static ISceneManager _shownSceneManager;
+
 		public static IEnumerator OpenNextScene(Scene scene, Canvas canvas, Canvas canvasBackground, Action<float> progressChange = null)
 		{
 			// The target is pushed before loading, so it counts as active even if the load never
@@ -59,6 +61,13 @@ namespace Syvitix.Assets.Code.Util.Scene
 		private static IEnumerator LoadSceneAsync(Scene scene, Canvas canvas, Canvas canvasBackground, Action<float> progressChange = null)
 		{
 			var sceneAttr = scene.GetSceneAttr();
+
+			// The scene shown so far is left now.
+			if (_shownSceneManager != null)
+			{
+				_shownSceneManager.OnHide();
+				_shownSceneManager = null;
+			}
 
 			ISceneStaticEventManager staticManager = null;
 
@@ -113,6 +122,7 @@ namespace Syvitix.Assets.Code.Util.Scene
 					staticManager.HideLoadingMessage();
 				}
 				sceneManager.OnShow();
+				_shownSceneManager = sceneManager;
 			}
 		}
 
