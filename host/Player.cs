@@ -93,12 +93,16 @@ namespace Host
             if (routine != null) ((MonoBehaviour)target).StartCoroutine(routine);
         }
 
-        /// <summary>The screen: the loaded scenes and the texts of the active Text components.</summary>
+        /// <summary>The screen: the loaded scenes, what the animators show (IsShow) or open (IsOpened), and the active texts.</summary>
         public static string Screen()
         {
             var scenes = string.Join(", ", Enumerable.Range(0, SceneManager.sceneCount).Select(i => SceneManager.GetSceneAt(i).name));
+            var animators = Object.FindObjectsOfType<Animator>();
+            var shown = animators.Where(a => a.GetBool("IsShow")).Select(a => a.gameObject.name);
+            var opened = animators.Where(a => a.GetBool("IsOpened")).Select(a => a.gameObject.name);
             var texts = Object.FindObjectsOfType<Text>().Where(t => !string.IsNullOrEmpty(t.text)).Select(t => t.gameObject.name + ": " + t.text);
-            return "scenes: " + scenes + Environment.NewLine + string.Join(Environment.NewLine, texts.Select(t => "  " + t));
+            return "scenes: " + scenes + Environment.NewLine + "shown: " + string.Join(", ", shown) + "; opened: " + string.Join(", ", opened)
+                + Environment.NewLine + string.Join(Environment.NewLine, texts.Select(t => "  " + t));
         }
     }
 }

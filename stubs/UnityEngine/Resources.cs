@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -11,7 +12,8 @@ namespace UnityEngine
         private static List<string> _roots;
         private static readonly Dictionary<string, Object> Cache = new Dictionary<string, Object>();
 
-        /// <summary>The Resources folders searched: SYVITIX_RESOURCES (';'-separated), else every Resources folder of the project found above the working or program folder.</summary>
+        /// <summary>The Resources folders searched: SYVITIX_RESOURCES (';'-separated), else every Resources folder of the project found above the working,
+        /// program or engine source folder.</summary>
         public static List<string> Roots
         {
             get
@@ -20,7 +22,8 @@ namespace UnityEngine
                 var env = Environment.GetEnvironmentVariable("SYVITIX_RESOURCES");
                 if (!string.IsNullOrEmpty(env)) return _roots = env.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).ToList();
                 _roots = new List<string>();
-                foreach (var start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+                var sourceRoot = typeof(Resources).Assembly.GetCustomAttributes<System.Reflection.AssemblyMetadataAttribute>().First(a => a.Key == "SourceRoot").Value;
+                foreach (var start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory, sourceRoot })
                     for (var dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
                         if (File.Exists(Path.Combine(dir.FullName, "Syvitix.csproj")))
                         {

@@ -1,7 +1,9 @@
 using Host;
 using Syvitix.Assets.Code.Component.MainScene;
+using Syvitix.Assets.Code.Component.MenuScene.Logo;
 using Syvitix.Assets.Code.Util.Scene;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 namespace Syvitix.Tests
@@ -13,12 +15,15 @@ namespace Syvitix.Tests
         public void BootShowsLoginAndLoggingInOpensTheMenu()
         {
             TestGame.Boot();
+            var logo = Object.FindObjectOfType<LogoComponent>().GetComponent<Animator>();
             Assert.Equal(new[] { "MainScene", "VkLoginScene" }, TestGame.Scenes());
+            Assert.False(logo.GetBool("IsShow"));
 
             Player.Step("VkLoginSceneComponent.OnLoginClick");
 
             Assert.Equal(new[] { "MainScene", "MenuScene" }, TestGame.Scenes());
             Assert.True(WallManagerComponent.Instance.ISOpen);
+            Assert.True(logo.GetBool("IsShow"));
             Assert.Equal(Scene.Menu, SceneLoader.GetActiveScene());
         }
 

@@ -93,7 +93,6 @@ namespace Syvitix.Assets.Code.Component.MainScene
             // walls open to reveal it.
             PanelContent.SetActive(false);
             LoadingFlyComponent.DestroyLoadingFly();
-            LogoComponent.Instance.Show();
             yield return StartCoroutine(MainScene.WallManagerComponent.Instance.Open());
         }
 

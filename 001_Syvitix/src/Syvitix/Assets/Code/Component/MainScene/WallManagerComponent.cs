@@ -83,10 +83,12 @@ namespace Syvitix.Assets.Code.Component.MainScene
 
         public void Run()
         {
+            Animator.SetBool(AnimatorIsRunKey, true);
         }
 
         public void StopRun()
         {
+            Animator.SetBool(AnimatorIsRunKey, false);
         }
 
         public void Freeze()

@@ -20,6 +20,7 @@ namespace Syvitix.Assets.Code.Component.MainScene.MainSceneEffectManager
             switch (effect)
             {
                 case MainSceneEffect.WallDust:
+                    WallDustParticleSystem.Play();
                     break;
 
                 default:
