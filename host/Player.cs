@@ -45,7 +45,7 @@ namespace Host
             switch (name)
             {
                 case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg)); break;
-                case "wait": Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture)); return;
+                case "wait": Wait(float.Parse(arg, CultureInfo.InvariantCulture)); return;
                 case "answer": MobileNativeDialog.NextAnswer = (MNDialogResult)Enum.Parse(typeof(MNDialogResult), arg); return;
                 case "input": foreach (var field in Object.FindObjectsOfType<InputField>()) field.text = arg; return;
                 case "focus": Focus(bool.Parse(arg)); break;
@@ -56,6 +56,20 @@ namespace Host
                 default: Call(name, arg); break;
             }
             Settle();
+        }
+
+        /// <summary>Lets the seconds pass on the game clock and on the device's clock alike: the game's own waits on DateTime.Now
+        /// run in real time, so frames are paced to real time here (and only here).</summary>
+        private static void Wait(float seconds)
+        {
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            var start = Time.unscaledTime;
+            while (Time.unscaledTime < start + seconds - 1e-4f)
+            {
+                Engine.Frame();
+                var ahead = Time.unscaledTime - start - clock.Elapsed.TotalSeconds;
+                if (ahead > 0) System.Threading.Thread.Sleep(TimeSpan.FromSeconds(ahead));
+            }
         }
 
         private static void Focus(bool focus)

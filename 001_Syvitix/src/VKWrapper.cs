@@ -131,7 +131,7 @@ public class VKWrapper : IVKWrapper
 
     public void post(string content, int groupID, int imageID, string url)
     {
-        to_log("Login");
+        to_log("post");
         try
         {
             using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))

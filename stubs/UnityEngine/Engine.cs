@@ -39,6 +39,7 @@ namespace UnityEngine
             foreach (var r in Roots.ToList()) DestroyNow(r);
             Roots.Clear(); Coroutines.Clear(); Invokes.Clear(); PendingDestroy.Clear(); Timers.Clear();
             Time.Reset();
+            Application.ResetQuit();
             SceneManagement.SceneManager.Reset();
         }
 

@@ -78,23 +78,19 @@ namespace Syvitix
                 // Reused for each type, so it only ever holds that type's times to prune.
                 _notifactionTimesToRemove.Clear();
                 
-                // If the first time is within the minimum delay (15 minutes) the whole series is
-                // skipped and deleted, not just the early entry.
-                if (notificationInfo.notificationDateTimes.Count == 0 || notificationInfo.notificationDateTimes[0] < (DateTime.Now + MinDelayBeforeNotification))
-                {
-                    foreach (var dateTime in notificationInfo.notificationDateTimes)
-                    {
-                        _notifactionTimesToRemove.Add(dateTime);
-                    }
-                    continue;
-                }
-
                 foreach (var datetime in notificationInfo.notificationDateTimes)
                 {
                     var curentDateTime = datetime;
 
-                    // No hour exceeds 23, so this condition never holds and no time is skipped.
-                    if (curentDateTime.Hour > 24 && curentDateTime.Hour < 8)
+                    // A time within the minimum delay (15 minutes) is skipped and deleted.
+                    if (curentDateTime < (DateTime.Now + MinDelayBeforeNotification))
+                    {
+                        _notifactionTimesToRemove.Add(curentDateTime);
+                        continue;
+                    }
+
+                    // Night times (before 8:00) are skipped.
+                    if (curentDateTime.Hour < 8)
                     {
                         continue;
                     }

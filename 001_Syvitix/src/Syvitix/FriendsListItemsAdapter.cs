@@ -34,7 +34,7 @@ namespace Syvitix
                 models[i] = model;
             }
 
-            _totalLoadItems += _socialUserInfoList.Items.Count;
+            _totalLoadItems = _socialUserInfoList.Items.Count;
             for (var i = 0; i < _socialUserInfoList.Items.Count; i++)
             {
                 var t = _socialUserInfoList.Items[i];
@@ -76,7 +76,7 @@ namespace Syvitix
             if (_isItemsLoading) return;
             // Loads the next page once an item within 25 of the loaded end is shown. The flag
             // makes this start only one load at a time.
-            if (index > _totalLoadItems - 25)
+            if (index > _totalLoadItems - 25 && _totalLoadItems < models.Length)
             {
                 StartCoroutine(LoadNewItems());
             }
@@ -90,9 +90,9 @@ namespace Syvitix
             // array.
             yield return SocialManager.Instance.GetFrinedsAsync(DefaultLoadCount,offset, result =>
             {
-                // On a null result the loading flag stays set, so no further page is requested.
                 if (result == null)
                 {
+                    _isItemsLoading = false;
                     return;
                 }
                 for (var i = 0; i < result.Items.Count; i++)
@@ -104,6 +104,7 @@ namespace Syvitix
                     models[id].userId = t.id;
                 }
                 _totalLoadItems += result.Items.Count;
+                OnReceivedNewModels(models);
                 _isItemsLoading = false;
             });
         }
@@ -128,7 +129,7 @@ namespace Syvitix
             // The model is updated too, not only the button, so recycled views keep the button
             // disabled.
             model.canInvite = false;
-            holder.button.interactable = false;
+            holder.button.interactable = models[holder.itemIndex].canInvite;
         }
     }
 }

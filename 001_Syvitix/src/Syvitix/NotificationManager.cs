@@ -54,11 +54,12 @@ namespace Syvitix {
         }
 
         /// <summary>
-        /// Past times and DateTime.MaxValue are dropped; MaxValue is the stored default meaning
-        /// nothing is pending.
+        /// Past times are dropped; DateTime.MaxValue, the stored default meaning nothing is pending,
+        /// removes the type's notifications.
         /// </summary>
         public void UpdateNotification(NotificationType notificationType, DateTime dateTime)
         {
+            if (dateTime == DateTime.MaxValue) RemoveNotification(notificationType);
             if (dateTime < DateTime.Now || dateTime == DateTime.MaxValue) return;
 
             foreach (var provider in _providers)

@@ -14,7 +14,7 @@ namespace Syvitix
         #region Fields
 
         /// <summary>
-        /// Series whose first time is closer than this are dropped when scheduling.
+        /// Times closer than this are dropped when scheduling.
         /// </summary>
         protected static TimeSpan MinDelayBeforeNotification = TimeSpan.FromMinutes(15);
 
@@ -103,7 +103,7 @@ namespace Syvitix
 
         private void Save()
         {
-            var json = JsonUtility.ToJson(_notifications);
+            var json = Newtonsoft.Json.JsonConvert.SerializeObject(_notifications);
             Preferences.NotificationsData = json;
         }
 
@@ -117,7 +117,7 @@ namespace Syvitix
                 return;
             }
 
-            _notifications = JsonUtility.FromJson<Dictionary<NotificationType, NotificationInfo>>(json);
+            _notifications = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<NotificationType, NotificationInfo>>(json);
         }
         
         #endregion

@@ -48,7 +48,7 @@ namespace Syvitix
 
         private IEnumerator LoadSocialInfoAsync()
         {
-            _avatarImage.sprite = Sprite.Create(_defaultAvatarTexture, new Rect(0, 0, _defaultAvatarTexture.width, _defaultAvatarTexture.height), _avatarImage.sprite.pivot);
+            _avatarImage.sprite = Sprite.Create(_defaultAvatarTexture, new Rect(0, 0, _defaultAvatarTexture.width, _defaultAvatarTexture.height), new Vector2(0.5f, 0.5f));
             ISocialUserInfo userInfo = null;
             yield return SocialManager.Instance.LoadUserInfo((result) =>
             {
@@ -77,7 +77,7 @@ namespace Syvitix
                     yield break;
                 }
 
-                _avatarImage.sprite = Sprite.Create(www.texture, new Rect(0, 0, 200, 200), _avatarImage.sprite.pivot);
+                _avatarImage.sprite = Sprite.Create(www.texture, new Rect(0, 0, 200, 200), new Vector2(0.5f, 0.5f));
             }
         }
 

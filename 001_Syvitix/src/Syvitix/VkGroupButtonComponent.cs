@@ -9,7 +9,7 @@ namespace Syvitix {
     [RequireComponent(typeof(Button))]
     public class VkGroupButtonComponent : MonoBehaviour {
         [SerializeField]
-        private String _groupId = null;
+        private String _groupId = "100000001";
         [SerializeField]
         private String _confirmTextKey = null;
         #region unity func
@@ -50,6 +50,7 @@ namespace Syvitix {
             }         
 
             string confirmText = Translations.GetTranslations(_confirmTextKey);
+            var isDoneShown = SharedUiManager.Instance.ButtonDoneComponent.Animator.GetBool("IsShow");
             SharedUiManager.Instance.HideDoneButton();
             // The current back handler is saved here so that both ways of closing the dialog can
             // restore it.
@@ -61,7 +62,7 @@ namespace Syvitix {
                 // This one close path restores the done button and the back handler, then hides
                 // the dialog, whatever the join result.
                 Action close = () => {
-                    SharedUiManager.Instance.ShowDoneButton();
+                    if (isDoneShown) SharedUiManager.Instance.ShowDoneButton();
                     SharedUiManager.Instance.OnHardWareBackClick = lastBackClick;
                     StartCoroutine(dialog.HideAsync());
                 };
@@ -82,7 +83,7 @@ namespace Syvitix {
             // While the dialog is open, the hardware back button closes it the same way as a "no"
             // answer, without joining.
             SharedUiManager.Instance.OnHardWareBackClick = () => {
-                SharedUiManager.Instance.ShowDoneButton();
+                if (isDoneShown) SharedUiManager.Instance.ShowDoneButton();
                 SharedUiManager.Instance.OnHardWareBackClick = lastBackClick;
                 StartCoroutine(dialog.HideAsync());
             };

@@ -60,7 +60,7 @@ namespace VkPlugin
             {
                 case "GET_USER": return new { id = "1", first_name = "Stand-in", last_name = "User", photo_200 = "" };
                 case "GET_GROUPS_BY_ID": return new { is_member = p.Select(int.Parse).All(Groups.Contains) };
-                case "JOIN_GROUP": Groups.Add(int.Parse(p[0])); return new { response = true };
+                case "JOIN_GROUP": Groups.Add(int.Parse(p[0])); Console.WriteLine("[VK] joined group " + p[0]); return new { response = true };
                 case "POST": Console.WriteLine("[VK] post on wall: " + p[0]); return new { };
                 case "GET_APP_FRIENDS": return Page(3, 1, p);
                 case "GET_APP_AVIALABLE_FRIENDS": return Page(AvailableFriendsCount, 1001, p);

@@ -18,5 +18,10 @@ namespace UnityEngine.UI
         {
             get { return _onClick; }
         }
+
+        private void Press()
+        {
+            if (isActiveAndEnabled && interactable) _onClick.Invoke();
+        }
     }
 }

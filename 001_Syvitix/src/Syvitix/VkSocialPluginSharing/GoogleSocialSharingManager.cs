@@ -139,6 +139,7 @@ namespace Syvitix.VkSocialPluginSharing
             // Stops here when Preferences.AddOpenedAchievment returns false, and nothing is
             // reported.
             if (Preferences.AddOpenedAchievment(achievement) == false) yield break;
+            Preferences.AddNotSendOpenedAchievment(achievement);
 
             Debug.Log($"Achievment -> post wait send other");
             // Waits for any in-flight report so that only one ReportProgress runs at a time.
@@ -206,7 +207,7 @@ namespace Syvitix.VkSocialPluginSharing
             }
             
             IsFirstLoad = false;
-            rootMonoBeh.StopCoroutine(nameof(LoadUserAllUserCoresProfilesWithoutCache));
+            if (_refreshRoutine != null) rootMonoBeh.StopCoroutine(_refreshRoutine);
 
             if (_sharingUserScoreProfilesCached.Any())
             {
@@ -217,7 +218,7 @@ namespace Syvitix.VkSocialPluginSharing
                 }
 
                 // The no-op callback keeps the refresh from calling the caller a second time.
-                rootMonoBeh.StartCoroutine(LoadUserAllUserCoresProfilesWithoutCache(resultList => { }));
+                _refreshRoutine = rootMonoBeh.StartCoroutine(LoadUserAllUserCoresProfilesWithoutCache(resultList => { }));
                 yield break;
             }
 
@@ -225,6 +226,7 @@ namespace Syvitix.VkSocialPluginSharing
         }
 
         private List<SocialSharingUserScoreProfile> _sharingUserScoreProfilesCached = new List<SocialSharingUserScoreProfile>();
+        private Coroutine _refreshRoutine;
         /// <summary>
         /// Static, so only the first load across all instances skips the wait.
         /// </summary>

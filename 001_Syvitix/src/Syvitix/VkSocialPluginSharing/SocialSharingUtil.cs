@@ -121,7 +121,7 @@ namespace Syvitix.VkSocialPluginSharing
             {
                 throw new AccessViolationException("SocialSharingUtil is not init");
             }
-            foreach (Achievment achievement in Preferences.NotSendOpenedAchievmentList)
+            foreach (Achievment achievement in Preferences.NotSendOpenedAchievmentList.ToArray())
             {
                 yield return PostNotSendAchievement(achievement);
             }

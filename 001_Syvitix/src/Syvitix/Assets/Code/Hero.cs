@@ -287,6 +287,8 @@ namespace Syvitix.Assets.Code
         /// </summary>
         private IEnumerator DieHeroAsync(Vector3 splashPosition)
         {
+            if (IsDies)
+                yield break;
             IsDies = true;
             Sound.PlaySound(SoundTheme.Death);
             EffectManager.Instance.AddToxicSpalshEffect(splashPosition);

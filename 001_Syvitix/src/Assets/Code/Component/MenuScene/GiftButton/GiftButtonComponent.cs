@@ -155,8 +155,7 @@ namespace Assets.Code.Component.MenuScene.GiftButton
         public void OnGiftButtonClick()
         {
             DialogBaseComponent dialogBaseComponent = null;
-            // Saved so the back button handler can be restored once the dialog closes by hardware
-            // back.
+            // Saved so the back button handler can be restored once the dialog closes.
             Action lastHardwareAction = SharedUiManager.Instance.OnHardWareBackClick;
             switch (_state)
             {
@@ -174,6 +173,7 @@ namespace Assets.Code.Component.MenuScene.GiftButton
                     {
                         StartCoroutine(component.HideAsync());
                         SharedUiManager.Instance.ShowSettingsButton();
+                        SharedUiManager.Instance.OnHardWareBackClick = lastHardwareAction;
                     });
                     break;
                 case GiftButtonState.WaitGift:
@@ -188,6 +188,7 @@ namespace Assets.Code.Component.MenuScene.GiftButton
                     {
                         StartCoroutine(component.HideAsync());
                         SharedUiManager.Instance.ShowSettingsButton();
+                        SharedUiManager.Instance.OnHardWareBackClick = lastHardwareAction;
                     });
                     break;
                 case GiftButtonState.ReadyToGrab:

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Linq;
 using Assets.Code.Util.Purchase;
+using Assets.Code.Util.Purchase.PurchaseHandler;
 using Soomla.Store;
 using Syvitix.Assets.Code.Component.Dialogs;
 using Syvitix.Assets.Code.Component.HeroChosenScene.HeroNamePanel;
@@ -29,7 +30,7 @@ namespace Syvitix.Assets.Code.Component.HeroChosenScene
     /// hero under the scroll, and it routes to the catching mini-game, the rest area or back to the
     /// main menu.
     /// </summary>
-    public class HeroChosenSceneComponent : MonoBehaviour, ISceneManager
+    public class HeroChosenSceneComponent : MonoBehaviour, ISceneManager, IMarketPurchaseHandler
     {
         public static HeroChosenSceneComponent Instance { get; private set; }
         public Canvas CanvasComponent;
@@ -153,6 +154,7 @@ namespace Syvitix.Assets.Code.Component.HeroChosenScene
             // Destroy runs only after the wall has reopened, so this component is still alive for
             // the rest of the coroutine.
             DestroyImmediate(gameObject);
+            SceneLoader.DestroyScene(Scene.HeroChosen);
         }
 
 

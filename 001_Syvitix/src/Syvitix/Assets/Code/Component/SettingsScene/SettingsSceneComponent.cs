@@ -352,6 +352,7 @@ namespace Syvitix.Assets.Code.Component.SettingsScene
 
         public void OnHide()
         {
+            SaveSettings();
             SocialManager.Instance.OnLoginStatusChanged -= UpdateSocialButtonsState;
         }
 
@@ -363,6 +364,7 @@ namespace Syvitix.Assets.Code.Component.SettingsScene
         {
             MusicVolumeSlider.value = PreferencesUtil.Preferences.MusicVolume * 100;
             EffectsColumeSlider.value = PreferencesUtil.Preferences.EffectsVolume * 100;
+            MusicSliderInited = EffectSliderInited = true;
             
             var component = ScrollToggle.GetComponent<ToogleSoundComponent>();
             if (component != null)

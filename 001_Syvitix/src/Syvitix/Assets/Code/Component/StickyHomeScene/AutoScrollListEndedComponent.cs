@@ -183,7 +183,7 @@ namespace Syvitix.Assets.Code.Component.StickyHomeScene
             var animation =
                 ScrollRect.content.GetChild(_selectedNumber - 1).GetComponent<Animation>();
             SetAnimationProgress(animation,
-                Mathf.Abs(progres / oneElementLength) + 0.5f);
+                progres + 0.5f);
 
 
             // Elements just inside the window, selected+1 and selected-5, are turned on, and those

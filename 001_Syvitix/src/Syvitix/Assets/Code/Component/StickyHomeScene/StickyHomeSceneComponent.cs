@@ -144,6 +144,7 @@ namespace Syvitix.Assets.Code.Component.StickyHomeScene
             eventSystem.enabled = true;
 
             DestroyImmediate(gameObject);
+            SceneLoader.DestroyScene(Scene.StickyHome);
         }
 
         public void OnHide()
@@ -288,6 +289,7 @@ namespace Syvitix.Assets.Code.Component.StickyHomeScene
                 UpdateForceButtonState();
                 UpdateStickyEggState();
                 UpdateTimeState();
+                UpdateUpedComponents();
 
             }
             else
@@ -507,6 +509,7 @@ namespace Syvitix.Assets.Code.Component.StickyHomeScene
             StickyHomeBacgroundSpawnAreaComponent.Init(PreferencesUtil.Preferences.RestoringHeroNameList);
 
             UpdateStickyEggState();
+            UpdateTimeState();
             yield return WallManagerComponent.Instance.Open();
             eventSystem.enabled = true;
             SharedUiManager.Instance.ShowDoneButton();

@@ -48,7 +48,7 @@ namespace Syvitix.Assets.Code.Component.SummaryScene
         private const string BestScoreTemplateKey = "SUMMARY_BEST_SCORE_TEMPLATE";
         private const string CurrentScoreTemplateKey = "SUMMARY_CURRENT_SCORE_TEMPLATE";
         private const string ProfitScoreTemplateKey = "SUMMARY_PROFIT_SCORE_TEMPLATE";
-        private string groupId = "YOUR_VK_GROUP_ID";
+        private string groupId = "100000001";
 
 
         private void Start()

@@ -59,8 +59,7 @@ namespace Syvitix.Assets.Code.Util.ADS
 
             for (int i = 0; i < _adsProviders.Length; i++) {
                 if (_adsProviders[i].IsReady()) {
-                    // Writes through the setter, which stores i - 2.
-                    NexdAdsProviderIndex = i - 1;
+                    NexdAdsProviderIndex = i;
                     return true;
                 }
             }
@@ -77,11 +76,11 @@ namespace Syvitix.Assets.Code.Util.ADS
                 return;
             }
 
-            // The index is advanced before showing, so the provider shown is the one after the
-            // stored index.
+            // The provider in turn (the one IsRewardADSReady found) is shown, then the index advances.
+            var index = NexdAdsProviderIndex;
             IncAdsProviderIndex();
 
-            _adsProviders[NexdAdsProviderIndex].ShowADS(result =>
+            _adsProviders[index].ShowADS(result =>
             {
                 onShown(result);
             });

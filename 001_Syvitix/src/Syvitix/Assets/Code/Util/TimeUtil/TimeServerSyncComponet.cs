@@ -61,7 +61,7 @@ namespace Syvitix.Assets.Code.Util.TimeUtil
             ServerSyncDateTime += TimeSpan.FromSeconds(Time.fixedDeltaTime);
         }
 
-        private void OnApplicationFocus(bool pauseStatus)
+        private void OnApplicationPause(bool pauseStatus)
         {
             if (pauseStatus)
             {

@@ -14,6 +14,7 @@ namespace Syvitix.Assets.Code.Util.TimeUtil
 
         private void Start()
         {
+            _lastUpdateDateTime = DateTime.Now;
         }
 
         private void Update()
@@ -22,8 +23,6 @@ namespace Syvitix.Assets.Code.Util.TimeUtil
 
             var delta = dateNow - _lastUpdateDateTime;
 
-            // The first frame measures from DateTime.MinValue, so the first tick carries a very
-            // large span.
             if (delta > TimeSpan.FromSeconds(1))
             {
                 OnSecondsTick.Invoke(delta);

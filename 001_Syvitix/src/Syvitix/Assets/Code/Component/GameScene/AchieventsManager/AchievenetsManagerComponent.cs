@@ -33,7 +33,7 @@ namespace Syvitix.Assets.Code.Component.GameScene.AchieventsManager
 
         private int _heartRecoveredCount = 0;
 
-        private int _iceBallSmashCount = 50;
+        private int _iceBallSmashCount = 0;
 
         private void Start()
         {
@@ -124,7 +124,7 @@ namespace Syvitix.Assets.Code.Component.GameScene.AchieventsManager
                 {
                     if (Instance.FlyEatWithoutOtherThouch <= 50)
                     {
-                        if (Instance.FlyEatWithoutOtherThouch == 49)
+                        if (Instance.FlyEatWithoutOtherThouch++ == 49)
                         {
                             Camera.main.GetComponent<MonoBehaviour>().StartCoroutine(SocialSharingUtil.PostAchievement(Achievment.Untouchable));
                             Camera.main.GetComponent<MonoBehaviour>().StartCoroutine(SocialSharingUtil.PostAllNotSendAchievents());

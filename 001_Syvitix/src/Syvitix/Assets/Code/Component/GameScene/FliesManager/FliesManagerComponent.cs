@@ -141,7 +141,7 @@ namespace Syvitix.Assets.Code.Component.GameScene.FliesManager
                 // destroyed fly.
                 var fly = _flies.First(s => s.FlyName == FlyName.Greedy);
                 _flies.Remove(fly);
-                if (fly.gameObject == null)
+                if (fly == null)
                 {
                     continue;
                 }
@@ -201,9 +201,9 @@ namespace Syvitix.Assets.Code.Component.GameScene.FliesManager
 
         public void DestroyFly(FlyAbstract flyAbstract)
         {
-            // Looks up by name in FlyInGameList only, and throws for a name that is not listed
-            // there.
-            var flyInGame = FlyInGameList.FirstOrDefault(s => s.FlyName == flyAbstract.FlyName);
+            // Looks up by name in FlyInGameList and the greedy entry; throws for a name listed in
+            // neither.
+            var flyInGame = FlyInGameList.Concat(new[] { BonusGreedFlyInGame }).FirstOrDefault(s => s.FlyName == flyAbstract.FlyName);
             if (flyInGame == null)
             {
                 throw new Exception("Try destroy not implementation fly");
@@ -273,7 +273,7 @@ namespace Syvitix.Assets.Code.Component.GameScene.FliesManager
                 _usedSpawnRect.Clear();
             }
             var freeContainers = GreedyFlySpawnPositionRectContainer.SpawnRectTransformList.Except(_usedSpawnRect);
-            var rect = freeContainers.ElementAt(UnityEngine.Random.Range(0, freeContainers.Count() - 1));
+            var rect = freeContainers.ElementAt(UnityEngine.Random.Range(0, freeContainers.Count()));
             _usedSpawnRect.Add(rect);
             return rect;
         }

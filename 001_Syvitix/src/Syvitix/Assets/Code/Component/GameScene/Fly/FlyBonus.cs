@@ -8,15 +8,13 @@ namespace Syvitix.Assets.Code.Component.GameScene.Fly
     {
         public override void OnCollisionEnter2D(Collision2D coll)
         {
-            // Enum.Parse throws ArgumentException when the other object's tag has no matching Tag
-            // member.
-            var tag = (Tag)Enum.Parse(typeof(Tag), coll.gameObject.tag);
+            if (!Enum.TryParse(coll.gameObject.tag, out Tag tag)) return;
             switch (tag)
             {
                 case Tag.Wall:
                 case Tag.TopWall:
                 case Tag.Toxic:
-                    Sound.PlaySound(SoundTheme.EatGoldenFly);
+                    Sound.PlaySound(SoundTheme.EatGreedyFly);
                     Destroy(gameObject);
                     // Walls and toxic still award the cost here, but show no flying number.
                     FliesManager.FliesManagerComponent.Instance.DestroyFly(this);
@@ -26,7 +24,7 @@ namespace Syvitix.Assets.Code.Component.GameScene.Fly
 
                     break;
                 case Tag.Player:
-                    Sound.PlaySound(SoundTheme.EatGoldenFly);
+                    Sound.PlaySound(SoundTheme.EatGreedyFly);
                     Destroy(gameObject);
 
                     // The listener removes the fly from the manager and spawns particles before

@@ -8,9 +8,7 @@ namespace Syvitix.Assets.Code.Component.GameScene.Fly
     {
         public override void OnCollisionEnter2D(Collision2D coll)
         {
-            // Enum.Parse throws ArgumentException when the other object's tag has no matching Tag
-            // member.
-            var tag = (Tag)Enum.Parse(typeof(Tag), coll.gameObject.tag);
+            if (!Enum.TryParse(coll.gameObject.tag, out Tag tag)) return;
             switch (tag)
             {
                 case Tag.Wall:

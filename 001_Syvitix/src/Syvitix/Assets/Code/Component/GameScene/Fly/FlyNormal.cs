@@ -8,15 +8,13 @@ namespace Syvitix.Assets.Code.Component.GameScene.Fly
     {
         public override void OnCollisionEnter2D(Collision2D coll)
         {
-            // Enum.Parse throws ArgumentException when the other object's tag has no matching Tag
-            // member.
-            var tag = (Tag) Enum.Parse(typeof(Tag), coll.gameObject.tag);
+            if (!Enum.TryParse(coll.gameObject.tag, out Tag tag)) return;
             switch (tag)
             {
                 case Tag.Wall:
                 case Tag.TopWall:
                 case Tag.Toxic:
-                    Sound.PlaySound(SoundTheme.EatGoldenFly);
+                    Sound.PlaySound(SoundTheme.EatNormalFly);
                     Destroy(gameObject);
                     // Removes the fly from the manager's list. The wall and toxic branch still
                     // scores and records the fly, but shows no number.
@@ -27,7 +25,7 @@ namespace Syvitix.Assets.Code.Component.GameScene.Fly
                     AchieventsManager.AchievenetsManagerComponent.EatFly(FlyName);
                     break;
                 case Tag.Player:
-                    Sound.PlaySound(SoundTheme.EatGoldenFly);
+                    Sound.PlaySound(SoundTheme.EatNormalFly);
                     Destroy(gameObject);
                     // The listener removes the fly from the manager and spawns particles before
                     // the score is added.

@@ -17,8 +17,7 @@ namespace Syvitix.Assets.Code.Component.GameScene.Fly
 
         private void Start()
         {
-            // GetComponentsInChildren includes this object's own RectTransform in the list.
-            SpawnRectTransformList = GetComponentsInChildren<RectTransform>().ToList();
+            SpawnRectTransformList = GetComponentsInChildren<RectTransform>().Where(r => r != transform).ToList();
         }
 
         private void OnDestroy()

@@ -223,7 +223,7 @@ namespace Syvitix.Assets.Code.Component.GameScene.TutorialManager
                     var toxicComponentAbstract = ToxicBubbleContainer.GetComponentInChildren<BubbleComponentAbstract>();
                     return toxicComponentAbstract!=null;
                 case TutorialInGame.BonusBubbleFreeze:
-                    var bonusBubbleBase = BonusContainer.GetComponentInChildren<BonusBubbleBase>();
+                    var bonusBubbleBase = BonusContainer.GetComponentInChildren<BonusFreezeBubble>();
                     return bonusBubbleBase != null;
                 case TutorialInGame.BonusBubbleGreedy:
                     var bonusGreedyBubble = BonusContainer.GetComponentInChildren<BonusGreedyBubble>();

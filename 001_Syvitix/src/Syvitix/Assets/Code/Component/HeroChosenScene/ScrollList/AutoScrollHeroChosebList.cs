@@ -147,6 +147,8 @@ namespace Syvitix.Assets.Code.Component.HeroChosenScene.ScrollList
             // stay in whatever state they were left.
             DisableChildIfItNeed(_elements, _selectedNumber - 3);
             DisableChildIfItNeed(_elements, _selectedNumber + 3);
+            DisableChildIfItNeed(_elementsCamered, _selectedNumber - 3);
+            DisableChildIfItNeed(_elementsCamered, _selectedNumber + 3);
         }
 
         private void DisableChildIfItNeed(List<GameObject> containers, int number)
@@ -271,7 +273,7 @@ namespace Syvitix.Assets.Code.Component.HeroChosenScene.ScrollList
                 if (OnStopScroll != null)
                     OnStopScroll.Invoke();
             }
-            else
+            else if (ScrollRect.velocity != Vector2.zero)
             {
                 _stopEventInvoked = false;
             }

@@ -103,6 +103,9 @@ namespace Syvitix.Assets.Code.Component.StickyMatScene.Cran {
         }
 
         public void StartMoveLeft() {
+            if (CranState == CranState.WaitPlay) {
+                return;
+            }
             StartMove(Position.Left);
         }
 
