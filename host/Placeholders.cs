@@ -1,6 +1,7 @@
 // The host's stand-in for a scene file's serialized references: every still-null public or [SerializeField] field of a
-// UnityEngine.Object type gets a blank placeholder: a GameObject, an engine component (Text, Image, Animator...) on an object
-// of its own, or one object per game component type within a scene (a live one where the scene or another one holds it).
+// UnityEngine.Object type gets a blank placeholder: a GameObject, an engine component (Text, Image...) on an object of its own
+// (an Animator on the component's own object, where its clips' events land), or one object per game component type within a
+// scene (a live one where the scene or another one holds it); an empty sprite list (animation frames) gets one blank sprite.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,6 +23,12 @@ namespace Host
                 var component = queue.Dequeue();
                 foreach (var field in Fields(component.GetType()))
                 {
+                    if (field.FieldType == typeof(Sprite[]))
+                    {
+                        var frames = (Sprite[])field.GetValue(component);
+                        if (frames == null || frames.Length == 0) field.SetValue(component, new[] { Resources.Load<Sprite>(field.Name) });
+                        continue;
+                    }
                     var value = field.GetValue(component) as Object;
                     if (!ReferenceEquals(value, null)) continue;
                     if (field.FieldType == typeof(GameObject))
@@ -33,6 +40,7 @@ namespace Host
                     else if (typeof(Component).IsAssignableFrom(field.FieldType) && !field.FieldType.IsAbstract)
                     {
                         var existing = component.GetComponent(field.FieldType);
+                        if (existing == null && field.FieldType == typeof(Animator)) existing = component.gameObject.AddComponent<Animator>();
                         if (existing == null && field.FieldType.Assembly == typeof(Object).Assembly)
                         {
                             var go = new GameObject(field.Name);
@@ -67,7 +75,7 @@ namespace Host
         {
             for (var t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsInitOnly && typeof(Object).IsAssignableFrom(f.FieldType) && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)))
+                    if (!f.IsInitOnly && (typeof(Object).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(Sprite[])) && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)))
                         yield return f;
         }
     }

@@ -3,6 +3,7 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using Syvitix.Assets.Code.Component.MainScene;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -25,6 +26,8 @@ namespace Host
             Engine.OnFrame = MobileNativeDialog.AnswerPending;
             SceneManager.OnLoadPrinted = Console.WriteLine;
             SceneManager.LoadScene(Scenes.MainScene);
+            // The boot ends when the walls open on the first scene.
+            Engine.RunUntil(() => WallManagerComponent.Instance != null && WallManagerComponent.Instance.ISOpen, MaxSettleSeconds);
             Settle();
         }
 
@@ -88,23 +91,36 @@ namespace Host
             return found;
         }
 
-        /// <summary>Calls a handler on the live component, as a tap on the button wired to it.</summary>
+        /// <summary>Calls a handler on the live component (a tap on the button wired to it), or a static one on its type.</summary>
         private static void Call(string typeAndMethod, string arg)
         {
             var dot = typeAndMethod.LastIndexOf('.');
-            var target = Find(typeAndMethod.Substring(0, dot));
+            var typeName = typeAndMethod.Substring(0, dot);
             var methodName = typeAndMethod.Substring(dot + 1);
-            var method = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                .First(m => m.Name == methodName && m.GetParameters().Length == (arg == null ? 0 : 1));
+            var target = Object.FindObjectsOfType<Component>().FirstOrDefault(c => c.GetType().Name == typeName);
+            var type = target != null ? target.GetType() : typeof(MonoBehaviour).Assembly.GetTypes().Concat(typeof(Syvitix.SocialManager).Assembly.GetTypes())
+                .FirstOrDefault(t => t.Name == typeName && t.GetMethod(methodName, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic) != null);
+            if (type == null) throw new InvalidOperationException("No live " + typeName);
+            var method = type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+                .First(m => m.Name == methodName && m.GetParameters().Length == (arg == null ? 0 : 1) && (target != null || m.IsStatic));
             object[] args = null;
             if (arg != null)
             {
-                var type = method.GetParameters()[0].ParameterType;
-                args = new[] { type.IsEnum ? Enum.Parse(type, arg) : Convert.ChangeType(arg, type, CultureInfo.InvariantCulture) };
+                var parameterType = method.GetParameters()[0].ParameterType;
+                args = new[] { parameterType.IsEnum ? Enum.Parse(parameterType, arg) : Convert.ChangeType(arg, parameterType, CultureInfo.InvariantCulture) };
             }
-            var result = method.Invoke(target, args);
+            object result;
+            try
+            {
+                result = method.Invoke(method.IsStatic ? null : target, args);
+            }
+            catch (TargetInvocationException e)
+            {
+                Debug.LogException(e.InnerException);
+                return;
+            }
             var routine = result as System.Collections.IEnumerator;
-            if (routine != null) ((MonoBehaviour)target).StartCoroutine(routine);
+            if (routine != null) (target as MonoBehaviour ?? Object.FindObjectOfType<MonoBehaviour>()).StartCoroutine(routine);
         }
 
         /// <summary>The screen: the loaded scenes, what the animators show (IsShow) or open (IsOpened), and the active texts.</summary>

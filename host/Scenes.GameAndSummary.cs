@@ -52,7 +52,6 @@ namespace Host
                 summary.BestScoreText = Add(summary.SceneContent, "SummaryBest", typeof(Text)).GetComponent<Text>();
                 summary.Profit = Add(summary.SceneContent, "SummaryProfit", typeof(Text)).GetComponent<Text>();
                 summary.ButtonX2Container = Add(summary.SceneContent, "ButtonX2");
-                if (Object.FindObjectOfType<TimeTicker>() == null) Add(root, "TimeTicker", typeof(TimeTicker));
             };
         }
 
@@ -141,7 +140,6 @@ namespace Host
             tutorial.FlyContainer = flies.gameObject;
             tutorial.ToxicBubbleContainer = bubbles.gameObject;
             tutorial.BonusContainer = bonuses.BonusContainer;
-            AddRoundUiToMainScene();
 
             // The height ladder: rungs from the bottom (child 0) to the top.
             var ladder = Add(content, "LeaderBoard", typeof(Animator), typeof(LeaderBoardManagerComponent)).GetComponent<LeaderBoardManagerComponent>();
@@ -159,11 +157,11 @@ namespace Host
             flyingText.FlyingTextContainer = Add(content, "FlyingTexts");
         }
 
-        /// <summary>What the round needs of MainScene when its scene file lacks it: the heart prefab of the hearts row, the
-        /// camera's tutorial panels for the in-game steps (one per step) and a frame for its tap help.</summary>
-        private static void AddRoundUiToMainScene()
+        /// <summary>What the round needs of MainScene: the heart prefab of the hearts row and the camera's tutorial panels for the
+        /// in-game steps (one per step).</summary>
+        private static void AddRoundUiToMainScene(GameObject mainScene)
         {
-            var hearts = Object.FindObjectOfType<HeartsContainerComponent>();
+            var hearts = mainScene.GetComponentInChildren<HeartsContainerComponent>(true);
             if (hearts != null && (hearts.HeartPrefab == null || hearts.HeartPrefab.GetComponent<HeartComponent>() == null))
             {
                 var holder = Add(hearts.gameObject, "HeartPrefabs");
@@ -175,10 +173,8 @@ namespace Host
                 heart.Blood = Add(heart.gameObject, "Blood", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
                 hearts.HeartPrefab = heart.gameObject;
             }
-            var camera = Object.FindObjectOfType<CameraTutorialComponent>();
+            var camera = mainScene.GetComponentInChildren<CameraTutorialComponent>(true);
             if (camera == null || camera.CameraTutorialPanelInformationList.Any()) return;
-            if (camera.CameraTutorialTapHelpComponent != null && camera.CameraTutorialTapHelpComponent.AnimationFrames.Length == 0)
-                camera.CameraTutorialTapHelpComponent.AnimationFrames = new[] { Resources.Load<Sprite>("TapHelp") };
             foreach (TutorialInGame step in Enum.GetValues(typeof(TutorialInGame)))
             {
                 var panel = Add(camera.gameObject, "TutorialPanel" + step, typeof(CameraTutrialPanelComponent)).GetComponent<CameraTutrialPanelComponent>();

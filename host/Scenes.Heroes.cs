@@ -107,7 +107,6 @@ namespace Host
             {
                 var home = root.GetComponentInChildren<StickyHomeSceneComponent>(true);
                 var prefabs = Templates(root);
-                Add(root, "TimeTicker", typeof(TimeTicker));
                 var gallery = Add(root, "Gallery", typeof(StickiPreviewGallery)).GetComponent<StickiPreviewGallery>();
                 var area = Add(root, "Background", typeof(StickyHomeBacgroundSpawnAreaComponent)).GetComponent<StickyHomeBacgroundSpawnAreaComponent>();
                 area.SpawnAreas.Add(Add(area.gameObject, "LeftArea"));

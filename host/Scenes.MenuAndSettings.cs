@@ -1,14 +1,10 @@
-// The Menu and Settings scenes' content: the gift button and the seconds ticker under the menu panel; the settings'
-// volume sliders (0..100, as set in the scene file), the wall-scroll toggle, the promo-code field and the player's hand
-// on the sliders and the toggle. MainScene's shared dialogs get their Animator on their own object, where the clips' events land.
-using System.Linq;
+// The Menu and Settings scenes' content: the gift button under the menu panel; the settings' volume sliders (0..100, as set
+// in the scene file), the wall-scroll toggle, the promo-code field and the player's hand on the sliders and the toggle.
 using Assets.Code.Component.MenuScene.GiftButton;
 using Syvitix;
-using Syvitix.Assets.Code.Component.Dialogs;
 using Syvitix.Assets.Code.Component.MenuScene;
 using Syvitix.Assets.Code.Component.SettingsScene;
 using Syvitix.Assets.Code.Component.SharedUi.UiSoundEffects;
-using Syvitix.Assets.Code.Util.TimeUtil;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -25,8 +21,6 @@ namespace Host
                 var menu = root.GetComponentInChildren<MenuSceneComponent>(true);
                 menu.PanelMenu = Add(root, "PanelMenu");
                 Add(menu.PanelMenu, "GiftButton", typeof(GiftButtonComponent));
-                Add(root, "TimeTicker", typeof(TimeTicker));
-                AnimateSharedDialogs();
             };
             Content[Scene.Settings] = root =>
             {
@@ -37,7 +31,6 @@ namespace Host
                 settings.InputPromoCodeText = Add(root, "InputPromoCodeText", typeof(Text)).GetComponent<Text>();
                 Add(root, "PromoCodeInput", typeof(InputField)).GetComponent<InputField>().textComponent = settings.InputPromoCodeText;
                 Add(root, "SettingsControls", typeof(SettingsControls)).GetComponent<SettingsControls>().Settings = settings;
-                AnimateSharedDialogs();
             };
         }
 
@@ -47,15 +40,6 @@ namespace Host
             slider.maxValue = 100;
             slider.onValueChanged.AddListener(v => onChange());
             return slider;
-        }
-
-        /// <summary>MainScene's shared dialogs play their show/hide clips (and so their events) on their own objects.</summary>
-        private static void AnimateSharedDialogs()
-        {
-            foreach (var d in Resources.FindObjectsOfTypeAll<DialogBaseComponent>().Where(d => d.transform.root.name == MainScene && !d.GetComponent<Animator>()))
-                d.Animator = d.gameObject.AddComponent<Animator>();
-            foreach (var d in Resources.FindObjectsOfTypeAll<DialogConfirmComponent>().Where(d => d.transform.root.name == MainScene && !d.GetComponent<Animator>()))
-                d.Animator = d.gameObject.AddComponent<Animator>();
         }
     }
 }

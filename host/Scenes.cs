@@ -98,6 +98,9 @@ namespace Host
                 Add(root2, "Promo", typeof(PromoComponent));
                 Add(root2, "Purchase", typeof(PurchaseUtil));
                 Add(root2, "CoroutineStarter", typeof(CoroutineStarter));
+                Add(root2, "TimeTicker", typeof(TimeTicker));
+                Placeholders.Fill(root2);
+                AddRoundUiToMainScene(root2);
             });
         }
 
