@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using Assets.Code.Util.ADS;
 using GooglePlayGames;
@@ -40,18 +38,7 @@ namespace Syvitix.Tests
     [Collection("Engine")]
     public class GameRoundTests : IDisposable
     {
-        private readonly TimeServer _timeServer = new TimeServer();
-
-        public GameRoundTests()
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            _timeServer.Start(port);
-            HostMap.Set("time.example", port);
-            typeof(TimeServerSyncComponet).GetProperty("IsSync").SetValue(null, false);
-        }
+        private readonly TimeServer _timeServer = TestGame.Serve(new TimeServer(), "time.example");
 
         public void Dispose()
         {

@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using Assets.Code.Util.Purchase;
 using Host;
@@ -34,17 +32,7 @@ namespace Syvitix.Tests
     [Collection("Engine")]
     public class HeroesTests : IDisposable
     {
-        private readonly TimeServer _time = new TimeServer();
-
-        public HeroesTests()
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            _time.Start(port);
-            HostMap.Set("time.example", port);
-        }
+        private readonly TimeServer _time = TestGame.Serve(new TimeServer(), "time.example");
 
         public void Dispose()
         {

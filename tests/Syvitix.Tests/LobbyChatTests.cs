@@ -1,6 +1,4 @@
 using System;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using Servers;
 using thrift;
@@ -19,15 +17,6 @@ namespace Syvitix.Tests
             _server.Stop();
         }
 
-        private static int FreePort()
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            return port;
-        }
-
         private static bool FramesUntil(Func<bool> condition)
         {
             var end = DateTime.UtcNow.AddSeconds(10);
@@ -42,7 +31,7 @@ namespace Syvitix.Tests
         [Fact]
         public void SentMessageComesBackThroughTheServer()
         {
-            int port = FreePort();
+            int port = TestGame.FreePort();
             _server.Start(port);
             HostMap.Set("chat.example", port);
             ChatMessage received = null;
@@ -65,7 +54,7 @@ namespace Syvitix.Tests
         [Fact]
         public void ConnectWithServerDownReturnsError()
         {
-            HostMap.Set("chat.example", FreePort());
+            HostMap.Set("chat.example", TestGame.FreePort());
             Assert.False(string.IsNullOrEmpty(ServerConnection.Instance.Connect().error));
         }
     }

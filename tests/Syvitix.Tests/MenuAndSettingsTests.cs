@@ -1,8 +1,6 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using Assets.Code.Component.MenuScene.GiftButton;
 using Host;
@@ -48,38 +46,13 @@ namespace Syvitix.Tests
             }
         }
 
-        private readonly ShiftedTimeServer _timeServer = new ShiftedTimeServer();
-        private readonly PromocodeServer _promoServer = new PromocodeServer();
+        private readonly ShiftedTimeServer _timeServer = TestGame.Serve(new ShiftedTimeServer(), "time.example");
+        private readonly PromocodeServer _promoServer = TestGame.Serve(new PromocodeServer(), "promocode.example");
 
-        private readonly int _timePort = HostMap.Port("time.example");
-        private readonly int _promoPort = HostMap.Port("promocode.example");
-
-        public MenuAndSettingsTests()
-        {
-            _timeServer.Start(FreePort());
-            HostMap.Set("time.example", _timeServer.Port);
-            _promoServer.Start(FreePort());
-            HostMap.Set("promocode.example", _promoServer.Port);
-        }
-
-        /// <summary>Leaves no shifted clock, read-only preferences or mapped ports behind for other tests.</summary>
         public void Dispose()
         {
             _timeServer.Stop();
             _promoServer.Stop();
-            HostMap.Set("time.example", _timePort);
-            HostMap.Set("promocode.example", _promoPort);
-            typeof(TimeServerSyncComponet).GetProperty("IsSync").SetValue(null, false);
-            typeof(Preferences).GetProperty("IsReadOnly").SetValue(null, false);
-        }
-
-        private static int FreePort()
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            return port;
         }
 
         /// <summary>Starts logged in on fresh data seeded as a player who has seen the menu now (server time); returns that time.</summary>
@@ -298,7 +271,7 @@ namespace Syvitix.Tests
         public void PostResultPostsTheScoreToTheEcho()
         {
             var echo = new RecordingScoreEcho();
-            echo.Start(FreePort());
+            echo.Start(TestGame.FreePort());
             HostMap.Set("localhost", echo.Port);
             try
             {

@@ -1,6 +1,4 @@
 using System;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using Servers;
 using UnityEngine;
@@ -14,12 +12,7 @@ namespace Syvitix.Tests
 
         public PurchaseValidationTests()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            _server.Start(port);
-            HostMap.Set("purchasevalidation.example", port);
+            TestGame.Serve(_server, "purchasevalidation.example");
             JcPurchaseValidationSettings.Init();
             JcPurchaseValidationProtection.Init(CalreBex.SystemInfo.DeviceId);
         }

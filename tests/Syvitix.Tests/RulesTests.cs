@@ -23,6 +23,7 @@ namespace Syvitix.Tests
 
         public RulesTests()
         {
+            TestGame.UseFreshData();
             // The egg and rest setters report to the notification manager, as in the game.
             if (NotificationManager.Instance == null)
             {

@@ -1,7 +1,11 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using Host;
+using Syvitix.Assets.Code.Util.PreferencesUtil;
+using Syvitix.Assets.Code.Util.TimeUtil;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -15,6 +19,9 @@ namespace Syvitix.Tests
         public static void UseFreshData()
         {
             Engine.Reset();
+            // A new device: the server clock not synced yet, saved data writable.
+            typeof(TimeServerSyncComponet).GetProperty("IsSync").SetValue(null, false);
+            typeof(Preferences).GetProperty("IsReadOnly").SetValue(null, false);
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "syvitix-tests", Guid.NewGuid().ToString("N"));
         }
 
@@ -23,6 +30,24 @@ namespace Syvitix.Tests
             UseFreshData();
             VkPlugin.VkSender.LoggedIn = loggedIn;
             Player.Start();
+        }
+
+        /// <summary>A free port on this machine for a stand-in server.</summary>
+        public static int FreePort()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
+        /// <summary>Starts a stand-in server on a free port and points its host name there.</summary>
+        public static T Serve<T>(T server, string host) where T : Servers.HttpServer
+        {
+            server.Start(FreePort());
+            HostMap.Set(host, server.Port);
+            return server;
         }
 
         public static string[] Scenes()
