@@ -392,7 +392,7 @@ namespace Syvitix.Tests
         }
 
         [Fact]
-        public void ServerClockRunsAgainAfterFocusComesBack()
+        public void ServerClockRunsAfterFocusComesBackAndWhilePaused()
         {
             Boot();
             Player.Step("focus=false");
@@ -400,7 +400,9 @@ namespace Syvitix.Tests
             Assert.True(TimeServerSyncComponet.IsSync);
             var before = TimeServerSyncComponet.ServerSyncDateTime;
 
-            Player.Step("wait=10");
+            Time.timeScale = 0;
+            Engine.Run(10);
+            Time.timeScale = 1;
 
             Assert.InRange(TimeServerSyncComponet.ServerSyncDateTime - before, TimeSpan.FromSeconds(9), TimeSpan.FromSeconds(12));
         }

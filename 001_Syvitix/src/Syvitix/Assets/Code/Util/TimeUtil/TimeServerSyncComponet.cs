@@ -52,20 +52,20 @@ namespace Syvitix.Assets.Code.Util.TimeUtil
             return Instance._sync();
         }
 
-        private void FixedUpdate()
+        private void Update()
         {
             if (IsSync == false)
                 return;
 
-            // Advances by the fixed step, e.g. 50 steps of 0.02 s add one second.
-            ServerSyncDateTime += TimeSpan.FromSeconds(Time.fixedDeltaTime);
+            // Advances by each frame's unscaled time, so the clock also runs while the game is paused.
+            ServerSyncDateTime += TimeSpan.FromSeconds(Time.unscaledDeltaTime);
         }
 
         private void OnApplicationPause(bool pauseStatus)
         {
             if (pauseStatus)
             {
-                // With IsSync false, FixedUpdate stops advancing the clock until a later sync
+                // With IsSync false, Update stops advancing the clock until a later sync
                 // succeeds.
                 IsSync = false;
             }
