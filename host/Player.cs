@@ -75,6 +75,13 @@ namespace Host
             }
         }
 
+        /// <summary>The app closes: every live behaviour gets OnApplicationQuit, then PlayerPrefs are saved.</summary>
+        public static void Quit()
+        {
+            foreach (var b in Object.FindObjectsOfType<MonoBehaviour>()) Engine.Call(b, "OnApplicationQuit");
+            PlayerPrefs.Save();
+        }
+
         private static void Focus(bool focus)
         {
             foreach (var b in Object.FindObjectsOfType<MonoBehaviour>())

@@ -1,5 +1,5 @@
 // The start: dotnet run --project host -- [STEP ...]. Plays MainScene, carries out each step after the previous one has settled,
-// prints the screen after each, and saves PlayerPrefs at the end.
+// prints the screen after each, and quits at the end (OnApplicationQuit, PlayerPrefs saved).
 using System;
 using UnityEngine;
 
@@ -18,7 +18,7 @@ namespace Host
                 Player.Step(step);
                 Console.WriteLine(Player.Screen());
             }
-            PlayerPrefs.Save();
+            Player.Quit();
             Console.WriteLine("PlayerPrefs saved to " + PlayerPrefs.FilePath);
             return 0;
         }

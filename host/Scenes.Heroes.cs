@@ -10,6 +10,7 @@ using Syvitix.Assets.Code.Component.HeroChosenScene.HeroNamePanel;
 using Syvitix.Assets.Code.Component.HeroChosenScene.HeroStickyHomeRest;
 using Syvitix.Assets.Code.Component.HeroChosenScene.ScrollList;
 using Syvitix.Assets.Code.Component.HeroChosenScene.StickyMatMini;
+using Syvitix.Assets.Code.Component.HeroChosenScene.TutorialManagerHeroChosen;
 using Syvitix.Assets.Code.Component.StickyHomeScene;
 using Syvitix.Assets.Code.Component.StickyHomeScene.ClockFlyingDigit;
 using Syvitix.Assets.Code.Component.StickyHomeScene.StickyEgg;
@@ -24,6 +25,7 @@ using Syvitix.Assets.Code.Component.StickyMatScene.Cran;
 using Syvitix.Assets.Code.Component.StickyMatScene.PrizeBoard;
 using Syvitix.Assets.Code.Component.StickyMatScene.StcikyBallContainer;
 using Syvitix.Assets.Code.Component.StickyMatScene.StickyGrabPointer;
+using Syvitix.Assets.Code.Component.StickyMatScene.TutorilaStickymatManager;
 using Syvitix.Assets.Code.Extensions;
 using Syvitix.Assets.Code.Util.TimeUtil;
 using UnityEngine;
@@ -68,6 +70,7 @@ namespace Host
                 Add(root, "HeroNamePanel", typeof(Animator), typeof(HeroNamePanelComponent));
                 Add(root, "StickyMatMini", typeof(Animator), typeof(StickyMatMiniComponent));
                 Add(root, "RestPrice", typeof(Text), typeof(HeroStickyHomeRestPriceTextComponent));
+                SharedTutorial<TutorialmanagerHeroChosenComponent>(root, Scene.HeroChosen);
                 WireOwn(root);
             };
 
@@ -100,6 +103,7 @@ namespace Host
                 var pointer = Add(root, "Pointer", typeof(BoxCollider2D), typeof(StickyGrabPointerComponent)).GetComponent<StickyGrabPointerComponent>();
                 pointer.OnCollisionEnter.AddListener(cran.OnStickyBallGrabed);
                 pointer.OnCollisionEnter.AddListener(mat.OnStikyBallGrabed);
+                SharedTutorial<TutorialStickyMatManagerComponent>(root, Scene.StickyMat);
                 WireOwn(root);
             };
 

@@ -2,7 +2,9 @@
 // in the scene file), the wall-scroll toggle, the promo-code field and the player's hand on the sliders and the toggle.
 using Assets.Code.Component.MenuScene.GiftButton;
 using Syvitix;
+using Syvitix.Assets.Code.Component.MainScene.HeroAvailebleNewLabel;
 using Syvitix.Assets.Code.Component.MenuScene;
+using Syvitix.Assets.Code.Component.MenuScene.TutorialManagerMenu;
 using Syvitix.Assets.Code.Component.SettingsScene;
 using Syvitix.Assets.Code.Component.SharedUi.UiSoundEffects;
 using UnityEngine;
@@ -21,6 +23,7 @@ namespace Host
                 var menu = root.GetComponentInChildren<MenuSceneComponent>(true);
                 menu.PanelMenu = Add(root, "PanelMenu");
                 Add(menu.PanelMenu, "GiftButton", typeof(GiftButtonComponent));
+                SharedTutorial<TutorialManagerMenuComponent>(root, Scene.Menu).NewHeroInShopLabel = Add(menu.PanelMenu, "NewHeroLabel", typeof(HeroAvailebleNewLabelComponent));
             };
             Content[Scene.Settings] = root =>
             {

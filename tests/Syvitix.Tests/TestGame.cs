@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using Host;
+using Syvitix.Assets.Code.Component.MainScene.TutorialShared;
 using Syvitix.Assets.Code.Util.PreferencesUtil;
 using Syvitix.Assets.Code.Util.TimeUtil;
 using UnityEngine;
@@ -16,18 +17,21 @@ namespace Syvitix.Tests
     /// </summary>
     public static class TestGame
     {
-        public static void UseFreshData()
+        /// <summary>Fresh data; a player who has been through the shared (shop, sticky mat) tutorials unless told otherwise.</summary>
+        public static void UseFreshData(bool sharedTutorialsDone = true)
         {
             Engine.Reset();
             // A new device: the server clock not synced yet, saved data writable.
             typeof(TimeServerSyncComponet).GetProperty("IsSync").SetValue(null, false);
             typeof(Preferences).GetProperty("IsReadOnly").SetValue(null, false);
             Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "syvitix-tests", Guid.NewGuid().ToString("N"));
+            if (sharedTutorialsDone)
+                foreach (TutorialSharedName name in Enum.GetValues(typeof(TutorialSharedName))) PlayerPrefs.SetInt("TutorialSharedKey_" + name, 1);
         }
 
-        public static void Boot(bool loggedIn = false)
+        public static void Boot(bool loggedIn = false, bool sharedTutorialsDone = true)
         {
-            UseFreshData();
+            UseFreshData(sharedTutorialsDone);
             VkPlugin.VkSender.LoggedIn = loggedIn;
             Player.Start();
         }

@@ -32,7 +32,8 @@ namespace Syvitix.Assets.Code.Component.StickyMatScene.TutorilaStickymatManager
             switch (tutorialInGame)
             {
                 case TutorialSharedName.StickymatStartPlay:
-                    CranComponent.Instance.ReadyToPlay(true);
+                    if (CranComponent.Instance.CranState == CranState.WaitPlay)
+                        CranComponent.Instance.ReadyToPlay(true);
                     MarkTutorialAsShowed(tutorialInGame);
                     break;
                 default:
