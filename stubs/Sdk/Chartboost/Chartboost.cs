@@ -1,8 +1,8 @@
+// Stand-in for the Chartboost SDK's static API: always initialized; an interstitial is displayed
+// and then closed without a click.
 using System;
 using UnityEngine;
 
-// Stand-in for the Chartboost SDK's static API: always initialized; an interstitial is displayed
-// and then closed without a click.
 namespace ChartboostSDK
 {
     public static class Chartboost

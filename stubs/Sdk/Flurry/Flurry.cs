@@ -1,7 +1,7 @@
+// Stand-in for the Flurry analytics SDK: records and prints the events it is given.
 using System.Collections.Generic;
 using UnityEngine;
 
-// Stand-in for the Flurry analytics SDK: records and prints the events it is given.
 namespace Analytics
 {
     public sealed class Flurry

@@ -1,6 +1,6 @@
+// Stand-in for frame8's BaseItemViewsHolder: the views of one list item.
 using UnityEngine;
 
-// Stand-in for frame8's BaseItemViewsHolder: the views of one list item.
 namespace frame8.Logic.Misc.Visual.UI.ScrollRectItemsAdapter
 {
     public class BaseItemViewsHolder

@@ -1,10 +1,10 @@
+// Stand-in for frame8's ScrollRectItemsAdapter8: a vertical list that keeps view holders only for
+// the items inside the viewport, recycles the others and asks the subclass to fill them.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-// Stand-in for frame8's ScrollRectItemsAdapter8: a vertical list that keeps view holders only for
-// the items inside the viewport, recycles the others and asks the subclass to fill them.
 namespace frame8.Logic.Misc.Visual.UI.ScrollRectItemsAdapter
 {
     public abstract class ScrollRectItemsAdapter8<TParams, TItemViewsHolder> : IDisposable

@@ -1,7 +1,7 @@
+// Stand-in for Google Analytics v4's GoogleAnalyticsV4 component: records and prints what it is given.
 using System.Collections.Generic;
 using UnityEngine;
 
-// Stand-in for Google Analytics v4's GoogleAnalyticsV4 component: records and prints what it is given.
 public class GoogleAnalyticsV4 : MonoBehaviour
 {
     public string bundleVersion;

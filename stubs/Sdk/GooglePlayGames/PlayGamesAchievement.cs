@@ -1,8 +1,8 @@
+// Stand-in for Google Play Games' PlayGamesAchievement: an achievement's reported progress.
 using System;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 
-// Stand-in for Google Play Games' PlayGamesAchievement: an achievement's reported progress.
 namespace GooglePlayGames
 {
     public class PlayGamesAchievement : IAchievement

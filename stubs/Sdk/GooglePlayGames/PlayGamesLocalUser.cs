@@ -1,7 +1,7 @@
+// Stand-in for Google Play Games' PlayGamesLocalUser: the player on this device.
 using System;
 using UnityEngine.SocialPlatforms;
 
-// Stand-in for Google Play Games' PlayGamesLocalUser: the player on this device.
 namespace GooglePlayGames
 {
     public class PlayGamesLocalUser : PlayGamesUserProfile, ILocalUser

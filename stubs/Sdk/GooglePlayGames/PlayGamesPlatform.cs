@@ -1,3 +1,6 @@
+// Stand-in for Google Play Games' PlayGamesPlatform. Sign-in always succeeds for one local player;
+// reported scores (the best per leaderboard) and achievement progress are kept in memory and
+// returned by the loads; the "UI" calls print what they would show.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -6,9 +9,6 @@ using GooglePlayGames.BasicApi.Multiplayer;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 
-// Stand-in for Google Play Games' PlayGamesPlatform. Sign-in always succeeds for one local player;
-// reported scores (the best per leaderboard) and achievement progress are kept in memory and
-// returned by the loads; the "UI" calls print what they would show.
 namespace GooglePlayGames
 {
     public class PlayGamesPlatform : ISocialPlatform

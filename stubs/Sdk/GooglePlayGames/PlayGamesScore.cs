@@ -1,8 +1,8 @@
+// Stand-in for Google Play Games' PlayGamesScore: one leaderboard entry.
 using System;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 
-// Stand-in for Google Play Games' PlayGamesScore: one leaderboard entry.
 namespace GooglePlayGames
 {
     public class PlayGamesScore : IScore

@@ -1,7 +1,7 @@
+// Stand-in for Google Play Games' PlayGamesUserProfile. The stand-in users have no avatar image.
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 
-// Stand-in for Google Play Games' PlayGamesUserProfile. The stand-in users have no avatar image.
 namespace GooglePlayGames
 {
     public class PlayGamesUserProfile : IUserProfile

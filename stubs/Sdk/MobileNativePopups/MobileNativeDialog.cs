@@ -1,10 +1,10 @@
+// Stand-in for Mobile Native Popups' MobileNativeDialog (a native Yes/No dialog). A dialog stays
+// open until the host or a test calls AnswerPending(), which answers every open dialog with
+// NextAnswer (the host sets it from its answer=YES|NO setting; NO by default).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-// Stand-in for Mobile Native Popups' MobileNativeDialog (a native Yes/No dialog). A dialog stays
-// open until the host or a test calls AnswerPending(), which answers every open dialog with
-// NextAnswer (the host sets it from its answer=YES|NO setting; NO by default).
 public class MobileNativeDialog
 {
     public static MNDialogResult NextAnswer = MNDialogResult.NO;

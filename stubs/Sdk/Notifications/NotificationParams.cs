@@ -1,6 +1,6 @@
+// Stand-in for the local-notification plugin's NotificationParams: one notification to schedule.
 using UnityEngine;
 
-// Stand-in for the local-notification plugin's NotificationParams: one notification to schedule.
 public class NotificationParams
 {
     public readonly int Id;

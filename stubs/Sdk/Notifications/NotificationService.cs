@@ -1,8 +1,8 @@
+// Stand-in for the device's local-notification plugin: keeps the scheduled notifications and prints
+// each one when it is created and when notifications are cancelled.
 using System.Collections.Generic;
 using UnityEngine;
 
-// Stand-in for the device's local-notification plugin: keeps the scheduled notifications and prints
-// each one when it is created and when notifications are cancelled.
 public class NotificationService
 {
     public static readonly List<NotificationParams> Scheduled = new List<NotificationParams>();

@@ -1,7 +1,7 @@
-using UnityEngine;
-
 // Stand-in for the Soomla store's PurchasableVirtualItem. The balance is kept in PlayerPrefs, as
 // Soomla keeps it in the device's storage.
+using UnityEngine;
+
 namespace Soomla.Store
 {
     public abstract class PurchasableVirtualItem

@@ -1,11 +1,11 @@
+// Stand-in for the Soomla store's SoomlaStore (Google Play billing). No market is reachable: every
+// purchase answers unpaid (cancelled) and a restore finds nothing. Only a test's own call to
+// TestCompletePurchase makes a purchase pay.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
-// Stand-in for the Soomla store's SoomlaStore (Google Play billing). No market is reachable: every
-// purchase answers unpaid (cancelled) and a restore finds nothing. Only a test's own call to
-// TestCompletePurchase makes a purchase pay.
 namespace Soomla.Store
 {
     public static class SoomlaStore

@@ -1,6 +1,6 @@
+// Stand-in for Soomla's SoomlaUtils logging.
 using UnityEngine;
 
-// Stand-in for Soomla's SoomlaUtils logging.
 namespace Soomla
 {
     public static class SoomlaUtils

@@ -1,7 +1,7 @@
+// Stand-in for the Soomla store's StoreEvents. Raised by SoomlaStore on the calling thread.
 using System;
 using System.Collections.Generic;
 
-// Stand-in for the Soomla store's StoreEvents. Raised by SoomlaStore on the calling thread.
 namespace Soomla.Store
 {
     public static class StoreEvents

@@ -1,6 +1,6 @@
+// Stand-in for the Soomla store's StoreInfo: the catalogue loaded from the game's IStoreAssets.
 using System.Collections.Generic;
 
-// Stand-in for the Soomla store's StoreInfo: the catalogue loaded from the game's IStoreAssets.
 namespace Soomla.Store
 {
     public static class StoreInfo

@@ -1,6 +1,6 @@
+// Stand-in for Unity Ads' ShowOptions.
 using System;
 
-// Stand-in for Unity Ads' ShowOptions.
 namespace UnityEngine.Advertisements
 {
     public class ShowOptions

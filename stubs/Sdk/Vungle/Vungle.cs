@@ -1,9 +1,9 @@
+// Stand-in for the Vungle 4.x SDK's static API: an ad is playable one frame after init and after
+// each play; a played ad is watched to the end and reported on the next frame.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-// Stand-in for the Vungle 4.x SDK's static API: an ad is playable one frame after init and after
-// each play; a played ad is watched to the end and reported on the next frame.
 public static class Vungle
 {
     private const double AdDuration = 30;

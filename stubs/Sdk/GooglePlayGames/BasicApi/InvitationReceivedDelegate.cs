@@ -1,6 +1,6 @@
+// Stand-in for Google Play Games' InvitationReceivedDelegate.
 using GooglePlayGames.BasicApi.Multiplayer;
 
-// Stand-in for Google Play Games' InvitationReceivedDelegate.
 namespace GooglePlayGames.BasicApi
 {
     public delegate void InvitationReceivedDelegate(Invitation invitation, bool shouldAutoAccept);

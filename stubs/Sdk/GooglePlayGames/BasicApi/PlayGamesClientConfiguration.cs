@@ -1,7 +1,7 @@
-using GooglePlayGames.BasicApi.Multiplayer;
-
 // Stand-in for Google Play Games' PlayGamesClientConfiguration and its Builder. No invitation or
 // match ever arrives in the stand-in, so the delegates are only kept.
+using GooglePlayGames.BasicApi.Multiplayer;
+
 namespace GooglePlayGames.BasicApi
 {
     public class PlayGamesClientConfiguration
