@@ -27,15 +27,29 @@ namespace Host
             SceneManager.OnLoadPrinted = Console.WriteLine;
             SceneManager.LoadScene(Scenes.MainScene);
             // The boot ends when the walls open on the first scene.
-            Engine.RunUntil(() => WallManagerComponent.Instance != null && WallManagerComponent.Instance.ISOpen, MaxSettleSeconds);
+            RunPaced(() => WallManagerComponent.Instance != null && WallManagerComponent.Instance.ISOpen, MaxSettleSeconds);
             Settle();
         }
 
-        /// <summary>Runs frames until the UI takes input again (no transition running) and no request is in flight.</summary>
+        /// <summary>Runs frames until the UI takes input again (no transition running) and no request is in flight; past the
+        /// first second, frames keep pace with real time, as the game times some waits with the device's clock.</summary>
         public static void Settle()
         {
             Engine.Run(SettleSeconds);
-            Engine.RunUntil(() => EventSystem.current != null && EventSystem.current.enabled && Engine.RequestsInFlight == 0, MaxSettleSeconds);
+            RunPaced(() => EventSystem.current != null && EventSystem.current.enabled && Engine.RequestsInFlight == 0, MaxSettleSeconds);
+        }
+
+        /// <summary>Runs frames paced to real time, as on a device, until the condition holds or the seconds have passed.</summary>
+        private static void RunPaced(Func<bool> until, float seconds)
+        {
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            var start = Time.unscaledTime;
+            while (!until() && Time.unscaledTime < start + seconds - 1e-4f)
+            {
+                Engine.Frame();
+                var ahead = Time.unscaledTime - start - clock.Elapsed.TotalSeconds;
+                if (ahead > 0) System.Threading.Thread.Sleep(TimeSpan.FromSeconds(ahead));
+            }
         }
 
         /// <summary>Carries out one step: Type.Method[=arg], key=Escape, hit=TypeA,TypeB, wait=S, focus=false|true, answer=YES|NO,
@@ -48,7 +62,7 @@ namespace Host
             switch (name)
             {
                 case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg)); break;
-                case "wait": Wait(float.Parse(arg, CultureInfo.InvariantCulture)); return;
+                case "wait": RunPaced(() => false, float.Parse(arg, CultureInfo.InvariantCulture)); return;
                 case "answer": MobileNativeDialog.NextAnswer = (MNDialogResult)Enum.Parse(typeof(MNDialogResult), arg); return;
                 case "input": foreach (var field in Object.FindObjectsOfType<InputField>()) field.text = arg; return;
                 case "focus": Focus(bool.Parse(arg)); break;
@@ -59,20 +73,6 @@ namespace Host
                 default: Call(name, arg); break;
             }
             Settle();
-        }
-
-        /// <summary>Lets the seconds pass on the game clock and on the device's clock alike: the game's own waits on DateTime.Now
-        /// run in real time, so frames are paced to real time here (and only here).</summary>
-        private static void Wait(float seconds)
-        {
-            var clock = System.Diagnostics.Stopwatch.StartNew();
-            var start = Time.unscaledTime;
-            while (Time.unscaledTime < start + seconds - 1e-4f)
-            {
-                Engine.Frame();
-                var ahead = Time.unscaledTime - start - clock.Elapsed.TotalSeconds;
-                if (ahead > 0) System.Threading.Thread.Sleep(TimeSpan.FromSeconds(ahead));
-            }
         }
 
         /// <summary>The app closes: every live behaviour gets OnApplicationQuit, then PlayerPrefs are saved.</summary>

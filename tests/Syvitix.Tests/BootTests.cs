@@ -11,6 +11,12 @@ namespace Syvitix.Tests
     [Collection("Engine")]
     public class BootTests
     {
+        public BootTests()
+        {
+            // No time server: the server clock stays unknown, so no time-based offer comes between these jobs.
+            HostMap.Set("time.example", TestGame.FreePort());
+        }
+
         [Fact]
         public void BootShowsLoginAndLoggingInOpensTheMenu()
         {

@@ -22,6 +22,12 @@ namespace Syvitix.Tests
     {
         private const int GroupId = 100000001;
 
+        public SocialTests()
+        {
+            // No time server: the server clock stays unknown, so no time-based offer comes between these jobs.
+            HostMap.Set("time.example", TestGame.FreePort());
+        }
+
         private static string TextOf(string objectName)
         {
             return UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.gameObject.name == objectName).Select(t => t.text).FirstOrDefault();
