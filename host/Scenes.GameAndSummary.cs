@@ -58,8 +58,7 @@ namespace Host
         private static void BuildGameContent(GameObject root)
         {
             var manager = root.GetComponentInChildren<GameSceneManager>(true);
-            var prefabs = Add(root, "Prefabs");
-            prefabs.SetActive(false);
+            var prefabs = Templates(root);
             var ui = Add(root, "TempCanvas");
             ui.tag = "TempCanvas";
             manager.UiPanel = Add(ui, "UiPanel", typeof(CanvasGroup));

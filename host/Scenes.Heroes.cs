@@ -71,7 +71,6 @@ namespace Host
                 Add(root, "StickyMatMini", typeof(Animator), typeof(StickyMatMiniComponent));
                 Add(root, "RestPrice", typeof(Text), typeof(HeroStickyHomeRestPriceTextComponent));
                 SharedTutorial<TutorialmanagerHeroChosenComponent>(root, Scene.HeroChosen);
-                WireOwn(root);
             };
 
             Content[Scene.StickyMat] = root =>
@@ -104,7 +103,6 @@ namespace Host
                 pointer.OnCollisionEnter.AddListener(cran.OnStickyBallGrabed);
                 pointer.OnCollisionEnter.AddListener(mat.OnStikyBallGrabed);
                 SharedTutorial<TutorialStickyMatManagerComponent>(root, Scene.StickyMat);
-                WireOwn(root);
             };
 
             Content[Scene.StickyHome] = root =>
@@ -132,7 +130,6 @@ namespace Host
                     Add(prefabs, "FlyingText", typeof(Animator), typeof(FlyingTextComponent));
                 Add(root, "SelectMenu", typeof(Animator), typeof(StickySelectMenuComponent));
                 Add(root, "Timer", typeof(StickyTimerLeftComponent));
-                WireOwn(root);
             };
         }
 
@@ -171,14 +168,6 @@ namespace Host
             list.StickiPreviewGallery = gallery;
             list.OnAutoScrollListEndedOnHeroChange.AddListener(home.OnSelectedPreviewHeroChange);
             return list;
-        }
-
-        /// <summary>Public engine-component references still empty point at that component on the same object, where it has one.</summary>
-        private static void WireOwn(GameObject root)
-        {
-            foreach (var c in root.GetComponentsInChildren<MonoBehaviour>(true))
-                foreach (var f in c.GetType().GetFields().Where(f => typeof(Component).IsAssignableFrom(f.FieldType) && f.FieldType.Assembly == typeof(Object).Assembly))
-                    if (f.GetValue(c) == null && c.GetComponent(f.FieldType) != null) f.SetValue(c, c.GetComponent(f.FieldType));
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Threading;
 using Assets.Code.Util.Purchase;
 using Host;
 using Servers;
@@ -59,18 +58,6 @@ namespace Syvitix.Tests
         private static NewActionButtonState ButtonState()
         {
             return Live<HeroChoasenActionButtonNewComponent>().ActionButtonState;
-        }
-
-        /// <summary>Runs frames with real time passing too (the per-second tick counts real seconds).</summary>
-        private static bool FramesUntil(Func<bool> condition)
-        {
-            var end = DateTime.UtcNow.AddSeconds(5);
-            while (!condition() && DateTime.UtcNow < end)
-            {
-                Engine.Frame();
-                Thread.Sleep(5);
-            }
-            return condition();
         }
 
         private static void CraneRound()
@@ -208,7 +195,7 @@ namespace Syvitix.Tests
             Assert.InRange(TimerShown().TotalSeconds, 1, 60);
 
             Preferences.HeroRestoringCompleteDateTime = TimeServerSyncComponet.ServerSyncDateTime;
-            Assert.True(FramesUntil(() => Preferences.EggParentsHeroesList.Any()));
+            Assert.True(TestGame.FramesUntil(() => Preferences.EggParentsHeroesList.Any(), 5));
             Player.Settle();
             Assert.True(Live<StickyHomeSceneComponent>().StickyEggContainer.activeSelf);
             Assert.InRange(TimerShown().TotalMinutes, 55, 60);

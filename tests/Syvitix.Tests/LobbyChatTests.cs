@@ -1,5 +1,4 @@
 using System;
-using System.Threading;
 using Servers;
 using thrift;
 using UnityEngine;
@@ -17,17 +16,6 @@ namespace Syvitix.Tests
             _server.Stop();
         }
 
-        private static bool FramesUntil(Func<bool> condition)
-        {
-            var end = DateTime.UtcNow.AddSeconds(10);
-            while (!condition() && DateTime.UtcNow < end)
-            {
-                Engine.Frame();
-                Thread.Sleep(5);
-            }
-            return condition();
-        }
-
         [Fact]
         public void SentMessageComesBackThroughTheServer()
         {
@@ -41,7 +29,7 @@ namespace Syvitix.Tests
             {
                 Assert.True(string.IsNullOrEmpty(ServerConnection.Instance.Connect().error));
                 ServerConnection.Instance.SendChatMessage("hello lobby");
-                Assert.True(FramesUntil(() => received != null));
+                Assert.True(TestGame.FramesUntil(() => received != null, 10));
             }
             finally
             {

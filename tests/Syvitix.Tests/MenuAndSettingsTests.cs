@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using System.Threading;
 using Assets.Code.Component.MenuScene.GiftButton;
 using Host;
 using Servers;
@@ -81,18 +80,6 @@ namespace Syvitix.Tests
             return server;
         }
 
-        /// <summary>Runs frames while real time passes (TimeTicker counts real seconds) until the condition holds.</summary>
-        private static bool RealTimeUntil(Func<bool> condition, double seconds = 4)
-        {
-            var end = DateTime.Now.AddSeconds(seconds);
-            while (!condition() && DateTime.Now < end)
-            {
-                Thread.Sleep(50);
-                Engine.Frame();
-            }
-            return condition();
-        }
-
         private static bool GiftReady()
         {
             return Object.FindObjectOfType<GiftButtonComponent>().GetComponentInChildren<Animator>(true).GetBool("ReadyToGrab");
@@ -118,7 +105,7 @@ namespace Syvitix.Tests
         public void ReadyGiftGrabAddsFliesAndSetsTheNextGiftAndItsNotification()
         {
             var server = Boot(now => Preferences.NextGrabFreeGiftTime = now.AddMinutes(-1));
-            Assert.True(RealTimeUntil(GiftReady));
+            Assert.True(TestGame.FramesUntil(GiftReady, 4));
 
             Player.Step("GiftButtonComponent.OnGiftButtonClick");
             Player.Step("focus=false");
@@ -297,7 +284,7 @@ namespace Syvitix.Tests
             try
             {
                 Boot();
-                Assert.True(RealTimeUntil(() => first != null));
+                Assert.True(TestGame.FramesUntil(() => first != null, 4));
             }
             finally
             {
@@ -374,7 +361,7 @@ namespace Syvitix.Tests
         {
             _timeServer.Offset = TimeSpan.FromDays(-1);
             Boot(now => Preferences.NextGrabFreeGiftTime = DateTime.Now.AddMinutes(-1));
-            Assert.False(RealTimeUntil(GiftReady, 1.5));
+            Assert.False(TestGame.FramesUntil(GiftReady, 1.5));
 
             Player.Step("GiftButtonComponent.OnGiftButtonClick");
 
