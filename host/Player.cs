@@ -16,11 +16,16 @@ namespace Host
     {
         private const float SettleSeconds = 1f;
         private const float MaxSettleSeconds = 20f;
+        private static bool _hasFocus;
 
         /// <summary>Registers the device's plugins, the scenes and the animation events, then loads MainScene and lets the boot settle.</summary>
         public static void Start()
         {
+            _hasFocus = true;
             VkPlugin.VkSender.Register();
+            // The chat server's stand-in runs on this machine, on the port SYVITIX_HOSTS gives its host name.
+            Syvitix.ServerConnection.Host = "localhost";
+            Syvitix.ServerConnection.Port = HostMap.Port("chat.example");
             Scenes.Register();
             AnimationEvents.Register();
             Engine.OnFrame = MobileNativeDialog.AnswerPending;
@@ -31,12 +36,13 @@ namespace Host
             Settle();
         }
 
-        /// <summary>Runs frames until the UI takes input again (no transition running) and no request is in flight; past the
-        /// first second, frames keep pace with real time, as the game times some waits with the device's clock.</summary>
+        /// <summary>Runs frames until the UI takes input again (no transition running) and no request is in flight, or the app
+        /// has quit; past the first second, frames keep pace with real time, as the game times some waits with the device's clock.</summary>
         public static void Settle()
         {
             Engine.Run(SettleSeconds);
-            RunPaced(() => EventSystem.current != null && EventSystem.current.enabled && Engine.RequestsInFlight == 0, MaxSettleSeconds);
+            RunPaced(() => Application.IsQuitting || EventSystem.current != null && EventSystem.current.enabled && Engine.RequestsInFlight == 0,
+                MaxSettleSeconds);
         }
 
         /// <summary>Runs frames paced to real time, as on a device, until the condition holds or the seconds have passed.</summary>
@@ -75,15 +81,18 @@ namespace Host
             Settle();
         }
 
-        /// <summary>The app closes: every live behaviour gets OnApplicationQuit, then PlayerPrefs are saved.</summary>
+        /// <summary>The app closes: as on Android, the activity pauses first (focus lost), then every live behaviour gets
+        /// OnApplicationQuit, then PlayerPrefs are saved.</summary>
         public static void Quit()
         {
+            if (_hasFocus) Focus(false);
             foreach (var b in Object.FindObjectsOfType<MonoBehaviour>()) Engine.Call(b, "OnApplicationQuit");
             PlayerPrefs.Save();
         }
 
         private static void Focus(bool focus)
         {
+            _hasFocus = focus;
             foreach (var b in Object.FindObjectsOfType<MonoBehaviour>())
             {
                 Engine.Call(b, "OnApplicationFocus", focus);
@@ -98,18 +107,14 @@ namespace Host
             return found;
         }
 
-        /// <summary>Calls a handler on the live component (a tap on the button wired to it), or a static one on its type.</summary>
+        /// <summary>Calls a handler on the live component (a tap on the button wired to it), or a static one of that live component's type.</summary>
         private static void Call(string typeAndMethod, string arg)
         {
             var dot = typeAndMethod.LastIndexOf('.');
-            var typeName = typeAndMethod.Substring(0, dot);
             var methodName = typeAndMethod.Substring(dot + 1);
-            var target = Object.FindObjectsOfType<Component>().FirstOrDefault(c => c.GetType().Name == typeName);
-            var type = target != null ? target.GetType() : typeof(MonoBehaviour).Assembly.GetTypes().Concat(typeof(Syvitix.SocialManager).Assembly.GetTypes())
-                .FirstOrDefault(t => t.Name == typeName && t.GetMethod(methodName, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic) != null);
-            if (type == null) throw new InvalidOperationException("No live " + typeName);
-            var method = type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
-                .First(m => m.Name == methodName && m.GetParameters().Length == (arg == null ? 0 : 1) && (target != null || m.IsStatic));
+            var target = Find(typeAndMethod.Substring(0, dot));
+            var method = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+                .First(m => m.Name == methodName && m.GetParameters().Length == (arg == null ? 0 : 1));
             object[] args = null;
             if (arg != null)
             {
@@ -127,19 +132,21 @@ namespace Host
                 return;
             }
             var routine = result as System.Collections.IEnumerator;
-            if (routine != null) (target as MonoBehaviour ?? Object.FindObjectOfType<MonoBehaviour>()).StartCoroutine(routine);
+            if (routine != null) ((MonoBehaviour)target).StartCoroutine(routine);
         }
 
-        /// <summary>The screen: the loaded scenes, what the animators show (IsShow) or open (IsOpened), and the active texts.</summary>
+        /// <summary>The screen: the loaded scenes, what the animators show (IsShow) or open (IsOpened), the dialogs shown
+        /// (PanelOfferFliesShow), and the active texts.</summary>
         public static string Screen()
         {
             var scenes = string.Join(", ", Enumerable.Range(0, SceneManager.sceneCount).Select(i => SceneManager.GetSceneAt(i).name));
             var animators = Object.FindObjectsOfType<Animator>();
             var shown = animators.Where(a => a.GetBool("IsShow")).Select(a => a.gameObject.name);
             var opened = animators.Where(a => a.GetBool("IsOpened")).Select(a => a.gameObject.name);
+            var dialogs = animators.Where(a => a.GetBool("PanelOfferFliesShow")).Select(a => a.gameObject.name);
             var texts = Object.FindObjectsOfType<Text>().Where(t => !string.IsNullOrEmpty(t.text)).Select(t => t.gameObject.name + ": " + t.text);
             return "scenes: " + scenes + Environment.NewLine + "shown: " + string.Join(", ", shown) + "; opened: " + string.Join(", ", opened)
-                + Environment.NewLine + string.Join(Environment.NewLine, texts.Select(t => "  " + t));
+                + "; dialogs: " + string.Join(", ", dialogs) + Environment.NewLine + string.Join(Environment.NewLine, texts.Select(t => "  " + t));
         }
     }
 }

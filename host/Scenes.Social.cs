@@ -42,7 +42,11 @@ namespace Host
                 Set(info, "_defaultAvatarTexture", new Texture2D(200, 200) { name = "DefaultAvatar" });
             });
             Append(Scene.Menu, root =>
-                Set(Add(root, "VkGroupButton", typeof(Button), typeof(VkGroupButtonComponent)).GetComponent<VkGroupButtonComponent>(), "_confirmTextKey", "VK_GROUP_JOIN_CONFIRM"));
+            {
+                var groupButton = Add(root, "VkGroupButton", typeof(Button), typeof(VkGroupButtonComponent)).GetComponent<VkGroupButtonComponent>();
+                Set(groupButton, "_groupId", "100000001");
+                Set(groupButton, "_confirmTextKey", "VK_GROUP_JOIN_CONFIRM");
+            });
             Content[Scene.InviteFriendsScene] = root =>
             {
                 var list = AddRect(root, "FriendsList", 1000, typeof(ScrollRect), typeof(FriendsListItemsAdapter));

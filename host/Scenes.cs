@@ -7,6 +7,7 @@ using Assets.Code.Util.ADS;
 using Assets.Code.Util.Purchase;
 using Syvitix;
 using Syvitix.Assets.Code.Component;
+using Syvitix.Assets.Code.Component.Dialogs;
 using Syvitix.Assets.Code.Component.MainScene;
 using Syvitix.Assets.Code.Component.MainScene.CameraEffectManager;
 using Syvitix.Assets.Code.Component.MainScene.LoadingFly;
@@ -83,7 +84,14 @@ namespace Host
                 Add(root2, "TimeServerSync", typeof(TimeServerSyncComponet));
                 Add(root2, "Notifications", typeof(NotificationManager));
                 Add(root2, "DialogConfirmManager", typeof(DialogConfirmManager));
-                Add(root2, "Offers", typeof(OffersManagerComponent));
+                var offers = Add(root2, "Offers", typeof(OffersManagerComponent));
+                // Each offer dialog is an object of its own, named after its field, hidden until shown.
+                foreach (var field in typeof(OffersManagerComponent).GetFields().Where(f => f.FieldType == typeof(DialogBaseComponent)))
+                {
+                    var dialog = Add(offers, field.Name, typeof(DialogBaseComponent));
+                    dialog.SetActive(false);
+                    field.SetValue(offers.GetComponent<OffersManagerComponent>(), dialog.GetComponent<DialogBaseComponent>());
+                }
                 Add(root2, "CameraEffects", typeof(CameraEffectManagerComponent));
                 Add(root2, "MainSceneEffects", typeof(MainSceneEffectManagerComponent));
                 Add(root2, "CameraTutorialShared", typeof(Animator), typeof(CameraTutorialSharedComponent));

@@ -238,7 +238,7 @@ namespace Syvitix.Tests
             Assert.Equal(score + 1, Score);
             Assert.DoesNotContain("GameScene.Fl", Errors(() => Player.Step("hit=FlyBonus,BoxCollider2D")));
 
-            Player.Step("wait=6");
+            Engine.Run(6);
             Assert.Empty(Object.FindObjectsOfType<FlyBonus>());
             Assert.True(Achieved(GPGSIds.achievement_leprecaun));
         }

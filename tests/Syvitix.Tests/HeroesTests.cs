@@ -65,10 +65,10 @@ namespace Syvitix.Tests
             Player.Step("CranComponent.StartMoveRigth");
             Player.Step("CranComponent.StopMove");
             Player.Step("CranComponent.StartGrab");
-            Player.Step("wait=8");
+            Engine.Run(8);
             Player.Step("hit=TopPanelComponent,EdgeCollider2D");
             Player.Step("hit=StickyGrabPointerComponent,CircleCollider2D");
-            Player.Step("wait=3");
+            Engine.Run(3);
         }
 
         private static void EnterStickyHome()

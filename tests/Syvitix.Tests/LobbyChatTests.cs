@@ -1,8 +1,11 @@
 using System;
+using System.Linq;
+using Host;
 using Servers;
-using thrift;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
+using Object = UnityEngine.Object;
 
 namespace Syvitix.Tests
 {
@@ -11,39 +14,42 @@ namespace Syvitix.Tests
     {
         private readonly ChatServer _server = new ChatServer();
 
+        public LobbyChatTests()
+        {
+            // No time server: no time-based offer comes between the menu and the lobby.
+            HostMap.Set("time.example", TestGame.FreePort());
+            HostMap.Set("chat.example", TestGame.FreePort());
+        }
+
         public void Dispose()
         {
             _server.Stop();
         }
 
         [Fact]
-        public void SentMessageComesBackThroughTheServer()
+        public void MessageSentInTheLobbyComesBackInItsChat()
         {
-            int port = TestGame.FreePort();
-            _server.Start(port);
-            HostMap.Set("chat.example", port);
-            ChatMessage received = null;
-            System.Action<ChatMessage> handler = m => received = m;
-            ServerConnection.Instance.OnChatMessageRecive += handler;
-            try
-            {
-                Assert.True(string.IsNullOrEmpty(ServerConnection.Instance.Connect().error));
-                ServerConnection.Instance.SendChatMessage("hello lobby");
-                Assert.True(TestGame.FramesUntil(() => received != null, 10));
-            }
-            finally
-            {
-                ServerConnection.Instance.OnChatMessageRecive -= handler;
-            }
-            Assert.Equal("hello lobby", received.Message);
-            Assert.StartsWith("Player ", received.Name);
+            _server.Start(HostMap.Port("chat.example"));
+            TestGame.Boot(loggedIn: true);
+
+            Player.Step("MenuSceneComponent.OnButtonMultiplayerClick");
+            Assert.Equal(new[] { "MainScene", "MultiplayerLobbyScene" }, TestGame.Scenes());
+            Player.Step("input=hello lobby");
+            Player.Step("MultiplayerLobbySceneComponent.SendTest");
+
+            var chat = Object.FindObjectsOfType<Text>().Single(t => t.gameObject.name == "_chatText");
+            Assert.True(TestGame.FramesUntil(() => chat.text.Contains("hello lobby"), 10));
+            Assert.Matches("^<color=lime>Player \\d+: </color>hello lobby$", chat.text);
         }
 
         [Fact]
-        public void ConnectWithServerDownReturnsError()
+        public void LobbyGoesBackToTheMenuWhenTheChatServerIsDown()
         {
-            HostMap.Set("chat.example", TestGame.FreePort());
-            Assert.False(string.IsNullOrEmpty(ServerConnection.Instance.Connect().error));
+            TestGame.Boot(loggedIn: true);
+
+            Player.Step("MenuSceneComponent.OnButtonMultiplayerClick");
+
+            Assert.Equal(new[] { "MainScene", "MenuScene" }, TestGame.Scenes());
         }
     }
 }

@@ -325,8 +325,7 @@ namespace Syvitix.Tests
         {
             Boot();
             NotificationManager.Instance.UpdateNotification(NotificationType.EggCommplete, DateTime.Now.AddHours(20));
-            Player.Step("focus=false");
-            PlayerPrefs.Save();
+            Player.Quit();
 
             Engine.Reset();
             Player.Start();

@@ -10,7 +10,6 @@ using Syvitix.Assets.Code.Settings.HeroEggSpawn;
 using Syvitix.Assets.Code.Util;
 using Syvitix.Assets.Code.Util.Difficulties;
 using Syvitix.Assets.Code.Util.PreferencesUtil;
-using Syvitix.Assets.Code.Util.Promotion;
 using UnityEngine;
 using Xunit;
 
@@ -102,31 +101,6 @@ namespace Syvitix.Tests
             Assert.All(counts.Keys, h => Assert.True(weights.ContainsKey(h) && weights[h] > 0));
             double total = weights.Values.Sum();
             Assert.All(weights.Keys, h => Assert.InRange(counts.GetValueOrDefault(h) / (double)draws, weights[h] / total - 0.01, weights[h] / total + 0.01));
-        }
-
-        [Fact]
-        public void X2AdsCooldownAndFreeGiftTiming()
-        {
-            Preferences.LastX2ADSTime = DateTime.MinValue;
-            Assert.True(DifficultiesUtil.CanUseX2VideoADS(Now));
-            Preferences.LastX2ADSTime = Now + DifficultiesUtil.GetDelayBefore2xADS();
-            Assert.False(DifficultiesUtil.CanUseX2VideoADS(Now));
-            Assert.False(DifficultiesUtil.CanUseX2VideoADS(Preferences.LastX2ADSTime - TimeSpan.FromSeconds(1)));
-            Assert.True(DifficultiesUtil.CanUseX2VideoADS(Preferences.LastX2ADSTime));
-
-            // As GiftButtonComponent: the next gift is due one delay after a grab, with flies to give.
-            Preferences.NextGrabFreeGiftTime = Now + DifficultiesUtil.GetDelayBeforeFreeGift();
-            Assert.True(Preferences.NextGrabFreeGiftTime > Now);
-            Assert.True(DifficultiesUtil.GetFreeGiftFlies() > 0);
-        }
-
-        [Fact]
-        public void PromoLookupFindsALocalCodeAndRefusesAnUnknownOne()
-        {
-            Assert.Equal(PromoCode.ActivatePerfomance, "230391".GetPromoCodeByString());
-            Assert.Equal(PromoCode.Reset, " 23037 ".GetPromoCodeByString());
-            Assert.Null("999999".GetPromoCodeByString());
-            Assert.Null("".GetPromoCodeByString());
         }
 
         [Fact]

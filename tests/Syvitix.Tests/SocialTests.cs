@@ -82,7 +82,6 @@ namespace Syvitix.Tests
         {
             TestGame.Boot(loggedIn: true);
             VkSender.LoggedIn = false;
-            VkSender.Groups.Clear();
 
             Player.Step("VkGroupButtonComponent.OnClick");
             Assert.True(VkSender.LoggedIn);
@@ -98,7 +97,6 @@ namespace Syvitix.Tests
         public void SummaryGroupPromptJoinsAndUnlocksDog()
         {
             TestGame.Boot(loggedIn: true);
-            VkSender.Groups.Clear();
             Preferences.JoinOurGroupTryCount = 9;
             OpenScene(Scene.Summary);
 

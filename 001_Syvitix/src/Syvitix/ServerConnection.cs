@@ -6,23 +6,30 @@ using Thrift;
 using Thrift.Protocol;
 using Thrift.Transport.Client;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 namespace Syvitix
 {
     /// <summary>
-    /// TCP client of the chat server (host chat.example). Each message is its op code (thrift.Action, i32)
-    /// then the payload, in Thrift's binary protocol: PING from the server, answered by PING + version
-    /// string; CHAT_MESSAGE + ChatMessage both ways (the server names the sender).
+    /// TCP client of the chat server (Host, Port). Each message is its op code (thrift.Action,
+    /// i32) then the payload, in Thrift's binary protocol: PING from the server, answered by PING +
+    /// version string; CHAT_MESSAGE + ChatMessage both ways (the server names the sender).
     /// </summary>
     public class ServerConnection
     {
-        private const string Host = "chat.example";
         private const int ConnectTimeoutMilliseconds = 5000;
 
         public static readonly ServerConnection Instance = new ServerConnection();
 
+        /// <summary>
+        /// The chat server's address.
+        /// </summary>
+        public static string Host = "chat.example";
+        public static int Port = 5476;
+
         private TcpClient _client;
         private TProtocol _output;
+        private ServerConnectionDispatcher _dispatcher;
 
         public event System.Action<ChatMessage> OnChatMessageRecive;
 
@@ -32,7 +39,7 @@ namespace Syvitix
             var client = new TcpClient();
             try
             {
-                if (!client.ConnectAsync("127.0.0.1", HostMap.Port(Host)).Wait(ConnectTimeoutMilliseconds))
+                if (!client.ConnectAsync(Host, Port).Wait(ConnectTimeoutMilliseconds))
                 {
                     throw new TimeoutException("Connection to the chat server timed out");
                 }
@@ -47,9 +54,16 @@ namespace Syvitix
             var input = new TBinaryProtocol(new TStreamTransport(stream, null, configuration));
             var output = new TBinaryProtocol(new TStreamTransport(null, stream, configuration));
             var version = Application.version;
+            if (_dispatcher == null)
+            {
+                var dispatcherObject = new GameObject(typeof(ServerConnectionDispatcher).Name);
+                Object.DontDestroyOnLoad(dispatcherObject);
+                _dispatcher = dispatcherObject.AddComponent<ServerConnectionDispatcher>();
+            }
+            var dispatcher = _dispatcher;
             _client = client;
             _output = output;
-            new Thread(() => Receive(client, input, output, version)) { IsBackground = true }.Start();
+            new Thread(() => Receive(client, input, output, version, dispatcher)) { IsBackground = true }.Start();
             return new ServerConnectionResult();
         }
 
@@ -71,7 +85,8 @@ namespace Syvitix
             }
         }
 
-        private void Receive(TcpClient client, TProtocol input, TProtocol output, string version)
+        private void Receive(TcpClient client, TProtocol input, TProtocol output, string version,
+            ServerConnectionDispatcher dispatcher)
         {
             try
             {
@@ -87,7 +102,7 @@ namespace Syvitix
                     {
                         var chatMessage = new ChatMessage();
                         chatMessage.Read(input);
-                        Engine.Post(() =>
+                        dispatcher.Post(() =>
                         {
                             var handler = OnChatMessageRecive;
                             if (handler != null)

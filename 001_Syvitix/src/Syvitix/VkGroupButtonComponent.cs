@@ -9,7 +9,7 @@ namespace Syvitix {
     [RequireComponent(typeof(Button))]
     public class VkGroupButtonComponent : MonoBehaviour {
         [SerializeField]
-        private String _groupId = "100000001";
+        private String _groupId = null;
         [SerializeField]
         private String _confirmTextKey = null;
         #region unity func
@@ -62,7 +62,9 @@ namespace Syvitix {
                 // This one close path restores the done button and the back handler, then hides
                 // the dialog, whatever the join result.
                 Action close = () => {
-                    if (isDoneShown) SharedUiManager.Instance.ShowDoneButton();
+                    if (isDoneShown) {
+                        SharedUiManager.Instance.ShowDoneButton();
+                    }
                     SharedUiManager.Instance.OnHardWareBackClick = lastBackClick;
                     StartCoroutine(dialog.HideAsync());
                 };
@@ -83,7 +85,9 @@ namespace Syvitix {
             // While the dialog is open, the hardware back button closes it the same way as a "no"
             // answer, without joining.
             SharedUiManager.Instance.OnHardWareBackClick = () => {
-                if (isDoneShown) SharedUiManager.Instance.ShowDoneButton();
+                if (isDoneShown) {
+                    SharedUiManager.Instance.ShowDoneButton();
+                }
                 SharedUiManager.Instance.OnHardWareBackClick = lastBackClick;
                 StartCoroutine(dialog.HideAsync());
             };

@@ -12,7 +12,8 @@ using UnityEngine.EventSystems;
 namespace Syvitix
 {
     /// <summary>
-    /// Login screen shown at boot when the VK user is not logged in; a successful login goes on to the menu.
+    /// Login screen shown at boot when the VK user is not logged in; a successful login goes on to
+    /// the menu.
     /// </summary>
     public class VkLoginSceneComponent : MonoBehaviour, ISceneManager
     {
@@ -52,7 +53,8 @@ namespace Syvitix
             eventSystem.SetSelectedGameObject(null);
             eventSystem.enabled = false;
             yield return StartCoroutine(WallManagerComponent.Instance.Close());
-            // The login screen is not a back target: the menu replaces it at the bottom of the stack.
+            // The login screen is not a back target: the menu replaces it at the bottom of the
+            // stack.
             SceneLoader.RemoveSceneFromNavigationStack();
             yield return StartCoroutine(SceneLoader.OpenNextScene(Scene.Menu, MainSceneComponent.MainCanvas, MainSceneComponent.BackgroundCanvas));
             ScoreCounterComponent.Instance.Show();

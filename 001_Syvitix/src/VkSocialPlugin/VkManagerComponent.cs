@@ -8,8 +8,9 @@ using VkSocialPlugin.VkResponse;
 namespace VkSocialPlugin
 {
     /// <summary>
-    /// Drives the VK Java plugin through the wrapper. The plugin answers each action by calling OnVkResponse on
-    /// this component's GameObject (named VkManagerComponent) with JSON: {"action": VkAction, "status": VkStatus, "response": {...}}.
+    /// Drives the VK Java plugin through the wrapper. The plugin answers each action by calling
+    /// OnVkResponse on this component's GameObject (named VkManagerComponent) with JSON: {"action":
+    /// VkAction, "status": VkStatus, "response": {...}}.
     /// </summary>
     public class VkManagerComponent : MonoBehaviour, IVkManager
     {

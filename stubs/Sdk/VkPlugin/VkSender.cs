@@ -1,8 +1,10 @@
 // Stand-in for the VK Android plugin's Java class vk.vkplugin.Sender (sign-in and social): registered on the engine's Java bridge;
-// keeps its own logged-in state, user, group membership and friends, and answers each action by calling back the GameObject it was
-// given, as the plugin does through UnitySendMessage, with {"action": VkAction, "status": VkStatus, "response": {...}}.
+// keeps its own logged-in state and group membership (in a file of its own under Application.persistentDataPath, as the plugin keeps
+// its sign-in across launches), user and friends, and answers each action by calling back the GameObject it was given, as the
+// plugin does through UnitySendMessage, with {"action": VkAction, "status": VkStatus, "response": {...}}.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Newtonsoft.Json;
 using UnityEngine;
@@ -14,9 +16,22 @@ namespace VkPlugin
         private const string Separator = "<,>";
         public const int AvailableFriendsCount = 120;
 
-        public static bool LoggedIn { get; set; }
-        public static readonly HashSet<int> Groups = new HashSet<int>();
-        public static readonly List<string> Invitations = new List<string>();
+        private class State
+        {
+            public bool LoggedIn;
+            public HashSet<int> Groups = new HashSet<int>();
+        }
+
+        private static string StatePath { get { return Path.Combine(Application.persistentDataPath, "vk-plugin.json"); } }
+
+        public static bool LoggedIn
+        {
+            get { return Load().LoggedIn; }
+            set { var state = Load(); state.LoggedIn = value; Save(state); }
+        }
+
+        public static IEnumerable<int> Groups { get { return Load().Groups; } }
+
         private static readonly Dictionary<string, string> Actions = new Dictionary<string, string>
         {
             { "INIT", "init" }, { "LOGIN", "login" }, { "LOGOUT", "logout" }, { "GET_USER", "Get_User" }, { "POST", "Post" },
@@ -60,15 +75,29 @@ namespace VkPlugin
             {
                 case "GET_USER": return new { id = "1", first_name = "Stand-in", last_name = "User", photo_200 = "" };
                 case "GET_GROUPS_BY_ID": return new { is_member = p.Select(int.Parse).All(Groups.Contains) };
-                case "JOIN_GROUP": Groups.Add(int.Parse(p[0])); Console.WriteLine("[VK] joined group " + p[0]); return new { response = true };
+                case "JOIN_GROUP":
+                    var state = Load();
+                    state.Groups.Add(int.Parse(p[0]));
+                    Save(state);
+                    Console.WriteLine("[VK] joined group " + p[0]);
+                    return new { response = true };
                 case "POST": Console.WriteLine("[VK] post on wall: " + p[0]); return new { };
                 case "GET_APP_FRIENDS": return Page(3, 1, p);
                 case "GET_APP_AVIALABLE_FRIENDS": return Page(AvailableFriendsCount, 1001, p);
                 default:
-                    Invitations.Add(p[0]);
                     Console.WriteLine("[VK] invitation sent to " + p[0] + ": " + p[1]);
                     return new { };
             }
+        }
+
+        private static State Load()
+        {
+            return File.Exists(StatePath) ? JsonConvert.DeserializeObject<State>(File.ReadAllText(StatePath)) : new State();
+        }
+
+        private static void Save(State state)
+        {
+            File.WriteAllText(StatePath, JsonConvert.SerializeObject(state));
         }
 
         private static object Page(int total, int firstId, string[] p)

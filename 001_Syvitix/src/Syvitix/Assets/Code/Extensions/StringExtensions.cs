@@ -1,4 +1,3 @@
-using System;
 using System.Security.Cryptography;
 using System.Text;
 
@@ -11,7 +10,16 @@ namespace Syvitix.Assets.Code.Extensions
         /// </summary>
         public static string GetMD5(this string text)
         {
-            return Convert.ToHexStringLower(MD5.HashData(Encoding.UTF8.GetBytes(text)));
+            using (var md5 = MD5.Create())
+            {
+                var hash = md5.ComputeHash(Encoding.UTF8.GetBytes(text));
+                var builder = new StringBuilder();
+                for (var i = 0; i < hash.Length; i++)
+                {
+                    builder.Append(hash[i].ToString("x2"));
+                }
+                return builder.ToString();
+            }
         }
     }
 }

@@ -76,7 +76,8 @@ namespace Syvitix.Assets.Code.Util.ADS
                 return;
             }
 
-            // The provider in turn (the one IsRewardADSReady found) is shown, then the index advances.
+            // The provider in turn (the one IsRewardADSReady found) is shown, then the index
+            // advances.
             var index = NexdAdsProviderIndex;
             IncAdsProviderIndex();
 

@@ -57,7 +57,8 @@ namespace Syvitix.Assets.Code.Util.TimeUtil
             if (IsSync == false)
                 return;
 
-            // Advances by each frame's unscaled time, so the clock also runs while the game is paused.
+            // Advances by each frame's unscaled time, so the clock also runs while the game is
+            // paused.
             ServerSyncDateTime += TimeSpan.FromSeconds(Time.unscaledDeltaTime);
         }
 

@@ -5,8 +5,9 @@ using System.Globalization;
 namespace Syvitix.Assets.Code.Util.TimeUtil
 {
     /// <summary>
-    /// Asks the time server for the current time; yield it, then read Error (empty when it worked) and DateTimeServer.
-    /// The server's host name is mapped to this machine by the engine's host map (time.example).
+    /// Asks the time server for the current time; yield it, then read Error (empty when it worked)
+    /// and DateTimeServer. The server's host name is mapped to this machine by the engine's host
+    /// map (time.example).
     /// </summary>
     public class WWWDateTime : IEnumerator, IDisposable
     {

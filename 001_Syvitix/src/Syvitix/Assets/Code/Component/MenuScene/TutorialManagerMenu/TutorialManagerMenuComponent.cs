@@ -126,7 +126,8 @@ namespace Syvitix.Assets.Code.Component.MenuScene.TutorialManagerMenu
         protected virtual IEnumerator ShowTutorial(TutorialSharedName tutorialShared)
         {
             yield return new WaitForSeconds(tutorialShared.GetDelayBeforeCameraShow());
-            // Left during the delay: not shown over the transition (it would freeze it); tried again once the walls open.
+            // Left during the delay: not shown over the transition (it would freeze it); tried
+            // again once the walls open.
             if (!WallManagerComponent.Instance.ISOpen)
             {
                 _isStepActive = false;
