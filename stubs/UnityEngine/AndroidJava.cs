@@ -35,12 +35,10 @@ namespace UnityEngine
         /// <summary>Wraps an instance that a stand-in returns (e.g. an activity).</summary>
         public AndroidJavaObject(object instance) { Instance = instance; Target = instance as IJavaClass; }
 
-        public void Call(string methodName, params object[] args) { Invoke(methodName, args); }
         public T Call<T>(string methodName, params object[] args) { return Wrap<T>(Invoke(methodName, args)); }
         public void CallStatic(string methodName, params object[] args) { Target.CallStatic(methodName, args); }
         public T CallStatic<T>(string methodName, params object[] args) { return Wrap<T>(Target.CallStatic(methodName, args)); }
         public T GetStatic<T>(string fieldName) { return Wrap<T>(Target.GetStatic(fieldName)); }
-        public T Get<T>(string fieldName) { return GetStatic<T>(fieldName); }
 
         private object Invoke(string methodName, object[] args)
         {

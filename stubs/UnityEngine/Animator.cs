@@ -1,31 +1,15 @@
 // Stand-in for Unity's Animator and legacy Animation: parameters are kept; the clips' animation events come from an event table that the host fills.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
-    public class RuntimeAnimatorController : Object { }
-
-    public struct AnimatorStateInfo
-    {
-        internal string Name;
-        public bool IsName(string name) { return Name == name; }
-        public float normalizedTime { get { return 1f; } }
-        public float length { get { return 0f; } }
-    }
-
     public class Animator : Behaviour
     {
         private class EventEntry { public string Owner, Key, Method; public object Value; public float Delay; }
         private static readonly List<EventEntry> Table = new List<EventEntry>();
         private readonly Dictionary<string, object> _parameters = new Dictionary<string, object>();
-        private readonly Dictionary<int, string> _states = new Dictionary<int, string>();
-
-        public float speed { get; set; } = 1f;
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-        public bool applyRootMotion { get; set; }
 
         /// <summary>The event table: when a parameter of an animator whose GameObject holds a component named ownerType
         /// is set to value (null: any value, a trigger or a state played), the clip fires method after delay seconds.</summary>
@@ -58,53 +42,31 @@ namespace UnityEngine
         public bool GetBool(string name) { object v; return _parameters.TryGetValue(name, out v) && v is bool && (bool)v; }
         public void SetInteger(string name, int value) { Set(name, value, false); }
         public int GetInteger(string name) { object v; return _parameters.TryGetValue(name, out v) && v is int ? (int)v : 0; }
-        public void SetFloat(string name, float value) { _parameters[name] = value; }
-        public float GetFloat(string name) { object v; return _parameters.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
         public void SetTrigger(string name) { Set(name, true, true); }
         public void ResetTrigger(string name) { _parameters.Remove(name); }
         public void Play(string stateName) { Play(stateName, -1, 0f); }
         public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
-        public void Play(string stateName, int layer, float normalizedTime) { _states[Math.Max(layer, 0)] = stateName; Fire(stateName, null); }
-        public void CrossFade(string stateName, float transitionDuration) { Play(stateName); }
+        public void Play(string stateName, int layer, float normalizedTime) { Fire(stateName, null); }
         public void CrossFade(string stateName, float transitionDuration, int layer) { Play(stateName, layer); }
         public void StopPlayback() { }
-        public void StartPlayback() { }
-        public void Rebind() { }
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-        {
-            string s; _states.TryGetValue(layerIndex, out s);
-            return new AnimatorStateInfo { Name = s };
-        }
     }
-
-    public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 
     public class AnimationState
     {
-        public string name { get; internal set; }
         public float speed { get; set; } = 1f;
         public float time { get; set; }
         public float normalizedTime { get; set; }
         public float length { get { return 0f; } }
-        public WrapMode wrapMode { get; set; }
     }
 
     public class Animation : Behaviour, IEnumerable
     {
         private readonly Dictionary<string, AnimationState> _states = new Dictionary<string, AnimationState>();
-        private string _playing;
         public AnimationState this[string name]
         {
-            get { AnimationState s; if (!_states.TryGetValue(name, out s)) _states[name] = s = new AnimationState { name = name }; return s; }
+            get { AnimationState s; if (!_states.TryGetValue(name, out s)) _states[name] = s = new AnimationState(); return s; }
         }
-        public bool isPlaying { get { return false; } }
-        public WrapMode wrapMode { get; set; }
-        public bool Play() { return true; }
-        public bool Play(string animation) { _playing = animation; var unused = this[animation]; return true; }
-        public void Stop() { _playing = null; }
-        public void Stop(string name) { if (_playing == name) _playing = null; }
-        public bool IsPlaying(string name) { return false; }
-        public void Sample() { }
+        public bool Play(string animation) { var unused = this[animation]; return true; }
         public IEnumerator GetEnumerator() { return _states.Values.GetEnumerator(); }
     }
 }

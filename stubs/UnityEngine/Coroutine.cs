@@ -1,29 +1,25 @@
-// Stand-in for Unity's coroutine machinery: Coroutine, YieldInstruction and the wait types.
+// Stand-in for Unity's coroutine machinery: Coroutine and the wait types.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class YieldInstruction { }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal enum WaitKind { Update, FixedUpdate, EndOfFrame }
         internal readonly MonoBehaviour Owner;
-        internal readonly IEnumerator Routine;
-        internal readonly string MethodName;
         internal readonly Stack<IEnumerator> Stack = new Stack<IEnumerator>();
         internal bool Done, Started;
         private object _wait;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            Owner = owner; Routine = routine; MethodName = methodName; Stack.Push(routine);
+            Owner = owner; Stack.Push(routine);
         }
 
         internal void Finish() { Done = true; Stack.Clear(); }
-        internal void Wait(object y) { _wait = y; Started = false; if (y is WaitForSeconds) ((WaitForSeconds)y).Begin(); if (y is WaitForSecondsRealtime) ((WaitForSecondsRealtime)y).Begin(); }
+        internal void Wait(object y) { _wait = y; Started = false; if (y is WaitForSeconds) ((WaitForSeconds)y).Begin(); }
 
         internal bool Ready(WaitKind phase)
         {
@@ -31,7 +27,6 @@ namespace UnityEngine
             if (_wait is WaitForFixedUpdate) return phase == WaitKind.FixedUpdate;
             if (phase != WaitKind.Update) return false;
             if (_wait is WaitForSeconds) return ((WaitForSeconds)_wait).Over;
-            if (_wait is WaitForSecondsRealtime) return ((WaitForSecondsRealtime)_wait).Over;
             if (_wait is Coroutine) return ((Coroutine)_wait).Done;
             if (_wait is AsyncOperation) return ((AsyncOperation)_wait).isDone;
             if (_wait is CustomYieldInstruction) return !((CustomYieldInstruction)_wait).keepWaiting;
@@ -39,7 +34,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         private readonly float _seconds;
         private float _end;
@@ -48,17 +43,8 @@ namespace UnityEngine
         internal bool Over { get { return Time.time >= _end - 1e-5f; } }
     }
 
-    public class WaitForSecondsRealtime : YieldInstruction
-    {
-        private readonly float _seconds;
-        private float _end;
-        public WaitForSecondsRealtime(float time) { _seconds = time; }
-        internal void Begin() { _end = Time.realtimeSinceStartup + _seconds; }
-        internal bool Over { get { return Time.realtimeSinceStartup >= _end - 1e-5f; } }
-    }
-
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
+    public sealed class WaitForEndOfFrame { }
+    public sealed class WaitForFixedUpdate { }
 
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -68,28 +54,12 @@ namespace UnityEngine
         public virtual void Reset() { }
     }
 
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> _predicate;
-        public WaitUntil(Func<bool> predicate) { _predicate = predicate; }
-        public override bool keepWaiting { get { return !_predicate(); } }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> _predicate;
-        public WaitWhile(Func<bool> predicate) { _predicate = predicate; }
-        public override bool keepWaiting { get { return _predicate(); } }
-    }
-
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         internal Func<bool> DoneWhen = () => true;
         internal Action OnDone;
         public bool isDone { get { var d = DoneWhen(); if (d && OnDone != null) { var a = OnDone; OnDone = null; a(); } return d; } }
         public float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
     }
 
     public class ResourceRequest : AsyncOperation

@@ -24,8 +24,6 @@ namespace UnityEngine
     {
         private static readonly Logger _logger = new Logger();
         public static ILogger logger { get { return _logger; } }
-        public static ILogger unityLogger { get { return _logger; } }
-        public static bool isDebugBuild { get { return false; } }
 
         private static void Write(LogType type, object message)
         {
@@ -34,15 +32,8 @@ namespace UnityEngine
             if (type == LogType.Log) Console.WriteLine(text); else Console.Error.WriteLine(text);
         }
         public static void Log(object message) { Write(LogType.Log, message); }
-        public static void Log(object message, Object context) { Write(LogType.Log, message); }
-        public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args)); }
         public static void LogWarning(object message) { Write(LogType.Warning, message); }
-        public static void LogWarning(object message, Object context) { Write(LogType.Warning, message); }
         public static void LogError(object message) { Write(LogType.Error, message); }
-        public static void LogError(object message, Object context) { Write(LogType.Error, message); }
-        public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args)); }
         public static void LogException(Exception exception) { Write(LogType.Exception, exception); }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
     }
 }

@@ -1,4 +1,4 @@
-// The engine stand-in's player loop: the game clock, Unity's messages by reflection, coroutines, Invoke and Destroy.
+// The engine stand-in's player loop: the game clock, Unity's messages by reflection, coroutines and Destroy.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,7 +12,6 @@ namespace UnityEngine
     {
         internal static readonly List<GameObject> Roots = new List<GameObject>();
         private static readonly List<Coroutine> Coroutines = new List<Coroutine>();
-        private static readonly List<Invocation> Invokes = new List<Invocation>();
         private static readonly List<KeyValuePair<Object, float>> PendingDestroy = new List<KeyValuePair<Object, float>>();
         private static readonly Dictionary<string, MethodInfo> MethodCache = new Dictionary<string, MethodInfo>();
         private static readonly Queue<Action> MainThreadQueue = new Queue<Action>();
@@ -26,8 +25,6 @@ namespace UnityEngine
         /// <summary>Frames a second of the game clock.</summary>
         public const int FrameRate = 60;
 
-        private class Invocation { public MonoBehaviour Target; public string Method; public float Time; public float Repeat; }
-
         public static IEnumerable<GameObject> AllGameObjects() { return Roots.ToList().SelectMany(r => r.Subtree()); }
 
         /// <summary>Runs an action on the player loop's thread at the start of the next frame.</summary>
@@ -37,7 +34,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (var r in Roots.ToList()) DestroyNow(r);
-            Roots.Clear(); Coroutines.Clear(); Invokes.Clear(); PendingDestroy.Clear(); Timers.Clear();
+            Roots.Clear(); Coroutines.Clear(); PendingDestroy.Clear(); Timers.Clear();
             Time.Reset();
             Application.ResetQuit();
             SceneManagement.SceneManager.Reset();
@@ -63,12 +60,6 @@ namespace UnityEngine
                 StepCoroutines(Coroutine.WaitKind.FixedUpdate);
             }
             foreach (var b in LiveBehaviours()) if (b.Started) Call(b, "Update");
-            foreach (var inv in Invokes.ToList())
-            {
-                if (inv.Time > Time.time || !Invokes.Contains(inv)) continue;
-                if (inv.Repeat >= 0) inv.Time += Math.Max(inv.Repeat, 1e-4f); else Invokes.Remove(inv);
-                if (inv.Target && inv.Target.isActiveAndEnabled) Call(inv.Target, inv.Method);
-            }
             foreach (var t in Timers.Where(t => t.Key <= Time.time + 1e-5f).ToList()) { Timers.Remove(t); t.Value(); }
             StepCoroutines(Coroutine.WaitKind.Update);
             foreach (var b in LiveBehaviours()) if (b.Started) Call(b, "LateUpdate");
@@ -132,13 +123,13 @@ namespace UnityEngine
                 return true;
             }
             var routine = result as IEnumerator;
-            if (routine != null && target.gameObject.activeInHierarchy) StartCoroutine((MonoBehaviour)target, routine, null);
+            if (routine != null && target.gameObject.activeInHierarchy) StartCoroutine((MonoBehaviour)target, routine);
             return true;
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            var c = new Coroutine(owner, routine, methodName);
+            var c = new Coroutine(owner, routine);
             Coroutines.Add(c);
             Advance(c);
             return c;
@@ -197,16 +188,6 @@ namespace UnityEngine
             Timers.Add(new KeyValuePair<float, Action>(Time.time + seconds, action));
         }
 
-        internal static void AddInvoke(MonoBehaviour target, string method, float time, float repeat)
-        {
-            Invokes.Add(new Invocation { Target = target, Method = method, Time = Time.time + time, Repeat = repeat });
-        }
-        internal static void CancelInvoke(MonoBehaviour target, string method)
-        {
-            Invokes.RemoveAll(i => i.Target == (object)target && (method == null || i.Method == method));
-        }
-        internal static bool IsInvoking(MonoBehaviour target, string method) { return Invokes.Any(i => i.Target == (object)target && i.Method == method); }
-
         internal static void ScheduleDestroy(Object obj, float delay)
         {
             PendingDestroy.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
@@ -227,7 +208,6 @@ namespace UnityEngine
                 }
                 Engine.StopCoroutinesOf(go);
                 if (go.transform.parent != null) go.transform.parent.Children.Remove(go.transform); else Roots.Remove(go);
-                Invokes.RemoveAll(i => i.Target.Destroyed);
                 return;
             }
             var comp = obj as Component;

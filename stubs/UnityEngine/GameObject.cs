@@ -15,7 +15,6 @@ namespace UnityEngine
         private bool _activeSelf = true;
         private Transform _transform;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, new Type[0]) { }
         public GameObject(string name, params Type[] components)
         {
@@ -85,8 +84,7 @@ namespace UnityEngine
             c.Attach(this);
             Components.Add(c);
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var t in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    if (t != null && GetComponent(t) == null) AttachComponent(t);
+                if (rc.m_Type0 != null && GetComponent(rc.m_Type0) == null) AttachComponent(rc.m_Type0);
             return c;
         }
 
@@ -128,20 +126,13 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) { return Components.FirstOrDefault(type.IsInstanceOfType); }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-        public Component GetComponent(string type) { return Components.FirstOrDefault(c => c.GetType().Name == type); }
-        public Component[] GetComponents(Type type) { return Components.Where(type.IsInstanceOfType).ToArray(); }
         public T[] GetComponents<T>() { return Components.OfType<T>().ToArray(); }
         public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
         public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
-        public Component GetComponentInChildren(Type type) { return GetComponentsInChildren(type, false).FirstOrDefault(); }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             return Walk(includeInactive).SelectMany(g => g.Components).OfType<T>().ToArray();
-        }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-        {
-            return Walk(includeInactive).SelectMany(g => g.Components).Where(type.IsInstanceOfType).ToArray();
         }
         public T GetComponentInParent<T>() { return GetComponentsInParent<T>(false).FirstOrDefault(); }
         public T[] GetComponentsInParent<T>(bool includeInactive)
@@ -160,8 +151,6 @@ namespace UnityEngine
                 foreach (var g in child.gameObject.Walk(includeInactive)) yield return g;
         }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
@@ -170,10 +159,6 @@ namespace UnityEngine
                 found |= value == null ? Engine.Call(c, methodName) : Engine.Call(c, methodName, value);
             if (!found && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-        public void BroadcastMessage(string methodName, object value = null)
-        {
-            foreach (var g in Walk(false).ToList()) g.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
         }
 
         public static GameObject Find(string name)
@@ -187,11 +172,9 @@ namespace UnityEngine
             }
             return Engine.AllGameObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
+        public static GameObject FindWithTag(string tag)
         {
-            return Engine.AllGameObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
+            return Engine.AllGameObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
         }
     }
 }

@@ -21,15 +21,6 @@ namespace UnityEngine
             return sb.ToString();
         }
 
-        public static T FromJson<T>(string json) { return (T)FromJson(json, typeof(T)); }
-        public static object FromJson(string json, Type type)
-        {
-            if (string.IsNullOrEmpty(json)) return null;
-            var obj = Activator.CreateInstance(type, true);
-            FromJsonOverwrite(json, obj);
-            return obj;
-        }
-
         public static void FromJsonOverwrite(string json, object objectToOverwrite)
         {
             var node = JsonNode.Parse(json) as JsonObject;

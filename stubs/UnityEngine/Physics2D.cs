@@ -1,28 +1,21 @@
 // Stand-in for Unity's 2D physics: bodies move by velocity and gravity (a plain integration); no contacts are computed: the host delivers them.
-using System;
 using System.Linq;
 
 namespace UnityEngine
 {
     public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
     public enum ForceMode2D { Force = 0, Impulse = 1 }
-    public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4, FreezePosition = 3, FreezeAll = 7 }
 
     public class Rigidbody2D : Component
     {
         public Vector2 velocity { get; set; }
-        public float angularVelocity { get; set; }
         public float gravityScale { get; set; } = 1f;
         public float drag { get; set; }
-        public float angularDrag { get; set; }
         public float mass { get; set; } = 1f;
         public RigidbodyType2D bodyType { get; set; }
         public bool isKinematic { get { return bodyType == RigidbodyType2D.Kinematic; } set { bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; } }
         public bool simulated { get; set; } = true;
-        public bool freezeRotation { get; set; }
-        public RigidbodyConstraints2D constraints { get; set; }
         public Vector2 position { get { return transform.position; } set { transform.position = new Vector3(value.x, value.y, transform.position.z); } }
-        public float rotation { get; set; }
         public void AddForce(Vector2 force) { AddForce(force, ForceMode2D.Force); }
         public void AddForce(Vector2 force, ForceMode2D mode)
         {
@@ -30,10 +23,6 @@ namespace UnityEngine
             velocity += mode == ForceMode2D.Impulse ? force / mass : force / mass * Time.fixedDeltaTime;
         }
         public void MovePosition(Vector2 p) { position = p; }
-        public void MoveRotation(float angle) { rotation = angle; }
-        public void Sleep() { }
-        public void WakeUp() { }
-        public bool IsSleeping() { return false; }
 
         internal void Step(float dt)
         {
@@ -43,55 +32,33 @@ namespace UnityEngine
                 velocity += Physics2D.gravity * gravityScale * dt;
                 velocity *= 1f / (1f + dt * drag);
             }
-            var v = velocity;
-            if ((constraints & RigidbodyConstraints2D.FreezePositionX) != 0) v.x = 0;
-            if ((constraints & RigidbodyConstraints2D.FreezePositionY) != 0) v.y = 0;
-            position += v * dt;
+            position += velocity * dt;
         }
     }
 
     public class Collider2D : Behaviour
     {
         public bool isTrigger { get; set; }
-        public Vector2 offset { get; set; }
-        public Rigidbody2D attachedRigidbody { get { return GetComponentInParent<Rigidbody2D>(); } }
-        public Bounds bounds { get { return new Bounds(transform.position, Vector3.one); } }
         public bool OverlapPoint(Vector2 point) { return Vector2.Distance(point, transform.position) <= 0.5f; }
     }
-    public class BoxCollider2D : Collider2D { public Vector2 size { get; set; } = Vector2.one; }
-    public class CircleCollider2D : Collider2D { public float radius { get; set; } = 0.5f; }
+    public class BoxCollider2D : Collider2D { }
+    public class CircleCollider2D : Collider2D { }
     public class PolygonCollider2D : Collider2D
     {
         public Vector2[] points { get; set; } = new Vector2[0];
-        public int pathCount { get; set; } = 1;
-        public Vector2[] GetPath(int index) { return points; }
-        public void SetPath(int index, Vector2[] path) { points = path; }
     }
-    public class EdgeCollider2D : Collider2D { public Vector2[] points { get; set; } = new Vector2[0]; }
+    public class EdgeCollider2D : Collider2D { }
 
-    public struct JointMotor2D { public float motorSpeed { get; set; } public float maxMotorTorque { get; set; } }
-    public class Joint2D : Behaviour { public Rigidbody2D connectedBody { get; set; } public bool enableCollision { get; set; } }
-    public class AnchoredJoint2D : Joint2D { public Vector2 anchor { get; set; } public Vector2 connectedAnchor { get; set; } public bool autoConfigureConnectedAnchor { get; set; } }
-    public class HingeJoint2D : AnchoredJoint2D { public bool useMotor { get; set; } public JointMotor2D motor { get; set; } public bool useLimits { get; set; } }
-    public class SpringJoint2D : AnchoredJoint2D { public float distance { get; set; } public float frequency { get; set; } }
+    public class HingeJoint2D : Behaviour { }
 
     public struct ContactPoint2D
     {
         public Vector2 point { get; internal set; }
-        public Vector2 normal { get; internal set; }
-        public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
     }
 
     public class Collision2D
     {
         public GameObject gameObject { get; internal set; }
-        public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
-        public Rigidbody2D rigidbody { get { return gameObject.GetComponent<Rigidbody2D>(); } }
-        public Transform transform { get { return gameObject.transform; } }
-        public Vector2 relativeVelocity { get; internal set; }
-        public bool enabled { get { return true; } }
         public ContactPoint2D[] contacts { get; internal set; }
     }
 
@@ -99,10 +66,6 @@ namespace UnityEngine
     {
         public Collider2D collider { get; internal set; }
         public Vector2 point { get; internal set; }
-        public Vector2 normal { get; internal set; }
-        public float distance { get; internal set; }
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
-        public Rigidbody2D rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
         public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
 
@@ -110,9 +73,6 @@ namespace UnityEngine
     {
         public int value { get; set; }
         public static implicit operator int(LayerMask mask) { return mask.value; }
-        public static implicit operator LayerMask(int intVal) { return new LayerMask { value = intVal }; }
-        public static int GetMask(params string[] layerNames) { return layerNames.Aggregate(0, (m, n) => m | 1 << NameToLayer(n)); }
-        public static int NameToLayer(string layerName) { return layerName == "Default" ? 0 : Math.Abs(layerName.GetHashCode()) % 24 + 8; }
     }
 
     public struct Ray
@@ -120,14 +80,12 @@ namespace UnityEngine
         public Vector3 origin { get; set; }
         public Vector3 direction { get; set; }
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-        public Vector3 GetPoint(float distance) { return origin + direction * distance; }
     }
 
     public static class Physics2D
     {
         public static Vector2 gravity { get; set; } = new Vector2(0, -9.81f);
         public const int DefaultRaycastLayers = -5;
-        public const int AllLayers = -1;
 
         private static Collider2D[] Colliders(int layerMask)
         {
@@ -136,7 +94,6 @@ namespace UnityEngine
         }
 
         /// <summary>The first active collider within half a unit of the ray's origin point (a plain picking test).</summary>
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) { return Raycast(origin, direction, Mathf.Infinity); }
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) { return Raycast(origin, direction, distance, DefaultRaycastLayers); }
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
@@ -144,7 +101,6 @@ namespace UnityEngine
             return hit == null ? new RaycastHit2D() : new RaycastHit2D { collider = hit, point = origin };
         }
 
-        public static Collider2D[] OverlapCircleAll(Vector2 point, float radius) { return OverlapCircleAll(point, radius, DefaultRaycastLayers); }
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask)
         {
             return Colliders(layerMask).Where(c => Vector2.Distance(c.transform.position, point) <= radius).ToArray();
@@ -162,12 +118,11 @@ namespace UnityEngine
 
         private static void Send(GameObject self, GameObject other, Collider2D own, Collider2D otherCollider, bool trigger)
         {
-            var rb = other.GetComponent<Rigidbody2D>();
             var point = (Vector2)(self.transform.position + other.transform.position) / 2;
             var contact = new Collision2D
             {
-                gameObject = other, collider = otherCollider, otherCollider = own, relativeVelocity = rb == null ? Vector2.zero : rb.velocity,
-                contacts = new[] { new ContactPoint2D { point = point, normal = ((Vector2)(self.transform.position - other.transform.position)).normalized, collider = otherCollider, otherCollider = own } }
+                gameObject = other,
+                contacts = new[] { new ContactPoint2D { point = point } }
             };
             foreach (var m in self.Components.OfType<MonoBehaviour>().ToList())
                 if (m.enabled) { if (trigger) Engine.Call(m, "OnTriggerEnter2D", (object)otherCollider); else Engine.Call(m, "OnCollisionEnter2D", contact); }

@@ -51,7 +51,7 @@ namespace UnityEngine
         private static bool IsArt(Type type)
         {
             return typeof(Sprite).IsAssignableFrom(type) || typeof(Texture).IsAssignableFrom(type) || typeof(AudioClip).IsAssignableFrom(type)
-                || typeof(Material).IsAssignableFrom(type) || typeof(Font).IsAssignableFrom(type);
+                || typeof(Material).IsAssignableFrom(type);
         }
 
         public static Object Load(string path) { return Load(path, null); }
@@ -95,9 +95,7 @@ namespace UnityEngine
         }
 
         public static ResourceRequest LoadAsync<T>(string path) where T : Object { return new ResourceRequest { Result = Load<T>(path) }; }
-        public static ResourceRequest LoadAsync(string path) { return new ResourceRequest { Result = Load(path) }; }
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
-        public static void UnloadAsset(Object asset) { }
 
         public static T[] FindObjectsOfTypeAll<T>() where T : Object
         {

@@ -14,10 +14,7 @@ namespace UnityEngine.SceneManagement
         private string _name;
         internal Scene(int handle, string name) { this.handle = handle; _name = name; }
         public string name { get { return _name; } }
-        public int buildIndex { get { return SceneManager.BuildIndex(_name); } }
-        public bool isLoaded { get { var h = handle; return SceneManager.Loaded.Any(s => s.handle == h); } }
         public bool IsValid() { return handle != 0; }
-        public int rootCount { get { return GetRootGameObjects().Length; } }
         public GameObject[] GetRootGameObjects() { var h = handle; return Engine.Roots.Where(g => g.OwnScene.handle == h).ToArray(); }
         public static bool operator ==(Scene a, Scene b) { return a.handle == b.handle; }
         public static bool operator !=(Scene a, Scene b) { return a.handle != b.handle; }
@@ -32,8 +29,6 @@ namespace UnityEngine.SceneManagement
         private static Scene _active, _loading;
         private static int _nextHandle = 1;
 
-        public static event Action<Scene, LoadSceneMode> sceneLoaded;
-        public static event Action<Scene> sceneUnloaded;
         /// <summary>Printed as each scene loads (the host's screen).</summary>
         public static Action<string> OnLoadPrinted;
 
@@ -44,18 +39,14 @@ namespace UnityEngine.SceneManagement
             Builders.Add(new KeyValuePair<string, Action>(name, builder));
         }
 
-        internal static int BuildIndex(string name) { return Builders.FindIndex(b => b.Key == name); }
         internal static void Reset() { Loaded.Clear(); _active = default(Scene); _loading = default(Scene); }
 
         public static int sceneCount { get { return Loaded.Count; } }
-        public static int sceneCountInBuildSettings { get { return Builders.Count; } }
         public static Scene GetActiveScene() { return _loading.IsValid() ? _loading : _active; }
-        public static bool SetActiveScene(Scene scene) { if (!scene.isLoaded) return false; _active = scene; return true; }
         public static Scene GetSceneAt(int index) { return Loaded[index]; }
         public static Scene GetSceneByName(string name) { return Loaded.FirstOrDefault(s => s.name == name); }
 
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
-        public static void LoadScene(int sceneBuildIndex) { LoadScene(Builders[sceneBuildIndex].Key, LoadSceneMode.Single); }
         public static void LoadScene(string sceneName, LoadSceneMode mode)
         {
             var builder = Builders.FirstOrDefault(b => b.Key == sceneName);
@@ -69,10 +60,8 @@ namespace UnityEngine.SceneManagement
             if (OnLoadPrinted != null) OnLoadPrinted("scene loaded: " + sceneName);
             try { builder.Value(); }
             finally { _loading = previous; }
-            if (sceneLoaded != null) sceneLoaded(scene, mode);
         }
 
-        public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
             var done = false;
@@ -88,7 +77,6 @@ namespace UnityEngine.SceneManagement
             Unload(scene);
             return true;
         }
-        public static AsyncOperation UnloadSceneAsync(string sceneName) { UnloadScene(sceneName); return new AsyncOperation(); }
 
         private static void Unload(Scene scene)
         {
@@ -96,7 +84,6 @@ namespace UnityEngine.SceneManagement
             Loaded.Remove(scene);
             if (_active == scene) _active = Loaded.FirstOrDefault();
             if (OnLoadPrinted != null) OnLoadPrinted("scene unloaded: " + scene.name);
-            if (sceneUnloaded != null) sceneUnloaded(scene);
         }
     }
 }

@@ -9,15 +9,6 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWWForm
-    {
-        private readonly List<KeyValuePair<string, string>> _fields = new List<KeyValuePair<string, string>>();
-        public void AddField(string fieldName, string value) { _fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
-        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-        public byte[] data { get { return new FormUrlEncodedContent(_fields).ReadAsByteArrayAsync().Result; } }
-        public Dictionary<string, string> headers { get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; } }
-    }
-
     public class WWW : CustomYieldInstruction, IDisposable
     {
         private static readonly HttpClient Client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
@@ -27,11 +18,8 @@ namespace UnityEngine
         private Texture2D _texture;
 
         public WWW(string url) : this(url, (byte[])null, null) { }
-        public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
-            this.url = url;
             if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
             {
                 var path = url.Substring("file://".Length);
@@ -61,9 +49,6 @@ namespace UnityEngine
                 using (var response = await Client.SendAsync(request))
                 {
                     _bytes = await response.Content.ReadAsByteArrayAsync();
-                    var headersOut = new Dictionary<string, string>();
-                    foreach (var h in response.Headers) headersOut[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
-                    responseHeaders = headersOut;
                     if ((int)response.StatusCode >= 400) _error = (int)response.StatusCode + " " + response.ReasonPhrase;
                 }
             }
@@ -78,15 +63,10 @@ namespace UnityEngine
             }
         }
 
-        public string url { get; private set; }
         public bool isDone { get { return _done; } }
-        public float progress { get { return _done ? 1f : 0f; } }
-        public float uploadProgress { get { return _done ? 1f : 0f; } }
         public string error { get { return _done ? _error : null; } }
         public byte[] bytes { get { return _done ? _bytes : new byte[0]; } }
-        public int bytesDownloaded { get { return bytes.Length; } }
         public string text { get { return _done ? Encoding.UTF8.GetString(_bytes) : ""; } }
-        public Dictionary<string, string> responseHeaders { get; private set; } = new Dictionary<string, string>();
         public Texture2D texture
         {
             get
@@ -97,6 +77,5 @@ namespace UnityEngine
         }
         public override bool keepWaiting { get { return !_done; } }
         public void Dispose() { }
-        public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
     }
 }
