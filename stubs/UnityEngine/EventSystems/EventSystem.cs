@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
 {
-    public class EventSystem : UIBehaviour
+    public class EventSystem : MonoBehaviour
     {
         private static readonly List<EventSystem> _eventSystems = new List<EventSystem>();
 

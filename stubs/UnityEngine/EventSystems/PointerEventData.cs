@@ -1,12 +1,8 @@
 // Stand-in for Unity's PointerEventData.
 namespace UnityEngine.EventSystems
 {
-    public class PointerEventData : BaseEventData
+    public class PointerEventData
     {
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem)
-        {
-        }
-
         public Vector2 pressPosition { get; set; }
         public bool dragging { get; set; }
     }

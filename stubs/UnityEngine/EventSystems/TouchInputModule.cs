@@ -1,7 +1,7 @@
 // Stand-in for Unity's TouchInputModule (obsolete in Unity 5.3+).
 namespace UnityEngine.EventSystems
 {
-    public class TouchInputModule : BaseInputModule
+    public class TouchInputModule : MonoBehaviour
     {
     }
 }

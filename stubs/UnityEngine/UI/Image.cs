@@ -1,7 +1,7 @@
 // Stand-in for Unity's UI Image.
 namespace UnityEngine.UI
 {
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         [SerializeField]
         private Sprite _sprite;

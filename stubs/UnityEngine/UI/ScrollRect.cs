@@ -1,11 +1,10 @@
 // Stand-in for Unity's UI ScrollRect (no layout or scrolling physics).
 using System;
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class ScrollRect : UIBehaviour
+    public class ScrollRect : MonoBehaviour
     {
         [Serializable]
         public class ScrollRectEvent : UnityEvent<Vector2>

@@ -1,9 +1,7 @@
 // Stand-in for Unity's UI Selectable.
-using UnityEngine.EventSystems;
-
 namespace UnityEngine.UI
 {
-    public class Selectable : UIBehaviour
+    public class Selectable : MonoBehaviour
     {
         [SerializeField]
         private bool _interactable = true;

@@ -25,12 +25,6 @@ namespace UnityEngine.UI
             get { return _onValueChanged; }
         }
 
-        public float minValue
-        {
-            get { return _minValue; }
-            set { _minValue = value; Set(_value); }
-        }
-
         public float maxValue
         {
             get { return _maxValue; }

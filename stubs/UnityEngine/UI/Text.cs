@@ -1,7 +1,7 @@
 // Stand-in for Unity's UI Text: holds the string the host prints.
 namespace UnityEngine.UI
 {
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         [SerializeField]
         private string _text = string.Empty;
