@@ -19,18 +19,6 @@ namespace GooglePlayGames
             _platform.Authenticate(this, callback);
         }
 
-        public void Authenticate(Action<bool, string> callback)
-        {
-            _platform.Authenticate(this, callback);
-        }
-
-        public void LoadFriends(Action<bool> callback)
-        {
-            _platform.LoadFriends(this, callback);
-        }
-
-        public IUserProfile[] friends { get { return new IUserProfile[0]; } }
         public bool authenticated { get; internal set; }
-        public bool underage { get { return false; } }
     }
 }

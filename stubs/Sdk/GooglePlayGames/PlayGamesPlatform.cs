@@ -19,9 +19,8 @@ namespace GooglePlayGames
         private readonly Dictionary<string, PlayGamesScore> _bestScores = new Dictionary<string, PlayGamesScore>();
         private readonly Dictionary<string, PlayGamesAchievement> _achievements = new Dictionary<string, PlayGamesAchievement>();
 
-        private PlayGamesPlatform(PlayGamesClientConfiguration configuration)
+        private PlayGamesPlatform()
         {
-            Configuration = configuration;
             _localUser = new PlayGamesLocalUser(this);
         }
 
@@ -29,16 +28,14 @@ namespace GooglePlayGames
 
         public static PlayGamesPlatform Instance
         {
-            get { return _instance ?? (_instance = new PlayGamesPlatform(PlayGamesClientConfiguration.DefaultConfiguration)); }
+            get { return _instance ?? (_instance = new PlayGamesPlatform()); }
         }
-
-        public PlayGamesClientConfiguration Configuration { get; private set; }
 
         public static void InitializeInstance(PlayGamesClientConfiguration configuration)
         {
             if (_instance == null)
             {
-                _instance = new PlayGamesPlatform(configuration);
+                _instance = new PlayGamesPlatform();
             }
         }
 
@@ -59,20 +56,9 @@ namespace GooglePlayGames
             callback?.Invoke(true);
         }
 
-        public void Authenticate(ILocalUser user, Action<bool, string> callback)
-        {
-            _localUser.authenticated = true;
-            callback?.Invoke(true, null);
-        }
-
         public void SignOut()
         {
             _localUser.authenticated = false;
-        }
-
-        public void LoadFriends(ILocalUser user, Action<bool> callback)
-        {
-            callback?.Invoke(_localUser.authenticated);
         }
 
         public void LoadUsers(string[] userIDs, Action<IUserProfile[]> callback)
@@ -106,21 +92,6 @@ namespace GooglePlayGames
             callback?.Invoke(_bestScores.TryGetValue(leaderboardID, out best) ? new IScore[] { best } : new IScore[0]);
         }
 
-        public ILeaderboard CreateLeaderboard()
-        {
-            throw new NotSupportedException("PlayGamesPlatform stand-in: use LoadScores(string, ...)");
-        }
-
-        public void LoadScores(ILeaderboard board, Action<bool> callback)
-        {
-            throw new NotSupportedException("PlayGamesPlatform stand-in: use LoadScores(string, ...)");
-        }
-
-        public bool GetLoading(ILeaderboard board)
-        {
-            return false;
-        }
-
         public void ReportProgress(string achievementID, double progress, Action<bool> callback)
         {
             if (_localUser.authenticated)
@@ -131,24 +102,13 @@ namespace GooglePlayGames
                     _achievements[achievementID] = achievement = new PlayGamesAchievement { id = achievementID };
                 }
                 achievement.percentCompleted = Math.Max(achievement.percentCompleted, progress);
-                achievement.lastReportedDate = DateTime.Now;
             }
             callback?.Invoke(_localUser.authenticated);
-        }
-
-        public void LoadAchievementDescriptions(Action<IAchievementDescription[]> callback)
-        {
-            callback?.Invoke(new IAchievementDescription[0]);
         }
 
         public void LoadAchievements(Action<IAchievement[]> callback)
         {
             callback?.Invoke(_achievements.Values.Cast<IAchievement>().ToArray());
-        }
-
-        public IAchievement CreateAchievement()
-        {
-            return new PlayGamesAchievement();
         }
 
         public void ShowAchievementsUI()

@@ -1,6 +1,5 @@
 // Stand-in for Google Play Games' PlayGamesScore: one leaderboard entry.
 using System;
-using UnityEngine;
 using UnityEngine.SocialPlatforms;
 
 namespace GooglePlayGames
@@ -14,11 +13,6 @@ namespace GooglePlayGames
             this.rank = rank;
             userID = playerId;
             this.value = value;
-        }
-
-        public void ReportScore(Action<bool> callback)
-        {
-            Social.ReportScore(value, leaderboardID, callback);
         }
 
         public string leaderboardID { get; set; }

@@ -1,15 +1,9 @@
 // Stand-in for Unity's IAchievement.
-using System;
-
 namespace UnityEngine.SocialPlatforms
 {
     public interface IAchievement
     {
-        void ReportProgress(Action<bool> callback);
-        string id { get; set; }
-        double percentCompleted { get; set; }
-        bool completed { get; }
-        bool hidden { get; }
-        DateTime lastReportedDate { get; }
+        string id { get; }
+        double percentCompleted { get; }
     }
 }

@@ -5,9 +5,8 @@ namespace UnityEngine.SocialPlatforms
 {
     public interface IScore
     {
-        void ReportScore(Action<bool> callback);
-        string leaderboardID { get; set; }
-        long value { get; set; }
+        string leaderboardID { get; }
+        long value { get; }
         DateTime date { get; }
         string formattedValue { get; }
         string userID { get; }

@@ -3,11 +3,7 @@ namespace UnityEngine.SocialPlatforms
 {
     public enum UserState
     {
-        Online,
-        OnlineAndAway,
-        OnlineAndBusy,
-        Offline,
-        Playing
+        Online
     }
 
     public interface IUserProfile

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Social: forwards to the active platform (Local until another is activated).
+// Stand-in for Unity's Social: forwards to the active platform.
 using System;
 using UnityEngine.SocialPlatforms;
 
@@ -10,7 +10,7 @@ namespace UnityEngine
 
         public static ISocialPlatform Active
         {
-            get { return _active ?? (_active = new Local()); }
+            get { return _active; }
             set { _active = value; }
         }
 
@@ -22,11 +22,6 @@ namespace UnityEngine
         public static void LoadUsers(string[] userIDs, Action<IUserProfile[]> callback)
         {
             Active.LoadUsers(userIDs, callback);
-        }
-
-        public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
-        {
-            Active.ReportProgress(achievementID, progress, callback);
         }
 
         public static void ReportScore(long score, string board, Action<bool> callback)

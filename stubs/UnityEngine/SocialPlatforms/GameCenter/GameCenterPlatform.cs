@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine.SocialPlatforms.GameCenter
 {
-    public class GameCenterPlatform : Local
+    public class GameCenterPlatform
     {
         public static void ResetAllAchievements(Action<bool> callback)
         {
