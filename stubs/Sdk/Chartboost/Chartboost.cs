@@ -7,7 +7,6 @@ namespace ChartboostSDK
 {
     public static class Chartboost
     {
-        public static event Action<CBLocation> didDisplayInterstitial;
         public static event Action<CBLocation> didCloseInterstitial;
         public static event Action<CBLocation> didClickInterstitial;
 
@@ -28,7 +27,6 @@ namespace ChartboostSDK
         public static void showInterstitial(CBLocation location)
         {
             Debug.Log("Chartboost interstitial at " + location);
-            didDisplayInterstitial?.Invoke(location);
             didCloseInterstitial?.Invoke(location);
         }
     }

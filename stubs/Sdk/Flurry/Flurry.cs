@@ -1,5 +1,4 @@
-// Stand-in for the Flurry analytics SDK: records and prints the events it is given.
-using System.Collections.Generic;
+// Stand-in for the Flurry analytics SDK: prints the events it is given.
 using UnityEngine;
 
 namespace Analytics
@@ -7,8 +6,6 @@ namespace Analytics
     public sealed class Flurry
     {
         public static readonly Flurry Instance = new Flurry();
-
-        public readonly List<string> LoggedEvents = new List<string>();
 
         private LogLevel _logLevel = LogLevel.CriticalOnly;
 
@@ -24,7 +21,6 @@ namespace Analytics
 
         public EventRecordStatus LogEvent(string eventName)
         {
-            LoggedEvents.Add(eventName);
             if (_logLevel != LogLevel.None)
             {
                 Debug.Log("Flurry event: " + eventName);

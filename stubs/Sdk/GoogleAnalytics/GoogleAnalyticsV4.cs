@@ -1,12 +1,9 @@
-// Stand-in for Google Analytics v4's GoogleAnalyticsV4 component: records and prints what it is given.
-using System.Collections.Generic;
+// Stand-in for Google Analytics v4's GoogleAnalyticsV4 component: prints what it is given.
 using UnityEngine;
 
 public class GoogleAnalyticsV4 : MonoBehaviour
 {
     public string bundleVersion;
-
-    public readonly List<string> Hits = new List<string>();
 
     public void StartSession()
     {
@@ -30,7 +27,6 @@ public class GoogleAnalyticsV4 : MonoBehaviour
 
     private void Record(string hit)
     {
-        Hits.Add(hit);
         Debug.Log("GoogleAnalytics " + hit);
     }
 }

@@ -12,13 +12,8 @@ public class MobileNativeDialog
 
     public event Action<MNDialogResult> OnComplete;
 
-    public readonly string Title;
-    public readonly string Message;
-
     public MobileNativeDialog(string title, string message)
     {
-        Title = title;
-        Message = message;
         Pending.Add(this);
         Debug.Log("Native dialog: " + title + " / " + message);
     }

@@ -7,7 +7,6 @@ public class NotificationParams
     public readonly string Title;
     public readonly string Header;
     public readonly string Text;
-    public readonly string SmallIcon;
 
     public int DelayInSeconds { get; set; }
     public string LargeIconPath { get; set; }
@@ -19,7 +18,6 @@ public class NotificationParams
         Title = title;
         Header = header;
         Text = text;
-        SmallIcon = smallIcon;
     }
 
     public override string ToString()

@@ -6,15 +6,11 @@ namespace Soomla.Store
 {
     public abstract class PurchasableVirtualItem
     {
-        public string Name;
-        public string Description;
         public string ItemId;
         public PurchaseWithMarket PurchaseType;
 
         protected PurchasableVirtualItem(string name, string description, string itemId, PurchaseWithMarket purchaseType)
         {
-            Name = name;
-            Description = description;
             ItemId = itemId;
             PurchaseType = purchaseType;
         }

@@ -3,12 +3,5 @@ namespace GooglePlayGames.BasicApi
 {
     public enum CommonStatusCodes
     {
-        SuccessCached = -1,
-        Success = 0,
-        SignInRequired = 4,
-        NetworkError = 7,
-        InternalError = 8,
-        Timeout = 15,
-        Canceled = 16
     }
 }

@@ -4,9 +4,6 @@ namespace GooglePlayGames.BasicApi
     public enum UIStatus
     {
         Valid = 1,
-        InternalError = -2,
-        NotAuthorized = -3,
-        Timeout = -5,
-        UserClosedUI = -6
+        NotAuthorized = -3
     }
 }
