@@ -3,5 +3,6 @@ namespace UnityEngine
 {
     public interface ICanvasRaycastFilter
     {
+        bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera);
     }
 }
