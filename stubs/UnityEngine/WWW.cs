@@ -59,7 +59,8 @@ namespace UnityEngine
             finally
             {
                 _done = true;
-                Interlocked.Decrement(ref Engine.RequestsInFlight);
+                // Counted as in flight until the player loop has had a frame to see the answer.
+                Engine.Post(() => Interlocked.Decrement(ref Engine.RequestsInFlight));
             }
         }
 
