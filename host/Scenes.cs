@@ -84,13 +84,13 @@ namespace Host
                 Add(root2, "TimeServerSync", typeof(TimeServerSyncComponet));
                 Add(root2, "Notifications", typeof(NotificationManager));
                 Add(root2, "DialogConfirmManager", typeof(DialogConfirmManager));
-                var offers = Add(root2, "Offers", typeof(OffersManagerComponent));
+                var offers = Add(root2, "Offers", typeof(OffersManagerComponent)).GetComponent<OffersManagerComponent>();
                 // Each offer dialog is an object of its own, named after its field, hidden until shown.
                 foreach (var field in typeof(OffersManagerComponent).GetFields().Where(f => f.FieldType == typeof(DialogBaseComponent)))
                 {
-                    var dialog = Add(offers, field.Name, typeof(DialogBaseComponent));
+                    var dialog = Add(offers.gameObject, field.Name, typeof(DialogBaseComponent));
                     dialog.SetActive(false);
-                    field.SetValue(offers.GetComponent<OffersManagerComponent>(), dialog.GetComponent<DialogBaseComponent>());
+                    field.SetValue(offers, dialog.GetComponent<DialogBaseComponent>());
                 }
                 Add(root2, "CameraEffects", typeof(CameraEffectManagerComponent));
                 Add(root2, "MainSceneEffects", typeof(MainSceneEffectManagerComponent));

@@ -60,10 +60,9 @@ namespace Syvitix
                 Object.DontDestroyOnLoad(dispatcherObject);
                 _dispatcher = dispatcherObject.AddComponent<ServerConnectionDispatcher>();
             }
-            var dispatcher = _dispatcher;
             _client = client;
             _output = output;
-            new Thread(() => Receive(client, input, output, version, dispatcher)) { IsBackground = true }.Start();
+            new Thread(() => Receive(client, input, output, version)) { IsBackground = true }.Start();
             return new ServerConnectionResult();
         }
 
@@ -85,8 +84,7 @@ namespace Syvitix
             }
         }
 
-        private void Receive(TcpClient client, TProtocol input, TProtocol output, string version,
-            ServerConnectionDispatcher dispatcher)
+        private void Receive(TcpClient client, TProtocol input, TProtocol output, string version)
         {
             try
             {
@@ -102,7 +100,7 @@ namespace Syvitix
                     {
                         var chatMessage = new ChatMessage();
                         chatMessage.Read(input);
-                        dispatcher.Post(() =>
+                        _dispatcher.Post(() =>
                         {
                             var handler = OnChatMessageRecive;
                             if (handler != null)

@@ -64,19 +64,19 @@ namespace VkPlugin
 
         private static object Handle(string action, string[] p)
         {
+            var state = Load();
             switch (action)
             {
                 case "INIT": return new { };
-                case "LOGIN": LoggedIn = true; return new { };
-                case "LOGOUT": LoggedIn = false; return new { };
+                case "LOGIN": state.LoggedIn = true; Save(state); return new { };
+                case "LOGOUT": state.LoggedIn = false; Save(state); return new { };
             }
-            if (!LoggedIn) return null;
+            if (!state.LoggedIn) return null;
             switch (action)
             {
                 case "GET_USER": return new { id = "1", first_name = "Stand-in", last_name = "User", photo_200 = "" };
-                case "GET_GROUPS_BY_ID": return new { is_member = p.Select(int.Parse).All(Groups.Contains) };
+                case "GET_GROUPS_BY_ID": return new { is_member = p.Select(int.Parse).All(state.Groups.Contains) };
                 case "JOIN_GROUP":
-                    var state = Load();
                     state.Groups.Add(int.Parse(p[0]));
                     Save(state);
                     Console.WriteLine("[VK] joined group " + p[0]);
