@@ -45,8 +45,9 @@ namespace Host
                 MaxSettleSeconds);
         }
 
-        /// <summary>Runs frames paced to real time, as on a device, until the condition holds or the seconds have passed.</summary>
-        private static void RunPaced(Func<bool> until, float seconds)
+        /// <summary>Runs frames paced to real time, as on a device, until the condition holds or the seconds have passed;
+        /// tells whether it holds.</summary>
+        public static bool RunPaced(Func<bool> until, float seconds)
         {
             var clock = System.Diagnostics.Stopwatch.StartNew();
             var start = Time.unscaledTime;
@@ -56,6 +57,7 @@ namespace Host
                 var ahead = Time.unscaledTime - start - clock.Elapsed.TotalSeconds;
                 if (ahead > 0) System.Threading.Thread.Sleep(TimeSpan.FromSeconds(ahead));
             }
+            return until();
         }
 
         /// <summary>Carries out one step: Type.Method[=arg], key=Escape, hit=TypeA,TypeB, wait=S, focus=false|true, answer=YES|NO,

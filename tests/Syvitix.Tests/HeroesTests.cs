@@ -195,7 +195,7 @@ namespace Syvitix.Tests
             Assert.InRange(TimerShown().TotalSeconds, 1, 60);
 
             Preferences.HeroRestoringCompleteDateTime = TimeServerSyncComponet.ServerSyncDateTime;
-            Assert.True(TestGame.FramesUntil(() => Preferences.EggParentsHeroesList.Any(), 5));
+            Assert.True(Player.RunPaced(() => Preferences.EggParentsHeroesList.Any(), 5));
             Player.Settle();
             Assert.True(Live<StickyHomeSceneComponent>().StickyEggContainer.activeSelf);
             Assert.InRange(TimerShown().TotalMinutes, 55, 60);

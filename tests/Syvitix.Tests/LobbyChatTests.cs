@@ -38,7 +38,7 @@ namespace Syvitix.Tests
             Player.Step("MultiplayerLobbySceneComponent.SendTest");
 
             var chat = Object.FindObjectsOfType<Text>().Single(t => t.gameObject.name == "_chatText");
-            Assert.True(TestGame.FramesUntil(() => chat.text.Contains("hello lobby"), 10));
+            Assert.True(Player.RunPaced(() => chat.text.Contains("hello lobby"), 10));
             Assert.Matches("^<color=lime>Player \\d+: </color>hello lobby$", chat.text);
         }
 

@@ -105,7 +105,7 @@ namespace Syvitix.Tests
         public void ReadyGiftGrabAddsFliesAndSetsTheNextGiftAndItsNotification()
         {
             var server = Boot(now => Preferences.NextGrabFreeGiftTime = now.AddMinutes(-1));
-            Assert.True(TestGame.FramesUntil(GiftReady, 4));
+            Assert.True(Player.RunPaced(GiftReady, 4));
 
             Player.Step("GiftButtonComponent.OnGiftButtonClick");
             Player.Step("focus=false");
@@ -284,7 +284,7 @@ namespace Syvitix.Tests
             try
             {
                 Boot();
-                Assert.True(TestGame.FramesUntil(() => first != null, 4));
+                Assert.True(Player.RunPaced(() => first != null, 4));
             }
             finally
             {
@@ -360,7 +360,7 @@ namespace Syvitix.Tests
         {
             _timeServer.Offset = TimeSpan.FromDays(-1);
             Boot(now => Preferences.NextGrabFreeGiftTime = DateTime.Now.AddMinutes(-1));
-            Assert.False(TestGame.FramesUntil(GiftReady, 1.5));
+            Assert.False(Player.RunPaced(GiftReady, 1.5f));
 
             Player.Step("GiftButtonComponent.OnGiftButtonClick");
 

@@ -54,19 +54,6 @@ namespace Syvitix.Tests
             return server;
         }
 
-        /// <summary>Runs frames while real time passes too (the game counts some waits in real seconds) until the condition
-        /// holds or the real seconds have passed.</summary>
-        public static bool FramesUntil(Func<bool> condition, double realSeconds)
-        {
-            var end = DateTime.UtcNow.AddSeconds(realSeconds);
-            while (!condition() && DateTime.UtcNow < end)
-            {
-                Engine.Frame();
-                System.Threading.Thread.Sleep(5);
-            }
-            return condition();
-        }
-
         public static string[] Scenes()
         {
             return Enumerable.Range(0, SceneManager.sceneCount).Select(i => SceneManager.GetSceneAt(i).name).ToArray();
