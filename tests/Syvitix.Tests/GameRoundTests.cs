@@ -210,6 +210,7 @@ namespace Syvitix.Tests
             Assert.True(Live<BubbleManagerComponent>().IsFreeze);
             Assert.True(WallManagerComponent.Instance.Animator.GetBool("IsFreeze"));
             var small = Live<BuubleSmallComponent>();
+            Assert.Equal(Quaternion.identity, small.transform.rotation);
             Assert.True(small.IsFreeze());
             Assert.Equal(Vector2.zero, small.GetComponent<Rigidbody2D>().velocity);
             Assert.Equal(0f, small.GetComponent<Rigidbody2D>().gravityScale);
@@ -222,6 +223,38 @@ namespace Syvitix.Tests
 
             Assert.True(Until(() => !Live<BubbleManagerComponent>().IsFreeze));
             Assert.False(WallManagerComponent.Instance.Animator.GetBool("IsFreeze"));
+        }
+
+        [Fact]
+        public void ABubbleThawsByTheForcedExitWhenItsClipNeverRaisesFreezeExit()
+        {
+            StartRound();
+            Score = 30;
+            Assert.True(Spawned<BonusFreezeBubble>() && Spawned<BuubleSmallComponent>());
+            Animator.ClearEvents();
+
+            Player.Step("hit=Hero,BonusFreezeBubble");
+            var small = Live<BuubleSmallComponent>();
+            Assert.True(small.IsFreeze());
+            Assert.True(Until(() => !Live<BubbleManagerComponent>().IsFreeze));
+            Assert.False(small.IsFreeze());
+            Assert.NotEqual(0f, small.GetComponent<Rigidbody2D>().gravityScale);
+        }
+
+        [Fact]
+        public void ASecondFreezeKeepsTheRoundFrozenForItsWholeTime()
+        {
+            StartRound();
+            Score = 30;
+            Assert.True(Until(() => Object.FindObjectsOfType<BonusFreezeBubble>().Length == 2));
+            Player.Step("hit=Hero,BonusFreezeBubble");
+            Engine.Run(4f);
+            Player.Step("hit=Hero,BonusFreezeBubble");
+
+            Engine.Run(4f);
+            Assert.True(Live<BubbleManagerComponent>().IsFreeze);
+            Assert.True(WallManagerComponent.Instance.Animator.GetBool("IsFreeze"));
+            Assert.True(Until(() => !Live<BubbleManagerComponent>().IsFreeze));
         }
 
         [Fact]

@@ -19,6 +19,7 @@ namespace Syvitix.Assets.Code.Component.GameScene.Bubble
         public GameObject ParticleContainer;
 		
 		private readonly List<BuubleName> _createdBuubleGenerateCoroutines = new List<BuubleName>();
+		private Coroutine _freezeCoroutine;
 
         private void Start()
         {
@@ -105,7 +106,7 @@ namespace Syvitix.Assets.Code.Component.GameScene.Bubble
 			bubbleObj.transform.position = new Vector3(Random.Range(xMin, xMax), yMin)
 				                                + buubleGame.BubbleCretaeParticleShift;
 
-			bubbleObj.transform.rotation = new Quaternion(0f, 0f, 0f, 0f);
+			bubbleObj.transform.rotation = Quaternion.identity;
 
 			bubbleObj.SetActive(true);
 
@@ -129,7 +130,13 @@ namespace Syvitix.Assets.Code.Component.GameScene.Bubble
 
 		public void Freeze(float freezeTime)
 		{
-			StartCoroutine(StartFreezeAsync(freezeTime));
+			// A later freeze replaces an earlier one, so the earlier one does not thaw it.
+			if (_freezeCoroutine != null)
+			{
+				StopCoroutine(_freezeCoroutine);
+			}
+
+			_freezeCoroutine = StartCoroutine(StartFreezeAsync(freezeTime));
 		}
 
 		/// <summary>

@@ -42,8 +42,7 @@ namespace Syvitix.Assets.Code.Component.GameScene.Bubble
         }
 
         /// <summary>
-        /// Returns a wait that ends when FreezeExit clears IsFreeze. The forced exit only resets
-        /// IsUnfreeze, not IsFreeze.
+        /// Returns a wait that ends when FreezeExit, or the forced exit, clears IsFreeze.
         /// </summary>
         public IEnumerator StartUnFreeze()
         {
@@ -68,6 +67,7 @@ namespace Syvitix.Assets.Code.Component.GameScene.Bubble
 
         public void UnFreezeComplete()
         {
+            IsFreeze = false;
             Animator.SetBool(AnimatorIsFreeze, false);
             IsUnfreeze = true;
         }
