@@ -384,6 +384,8 @@ namespace Syvitix.Tests
         public void SmasherAndUntouchablePostAtTheFiftiethTime()
         {
             StartRound();
+            AchievenetsManagerComponent.PlayerTouch("Fly");
+            AchievenetsManagerComponent.PlayerTouch("Wall");
             for (var i = 0; i < 49; i++) AchievenetsManagerComponent.SmashIceBall();
             for (var i = 0; i < 49; i++) AchievenetsManagerComponent.PlayerTouch("Fly");
             Engine.Run(0.1f);

@@ -133,7 +133,7 @@ namespace Syvitix.Assets.Code.Component.GameScene.AchieventsManager
                 }
                 else
                 {
-                    Instance.FlyEatWithoutOtherThouch = 50;
+                    Instance.FlyEatWithoutOtherThouch = 0;
                 }
 
                 // Any touch pair that is not two wall or top panel touches in a row restarts the
