@@ -61,14 +61,15 @@ namespace Syvitix.Assets.Code.Component.GameScene.Bonus
                 if (Rigidbody2D == null)
                     yield break;
 
-                speedY += Mathf.Clamp(speedY, speedY + speedStep, 0.05f);
+                speedY += speedStep;
                 // The rise per 0.05 s step never exceeds maxSpeed, 0.05.
                 speedY = Mathf.Clamp(speedY, 0, maxSpeed);
 
                 var rbPosition = Rigidbody2D.position;
                 var newY = rbPosition.y + speedY;
 
-                targetPosition = new Vector2(Rigidbody2D.position.x, newY);
+                // Builds on the drift's latest target, which may not be applied yet this frame.
+                targetPosition = new Vector2(targetPosition.x, newY);
                 Rigidbody2D.MovePosition(targetPosition); 
             }
         }
@@ -97,7 +98,8 @@ namespace Syvitix.Assets.Code.Component.GameScene.Bonus
                     speed = 0;
                 }
 
-                targetPosition = new Vector2(newX, Rigidbody2D.position.y);
+                // Once rising, builds on the rise's latest target, which may not be applied yet.
+                targetPosition = new Vector2(newX, speedY > 0 ? targetPosition.y : Rigidbody2D.position.y);
 
                 Rigidbody2D.MovePosition(targetPosition); 
             }
