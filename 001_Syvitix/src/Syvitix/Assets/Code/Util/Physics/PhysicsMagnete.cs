@@ -27,9 +27,9 @@ namespace Syvitix.Assets.Code.Util.Physics
                 // Unit vector from the body to this object.
                 var dir = (Vector2)(transform.position - rigidbody.gameObject.transform.position).normalized;
 
-                // f is distance times -50 and so never positive; negating dir as well makes the
-                // product point toward the magnet, stronger when farther. FieldForce is not used.
-                var f = Vector2.Distance((Vector2)this.transform.position, (Vector2)rigidbody.gameObject.transform.position) * -50;
+                // f is distance times -FieldForce; negating dir as well makes the product point
+                // toward the magnet, stronger when farther.
+                var f = Vector2.Distance((Vector2)this.transform.position, (Vector2)rigidbody.gameObject.transform.position) * -FieldForce;
 
                 rigidbody.AddForce(-dir * f);
 

@@ -23,12 +23,12 @@ namespace Syvitix.Assets.Code.Component.GameScene.Hero.Effects
             switch (direction)
             {
                 case HeroSpriteStateManagerComponent.HeroSpriteDirection.ToRigth:
-                    // Rotates the splash to face the hero's direction; the ToLeft case uses the
-                    // same values with the sign of y flipped.
-                    gameObject.gameObject.transform.rotation = new Quaternion(0.0f, 1.5707964f, 0.0f, 1.0f);
+                    // Rotates the splash a quarter turn about y to face the hero's direction; the
+                    // ToLeft case uses the same values with the sign of y flipped.
+                    gameObject.gameObject.transform.rotation = new Quaternion(0.0f, 0.70710677f, 0.0f, 0.70710677f);
                     break;
                 case HeroSpriteStateManagerComponent.HeroSpriteDirection.ToLeft:
-                    gameObject.gameObject.transform.rotation = new Quaternion(0.0f, -1.5707964f, 0.0f, 1.0f);
+                    gameObject.gameObject.transform.rotation = new Quaternion(0.0f, -0.70710677f, 0.0f, 0.70710677f);
                     break;
             }
         }
