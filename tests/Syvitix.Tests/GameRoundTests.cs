@@ -259,6 +259,19 @@ namespace Syvitix.Tests
         }
 
         [Fact]
+        public void WhileAStepWaitsToShowTheNextStepsTargetStaysWhereItIs()
+        {
+            StartRound(tutorialDone: false);
+            Assert.True(Until(() => Time.timeScale == 0f && CameraTutorialComponent.OnTutorialInGameActionZoneClick != null));
+            Assert.NotEmpty(Object.FindObjectsOfType<FlyAbstract>());
+
+            // The toxic step has no target; the fly, the next step's target, is not moved to the centre meanwhile.
+            Player.Step("CameraTutorialComponent.TutorialInGameActionZoneClick");
+            Assert.True(Until(() => Time.timeScale == 0f && CameraTutorialComponent.OnTutorialInGameActionZoneClick != null));
+            Assert.DoesNotContain(Object.FindObjectsOfType<FlyAbstract>(), f => f.transform.position == Vector3.zero);
+        }
+
+        [Fact]
         public void PauseFromSettingsBackOrFocusLossThenResumeOrGoToTheMenu()
         {
             StartRound();

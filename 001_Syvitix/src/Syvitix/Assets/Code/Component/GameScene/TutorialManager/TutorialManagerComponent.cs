@@ -96,13 +96,14 @@ namespace Syvitix.Assets.Code.Component.GameScene.TutorialManager
             if(!GameSceneManager.Instance.IsInGame)
                 return;
 
-            // Rebuilt every tick from saved completions minus the steps already started.
+            // Rebuilt every tick from saved completions minus the steps already started; while a
+            // step is active it stays in, so it is the one shown below.
             _uncomlitedTutorialInGameList.Clear();
             var completedTutorialAList = GetCompletedTutorialInGames();
             foreach (var tutorialInGame in TutorialInGameExtensions.GetTutorialList())
             {
 
-                if (_initedTutorialas.Contains(tutorialInGame))
+                if (_initedTutorialas.Contains(tutorialInGame) && !_isStepActive)
                     continue;
 
                 var isContaint = IsContains(completedTutorialAList, tutorialInGame);
@@ -235,13 +236,17 @@ namespace Syvitix.Assets.Code.Component.GameScene.TutorialManager
 
         /// <summary>
         /// The wait before the mask uses scaled time, so play continues meanwhile. If the game
-        /// ended during the wait, the step is dropped, but it stays marked as started.
+        /// ended during the wait, the step is dropped and no longer active, but it stays marked as
+        /// started.
         /// </summary>
         private IEnumerator ShowTutorial(TutorialInGame tutorialInGame)
         {
             yield return new WaitForSeconds(tutorialInGame.GetDelayBeforeCameraShow());
             if(!GameSceneManager.Instance.IsInGame)
+            {
+                _isStepActive = false;
                 yield break;
+            }
 
             CameraTutorialComponent.ShowTutorialInGame(tutorialInGame);
             StartCoroutine(SubscribleTutorialActionClickAsync(tutorialInGame));
