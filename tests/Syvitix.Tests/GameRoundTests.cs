@@ -272,6 +272,18 @@ namespace Syvitix.Tests
         }
 
         [Fact]
+        public void TheTapHelpMovesItsTextOnlyUpOrDown()
+        {
+            StartRound(tutorialDone: false);
+            CameraTutorialComponent.Instance.transform.position = new Vector3(3f, 0f, 0f);
+            var tapText = CameraTutorialComponent.Instance.TapText.transform;
+            tapText.localPosition = new Vector3(1f, 0f, 0f);
+
+            Assert.True(Until(() => tapText.localPosition.y == -334f));
+            Assert.Equal(1f, tapText.localPosition.x);
+        }
+
+        [Fact]
         public void PauseFromSettingsBackOrFocusLossThenResumeOrGoToTheMenu()
         {
             StartRound();

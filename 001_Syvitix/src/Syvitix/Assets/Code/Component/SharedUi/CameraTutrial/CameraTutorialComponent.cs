@@ -145,19 +145,19 @@ namespace Syvitix.Assets.Code.Component.SharedUi.CameraTutrial
             if (isNeadShowAnimationImage)
             {
                 Instance.TapHelpImage.color = Color.white;
-                // This assigns a world x to localPosition. -334 places the text below the image,
-                // and y 0 centres it.
-                Instance.TapText.transform.localPosition = new Vector3(Instance.TapText.transform.position.x, -334f);
+                // The text keeps its local x. -334 places the text below the image, and y 0 centres
+                // it.
+                Instance.TapText.transform.localPosition = new Vector3(Instance.TapText.transform.localPosition.x, -334f);
             }
             else
             {
                 if (isMoveTapTextToCentre)
                 {
-                    Instance.TapText.transform.localPosition = new Vector3(Instance.TapText.transform.position.x, 0);
+                    Instance.TapText.transform.localPosition = new Vector3(Instance.TapText.transform.localPosition.x, 0);
                 }
                 else
                 {
-                    Instance.TapText.transform.localPosition = new Vector3(Instance.TapText.transform.position.x, -334f);
+                    Instance.TapText.transform.localPosition = new Vector3(Instance.TapText.transform.localPosition.x, -334f);
                 }
 
                 // A fully transparent colour hides the image but leaves the text visible.
