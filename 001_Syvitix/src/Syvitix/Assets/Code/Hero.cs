@@ -124,6 +124,7 @@ namespace Syvitix.Assets.Code
         {
             if (IsContolIgnore)
             {
+                _isTrySlowed = false;
                 UnSlowed();
                 return;
             }
