@@ -105,9 +105,9 @@ namespace Syvitix.Assets.Code.Component.GameScene
 
         public void OnMenuClick()
         {
-            // No pause menu once the hero is dying, so the summary transition cannot be overlapped
-            // by a menu.
-            if (Code.Hero.Instace.IsDies)
+            // No pause menu before the hero is spawned, nor once it is dying, so the summary
+            // transition cannot be overlapped by a menu.
+            if (Code.Hero.Instace == null || Code.Hero.Instace.IsDies)
             {
                 return;
             }
