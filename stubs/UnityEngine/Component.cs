@@ -71,6 +71,7 @@ namespace UnityEngine
             return Engine.StartCoroutine(this, routine);
         }
         public void StopCoroutine(Coroutine routine) { Engine.StopCoroutine(this, c => c == routine); }
+        public void StopAllCoroutines() { Engine.StopCoroutine(this, c => true); }
 
         public static void print(object message) { Debug.Log(message); }
     }

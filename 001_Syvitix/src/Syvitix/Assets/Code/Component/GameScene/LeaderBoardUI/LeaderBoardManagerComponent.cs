@@ -330,8 +330,9 @@ namespace Syvitix.Assets.Code.Component.GameScene.LeaderBoardUI
             SocialSharingUserScoreProfile userProfile = null;
             if (sharingUserScoreProfiles.Count > 0)
             {
-                // A friend is preferred; otherwise the first profile with this score is shown.
-                userProfile = friendUser ?? sharingUserScoreProfiles[0];
+                // A friend is preferred; otherwise the first other player's profile with this
+                // score is shown.
+                userProfile = friendUser ?? sharingUserScoreProfiles.Find(p => p.Id != accountId);
             }
 
             if (userProfile != null)

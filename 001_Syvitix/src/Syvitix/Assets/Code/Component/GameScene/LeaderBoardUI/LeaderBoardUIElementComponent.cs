@@ -44,7 +44,8 @@ namespace Syvitix.Assets.Code.Component.GameScene.LeaderBoardUI
             ScoreTextWithPlayer.text = score.ToString();
             Score = score;
             // Reset first so a reused entry does not keep showing the previous avatar while the
-            // new one loads.
+            // new one loads, nor get it from a download still running.
+            StopAllCoroutines();
             Animator.SetBool(AnimatorAvatarIsShowKey, false);
             if (texture2D != null)
             {
