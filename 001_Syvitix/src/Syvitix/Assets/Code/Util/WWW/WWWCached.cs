@@ -54,15 +54,18 @@ namespace Syvitix.Assets.Code.Util.WWW
                 if (_web)
                 {
                     // The worker thread writes its own copy of the bytes, so _www is only read on
-                    // the calling thread.
+                    // the calling thread. It writes beside the cached file and then moves it into
+                    // place, so a request that starts meanwhile never reads a partly written file.
                     byte[] bytes = new byte[_www.bytes.Length];
                     Array.Copy(_www.bytes, bytes, _www.bytes.Length);
                     System.Threading.ThreadPool.QueueUserWorkItem((state) => {
+                        var tempFilePath = _filePath + "." + Guid.NewGuid().ToString("N");
+                        System.IO.File.WriteAllBytes(tempFilePath, bytes);
                         if (System.IO.File.Exists(_filePath))
                         {
                             System.IO.File.Delete(_filePath);
                         }
-                        System.IO.File.WriteAllBytes(_filePath, bytes);
+                        System.IO.File.Move(tempFilePath, _filePath);
                     });
                 }
             }
