@@ -292,6 +292,31 @@ namespace Syvitix.Tests
         }
 
         [Fact]
+        public void WhileAStepWaitsToShowTheNextStepsTargetStaysWhereItIs()
+        {
+            StartRound(tutorialDone: false);
+            Assert.True(Until(() => Time.timeScale == 0f && CameraTutorialComponent.OnTutorialInGameActionZoneClick != null));
+            Assert.NotEmpty(Object.FindObjectsOfType<FlyAbstract>());
+
+            // The toxic step has no target; the fly, the next step's target, is not moved to the centre meanwhile.
+            Player.Step("CameraTutorialComponent.TutorialInGameActionZoneClick");
+            Assert.True(Until(() => Time.timeScale == 0f && CameraTutorialComponent.OnTutorialInGameActionZoneClick != null));
+            Assert.DoesNotContain(Object.FindObjectsOfType<FlyAbstract>(), f => f.transform.position == Vector3.zero);
+        }
+
+        [Fact]
+        public void TheTapHelpMovesItsTextOnlyUpOrDown()
+        {
+            StartRound(tutorialDone: false);
+            CameraTutorialComponent.Instance.transform.position = new Vector3(3f, 0f, 0f);
+            var tapText = CameraTutorialComponent.Instance.TapText.transform;
+            tapText.localPosition = new Vector3(1f, 0f, 0f);
+
+            Assert.True(Until(() => tapText.localPosition.y == -334f));
+            Assert.Equal(1f, tapText.localPosition.x);
+        }
+
+        [Fact]
         public void PauseFromSettingsBackOrFocusLossThenResumeOrGoToTheMenu()
         {
             StartRound();
