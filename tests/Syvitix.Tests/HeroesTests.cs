@@ -170,6 +170,17 @@ namespace Syvitix.Tests
         }
 
         [Fact]
+        public void AFastSwipeToAHeroNotYetLoadedPicksItForTheRest()
+        {
+            Boot(200, HeroName.Cat, HeroName.Dog);
+            EnterStickyHome();
+            Player.Step("Swipe.By=10.8");
+            Assert.True(Live<StickyHomeSceneComponent>().DialogSelectStickyButton.interactable);
+            Player.Step("StickyHomeSceneComponent.OnOkTryClick");
+            Assert.Equal(new[] { HeroName.Dog, HeroName.Sticky }, Preferences.RestoringHeroNameList);
+        }
+
+        [Fact]
         public void RestPastItsEndShowsTheEggOnEntering()
         {
             Boot(0, HeroName.Cat, HeroName.Dog);

@@ -296,7 +296,7 @@ namespace Syvitix.Assets.Code.Component.StickyHomeScene
         public HeroName GetSelectedHeroName()
         {
             return
-                _stickyListElementComponents[_selectedNumber - 2].HeroName;
+                HeroNameExtensions.GetHeroNameList()[_selectedNumber - 2];
         }
         #endregion
     }
