@@ -19,6 +19,7 @@ using Syvitix.Assets.Code.Component.StickyHomeScene.StickyHomeBacgroundSpawnArea
 using Syvitix.Assets.Code.Component.StickyHomeScene.StickyTimerLeft;
 using Syvitix.Assets.Code.Component.StickyHomeScene.Uped;
 using Syvitix.Assets.Code.Component.StickyMatScene.Cran;
+using Syvitix.Assets.Code.Component.StickyMatScene.PrizeBoard;
 using Syvitix.Assets.Code.Util.PreferencesUtil;
 using Syvitix.Assets.Code.Util.TimeUtil;
 using UnityEngine;
@@ -147,6 +148,36 @@ namespace Syvitix.Tests
             var drawn = Preferences.OpenedHeroes.Single(h => h != HeroName.Sticky);
             Assert.Equal(drawn, Preferences.CurrentHeroName);
             Assert.True(CranComponent.Instance.RigthButton.interactable);
+        }
+
+        [Fact]
+        public void ACraneThatMissesTheLeftBorderStillStartsTheNextRound()
+        {
+            Boot(100);
+            Player.Step("MenuSceneComponent.OnShopClick");
+            Player.Step("HeroChosenSceneComponent.OnStickyMatClick");
+            Player.Step("CranComponent.StartMoveRigth");
+            Player.Step("CranComponent.StopMove");
+            Player.Step("CranComponent.StartGrab");
+            Engine.Run(8);
+            Assert.True(Player.RunPaced(() => CranComponent.Instance.RigthButton.interactable, 10));
+            Player.Step("CranComponent.StartMoveRigth");
+            Assert.Equal(0, ScoreCounterComponent.Instance.TotalScore);
+        }
+
+        [Fact]
+        public void ARightPressWhileThePrizeBoardClosesPaysOnce()
+        {
+            Boot(100);
+            Player.Step("MenuSceneComponent.OnShopClick");
+            Player.Step("HeroChosenSceneComponent.OnStickyMatClick");
+            Player.Step("PrizeBoardComponent.OpenAsync");
+            CranComponent.Instance.StartMoveRigth();
+            Engine.Run(0.1f);
+            CranComponent.Instance.StartMoveRigth();
+            Player.Settle();
+            Assert.Equal(50, ScoreCounterComponent.Instance.TotalScore);
+            Assert.Equal(CranState.Move, CranComponent.Instance.CranState);
         }
 
         [Fact]

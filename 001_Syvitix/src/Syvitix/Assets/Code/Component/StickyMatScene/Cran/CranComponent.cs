@@ -176,6 +176,7 @@ namespace Syvitix.Assets.Code.Component.StickyMatScene.Cran {
             while (_waitLeftBoardCollision == true && DateTime.Now - starWaitTime < _maxWaitLeftBoarderTime) {
                 yield return new WaitForEndOfFrame();
             }
+            _waitLeftBoardCollision = false;
 
             yield return new WaitForSeconds(0.1f);
             StopMove();
@@ -225,17 +226,19 @@ namespace Syvitix.Assets.Code.Component.StickyMatScene.Cran {
             if (!isTutorial) {
                 RigthButton.StopPulse();
             }
+            RigthButton.interactable = false;
             StartCoroutine(ReadyToPlayAsync(isTutorial));
 
         }
 
         /// <summary>
-        /// The crane stays in its state until the prize board is closed. Only after that does it go
-        /// Idle and let the drop button work.
+        /// The crane stays in its state, and the right button locked, until the prize board is
+        /// closed. Only after that does it go Idle and let the right and drop buttons work.
         /// </summary>
         private IEnumerator ReadyToPlayAsync(bool isTutorial = false) {
             yield return PrizeBoardComponent.CloseAsync();
             CranState = CranState.Idle;
+            RigthButton.interactable = true;
             if (!isTutorial) {
                 StartMove(Position.Rigth);
             }
