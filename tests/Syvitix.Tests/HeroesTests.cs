@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using Assets.Code.Util.Purchase;
 using Host;
 using Servers;
@@ -209,6 +210,18 @@ namespace Syvitix.Tests
             Assert.True(Live<StickyHomeSceneComponent>().DialogSelectStickyButton.interactable);
             Player.Step("StickyHomeSceneComponent.OnOkTryClick");
             Assert.Equal(new[] { HeroName.Dog, HeroName.Sticky }, Preferences.RestoringHeroNameList);
+        }
+
+        [Fact]
+        public void RestingHeroesShareASingleSpawnArea()
+        {
+            Boot(200, HeroName.Cat, HeroName.Dog);
+            EnterStickyHome();
+            var area = Live<StickyHomeBacgroundSpawnAreaComponent>();
+            area.SpawnAreas.RemoveAt(1);
+            Player.Step("Swipe.By=7.2");
+            Assert.True(Task.Run(() => Player.Step("StickyHomeSceneComponent.OnOkTryClick")).Wait(TimeSpan.FromSeconds(20)));
+            Assert.Equal(2, area.SpawnAreas[0].transform.childCount);
         }
 
         [Fact]

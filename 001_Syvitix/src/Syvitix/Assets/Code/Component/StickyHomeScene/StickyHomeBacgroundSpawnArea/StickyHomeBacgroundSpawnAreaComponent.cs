@@ -42,11 +42,11 @@ namespace Syvitix.Assets.Code.Component.StickyHomeScene.StickyHomeBacgroundSpawn
                 int spawnedAreaIndex;
 
                 // Rerolls until the index differs from the previous hero's, so two heroes in a row
-                // never share an area. With only one spawn area this loop never ends.
+                // never share an area. With only one spawn area every hero goes there.
                 do
                 {
                     spawnedAreaIndex = Random.Range(0, SpawnAreas.Count);   
-                } while (spawnedAreaIndex == lastSpawnedIndex);
+                } while (spawnedAreaIndex == lastSpawnedIndex && SpawnAreas.Count > 1);
 
                 lastSpawnedIndex = spawnedAreaIndex;
 
