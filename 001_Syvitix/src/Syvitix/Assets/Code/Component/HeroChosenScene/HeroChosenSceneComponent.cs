@@ -397,9 +397,8 @@ namespace Syvitix.Assets.Code.Component.HeroChosenScene
 
         public void OnMarketPurchase(GoodPurchase purchase)
         {
-            // Sticky is the fallback when no SKU matches. A purchase of an unknown item is then
-            // treated as Sticky.
-            var heroName = HeroName.Sticky;
+            // Stays null when no SKU matches, so a purchase of an unknown item refreshes nothing.
+            HeroName? heroName = null;
             foreach (var hero in HeroNameExtensions.GetHeroNameList())
             {
                 if (hero.GetInAppSku() == purchase.pvi.ItemId)

@@ -117,7 +117,7 @@ namespace Syvitix.Assets.Code.Component.HeroChosenScene.HeroChosenPreview
 
         /// <summary>
         /// Only flags the wanted sprite; the swap happens when the animation calls
-        /// OnSpriteReasyToSwitch mid-transition.
+        /// OnSpriteReasyToSwitch mid-transition, which also ends the wait.
         /// </summary>
         public IEnumerator SetShadowVisibleAsync(bool isShow)
         {
@@ -136,6 +136,7 @@ namespace Syvitix.Assets.Code.Component.HeroChosenScene.HeroChosenPreview
         public void OnSpriteReasyToSwitch()
         {
             LoadSprite();
+            IsAnimated = false;
         }
 
 
