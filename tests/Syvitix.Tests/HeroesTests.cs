@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using Assets.Code.Util.Purchase;
 using Host;
 using Servers;
@@ -19,6 +20,7 @@ using Syvitix.Assets.Code.Component.StickyHomeScene.StickyHomeBacgroundSpawnArea
 using Syvitix.Assets.Code.Component.StickyHomeScene.StickyTimerLeft;
 using Syvitix.Assets.Code.Component.StickyHomeScene.Uped;
 using Syvitix.Assets.Code.Component.StickyMatScene.Cran;
+using Syvitix.Assets.Code.Component.StickyMatScene.PrizeBoard;
 using Syvitix.Assets.Code.Util.PreferencesUtil;
 using Syvitix.Assets.Code.Util.TimeUtil;
 using UnityEngine;
@@ -150,6 +152,36 @@ namespace Syvitix.Tests
         }
 
         [Fact]
+        public void ACraneThatMissesTheLeftBorderStillStartsTheNextRound()
+        {
+            Boot(100);
+            Player.Step("MenuSceneComponent.OnShopClick");
+            Player.Step("HeroChosenSceneComponent.OnStickyMatClick");
+            Player.Step("CranComponent.StartMoveRigth");
+            Player.Step("CranComponent.StopMove");
+            Player.Step("CranComponent.StartGrab");
+            Engine.Run(8);
+            Assert.True(Player.RunPaced(() => CranComponent.Instance.RigthButton.interactable, 10));
+            Player.Step("CranComponent.StartMoveRigth");
+            Assert.Equal(0, ScoreCounterComponent.Instance.TotalScore);
+        }
+
+        [Fact]
+        public void ARightPressWhileThePrizeBoardClosesPaysOnce()
+        {
+            Boot(100);
+            Player.Step("MenuSceneComponent.OnShopClick");
+            Player.Step("HeroChosenSceneComponent.OnStickyMatClick");
+            Player.Step("PrizeBoardComponent.OpenAsync");
+            CranComponent.Instance.StartMoveRigth();
+            Engine.Run(0.1f);
+            CranComponent.Instance.StartMoveRigth();
+            Player.Settle();
+            Assert.Equal(50, ScoreCounterComponent.Instance.TotalScore);
+            Assert.Equal(CranState.Move, CranComponent.Instance.CranState);
+        }
+
+        [Fact]
         public void RestWithTwoOpenedHeroesStartsOnServerTime()
         {
             Boot(200, HeroName.Cat, HeroName.Dog);
@@ -167,6 +199,29 @@ namespace Syvitix.Tests
 
             Player.Step("SharedUiManager.DoneClick");
             Assert.Equal(new[] { "MainScene", "HeroChosenScene" }, TestGame.Scenes());
+        }
+
+        [Fact]
+        public void AFastSwipeToAHeroNotYetLoadedPicksItForTheRest()
+        {
+            Boot(200, HeroName.Cat, HeroName.Dog);
+            EnterStickyHome();
+            Player.Step("Swipe.By=10.8");
+            Assert.True(Live<StickyHomeSceneComponent>().DialogSelectStickyButton.interactable);
+            Player.Step("StickyHomeSceneComponent.OnOkTryClick");
+            Assert.Equal(new[] { HeroName.Dog, HeroName.Sticky }, Preferences.RestoringHeroNameList);
+        }
+
+        [Fact]
+        public void RestingHeroesShareASingleSpawnArea()
+        {
+            Boot(200, HeroName.Cat, HeroName.Dog);
+            EnterStickyHome();
+            var area = Live<StickyHomeBacgroundSpawnAreaComponent>();
+            area.SpawnAreas.RemoveAt(1);
+            Player.Step("Swipe.By=7.2");
+            Assert.True(Task.Run(() => Player.Step("StickyHomeSceneComponent.OnOkTryClick")).Wait(TimeSpan.FromSeconds(20)));
+            Assert.Equal(2, area.SpawnAreas[0].transform.childCount);
         }
 
         [Fact]
