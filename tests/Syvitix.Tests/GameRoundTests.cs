@@ -348,6 +348,19 @@ namespace Syvitix.Tests
         }
 
         [Fact]
+        public void ChartboostAnswersFalseWhenItShowsNothing()
+        {
+            TestGame.Boot(loggedIn: true);
+            Preferences.ChartboostCRCTryCount = 0;
+            bool? result = null;
+
+            ChartboostComponent.Instance.TryShow(r => result = r);
+
+            Assert.False(result);
+            Assert.Equal(1, Preferences.ChartboostCRCTryCount);
+        }
+
+        [Fact]
         public void SmasherAndUntouchablePostAtTheFiftiethTime()
         {
             StartRound();

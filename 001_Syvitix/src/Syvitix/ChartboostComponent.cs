@@ -70,6 +70,7 @@ namespace Syvitix {
                     if (Preferences.ChartboostCRCTryCount < 20) {
                         Preferences.ChartboostCRCTryCount++;
                     }
+                    onShowed?.Invoke(false);
                     break;
                 }
             }
