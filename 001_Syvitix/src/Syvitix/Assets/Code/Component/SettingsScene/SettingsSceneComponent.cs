@@ -83,7 +83,14 @@ namespace Syvitix.Assets.Code.Component.SettingsScene
                     yield break;
                 }
 
-                var response = JsonConvert.DeserializeObject<PromocodeResponse>(api.text);
+                PromocodeResponse response = null;
+                try
+                {
+                    response = JsonConvert.DeserializeObject<PromocodeResponse>(api.text);
+                }
+                catch (JsonException)
+                {
+                }
                 if (response == null)
                 {
                     ShowNeedInternetConnection();

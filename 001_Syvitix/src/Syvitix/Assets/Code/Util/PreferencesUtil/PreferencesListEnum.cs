@@ -123,6 +123,11 @@ namespace Syvitix.Assets.Code.Util.PreferencesUtil
 
         public void Remove(T element)
         {
+            if (Preferences.IsReadOnly)
+            {
+                return;
+            }
+
             // Going through Elements loads the list first, so _elements is not null below.
             Elements.Remove(element);
 
@@ -147,6 +152,11 @@ namespace Syvitix.Assets.Code.Util.PreferencesUtil
 
         public void RemoveAll()
         {
+            if (Preferences.IsReadOnly)
+            {
+                return;
+            }
+
             _elements = new List<T>();
 
             if (!_ordered)

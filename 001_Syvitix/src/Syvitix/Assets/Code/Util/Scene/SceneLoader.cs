@@ -40,6 +40,10 @@ namespace Syvitix.Assets.Code.Util.Scene
 			{
 				backScene = NavigationStack.Peek();
 			}
+			else
+			{
+				NavigationStack.Push(backScene);
+			}
 			yield return LoadSceneAsync(backScene, canvas, canvasBackground, progressChange);
 		}
 
