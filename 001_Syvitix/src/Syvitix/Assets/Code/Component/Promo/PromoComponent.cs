@@ -49,9 +49,10 @@ namespace Syvitix.Assets.Code.Component.Promo
 
             // Supplying postData makes WWW send a POST. The coroutine finishes when the request
             // completes, and the response is not read.
-            var wwwRequest = new WWW(postScoreURL, postData, postHeader);
-
-            yield return wwwRequest;
+            using (var wwwRequest = new WWW(postScoreURL, postData, postHeader))
+            {
+                yield return wwwRequest;
+            }
         }
     }
 }

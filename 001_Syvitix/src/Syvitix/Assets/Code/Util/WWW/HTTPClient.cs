@@ -61,6 +61,7 @@ namespace Syvitix.Assets.Code.Util.WWW
             {
                 UnityEngine.Debug.LogError("OpenClientSocket error -> " + ex.Message);
                 // Connection failures are logged and reported to the caller only as null.
+                socket?.Close();
                 socket = null;
             }
 
