@@ -27,7 +27,7 @@ namespace Syvitix.Assets.Code.Component.MusicManager
 
         public static void Play(MusicTheme musicTheme, float fadeIn)
         {
-            _instance.PlayLocal(musicTheme);
+            _instance.PlayLocal(musicTheme, fadeIn);
         }
 
         public static void SetVolume(float volume)
@@ -39,19 +39,19 @@ namespace Syvitix.Assets.Code.Component.MusicManager
 
         #region Instance Members
 
-        private void PlayLocal(MusicTheme musicTheme)
+        private void PlayLocal(MusicTheme musicTheme, float fadeIn)
         {
-            StartCoroutine(PlayWithFadeIn(musicTheme));
+            StartCoroutine(PlayWithFadeIn(musicTheme, fadeIn));
         }
 
         #endregion
 
         #region private Members
 
-        private IEnumerator PlayWithFadeIn(MusicTheme musicTheme)
+        private IEnumerator PlayWithFadeIn(MusicTheme musicTheme, float fadeIn)
         {
-            // Starts silent, then raises the volume by the frame's deltaTime each frame until it
-            // reaches the stored target. A target of 0.8 takes about 0.8 seconds.
+            // Starts silent, then raises the volume each frame until it reaches the stored target
+            // after fadeIn seconds.
             _audioSource.volume = 0;
             _audioSource.clip = musicTheme.GetAudioClip();
             // Looping keeps the theme playing after the fade finishes.
@@ -61,8 +61,8 @@ namespace Syvitix.Assets.Code.Component.MusicManager
             double t = 0;
             while (t < _volume)
             {
-                t += Time.deltaTime;
-                _audioSource.volume = (float) t;
+                t += Time.deltaTime * _volume / fadeIn;
+                _audioSource.volume = Mathf.Clamp((float) t, 0, _volume);
                 yield return new WaitForEndOfFrame();
             }
         }
