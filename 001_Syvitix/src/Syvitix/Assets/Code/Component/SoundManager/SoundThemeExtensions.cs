@@ -35,9 +35,8 @@ namespace Syvitix.Assets.Code.Component.SoundManager
             var loadAsyncOperation =  Resources.LoadAsync<AudioClip>(string.Format("Sound/{0}", soundName));
             yield return loadAsyncOperation;
             audioClip = loadAsyncOperation.asset as AudioClip;
-            // Add throws if the theme was cached while this load was waiting. ContainsKey is
-            // checked only before the await.
-            SoundThemeList.Add(soundTheme, audioClip);
+            // The theme may have been cached by the sync loader while this load was waiting.
+            SoundThemeList[soundTheme] = audioClip;
         }
 
         /// <summary>

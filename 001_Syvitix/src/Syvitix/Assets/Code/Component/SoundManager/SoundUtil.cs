@@ -4,16 +4,15 @@ namespace Syvitix.Assets.Code.Component.SoundManager
 {
     public static class SoundUtil
     {
+        private static readonly Random _random = new Random();
+
         /// <summary>
         /// Each call returns one of the four StickyHit themes with equal odds. Next(4) gives 0 to
         /// 3, so the default branch cannot be reached.
         /// </summary>
         public static SoundTheme GetRandomStickyHitSound()
         {
-            // A new Random is made per call. Calls close together in time can share a seed and
-            // return the same sound.
-            Random random = new Random();
-            int randomNumber = random.Next(4);
+            int randomNumber = _random.Next(4);
             switch (randomNumber)
             {
                 case 0:
