@@ -389,6 +389,22 @@ namespace Syvitix.Tests
         }
 
         [Fact]
+        public void BackDuringTheSummarysShopTransitionStartsNoSecondNavigation()
+        {
+            StartRound();
+            var summary = DieAndReachTheSummary();
+            var errors = Errors(() =>
+            {
+                summary.OnShopClick();
+                Engine.Frame();
+                Input.PressKey(KeyCode.Escape);
+                Player.Settle();
+            });
+            Assert.Equal("", errors);
+            Assert.Equal(new[] { "MainScene", "HeroChosenScene" }, TestGame.Scenes());
+        }
+
+        [Fact]
         public void AdsShowTheProviderFoundReady()
         {
             TestGame.Boot(loggedIn: true);

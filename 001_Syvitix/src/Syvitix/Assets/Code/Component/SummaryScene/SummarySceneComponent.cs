@@ -341,9 +341,10 @@ namespace Syvitix.Assets.Code.Component.SummaryScene
 
         private IEnumerator ShowStickyHomeAsync()
         {
+            SharedUiManager.Instance.OnHardWareBackClick = null;
             {
-                // Each navigation coroutine turns off input until the walls reopen, so taps cannot
-                // start a second transition. The same steps repeat in every navigation method:
+                // Each navigation coroutine clears the back handler and turns off input until the
+                // walls reopen, so neither back nor a tap can start a second transition. The same steps repeat in every navigation method:
                 // close the walls, pause 0.3 s, open the scene, reopen the walls, then destroy
                 // this scene. That order keeps the scene swap hidden behind the closed walls.
                 EventSystem eventSystem = EventSystem.current;
@@ -375,6 +376,7 @@ namespace Syvitix.Assets.Code.Component.SummaryScene
 
         private IEnumerator ShowStickyMatAsync()
         {
+            SharedUiManager.Instance.OnHardWareBackClick = null;
             {
                 EventSystem eventSystem = EventSystem.current;
                 eventSystem.SetSelectedGameObject(null);
@@ -406,6 +408,7 @@ namespace Syvitix.Assets.Code.Component.SummaryScene
 
         private IEnumerator NavigateToMenuAsync()
         {
+            SharedUiManager.Instance.OnHardWareBackClick = null;
             {
                 EventSystem eventSystem = EventSystem.current;
                 eventSystem.SetSelectedGameObject(null);
@@ -428,6 +431,7 @@ namespace Syvitix.Assets.Code.Component.SummaryScene
 
         private IEnumerator NavigateToMainMenuAsync()
         {
+            SharedUiManager.Instance.OnHardWareBackClick = null;
             {
                 EventSystem eventSystem = EventSystem.current;
                 eventSystem.SetSelectedGameObject(null);
@@ -457,6 +461,7 @@ namespace Syvitix.Assets.Code.Component.SummaryScene
 
         private IEnumerator ShowShopAsync()
         {
+            SharedUiManager.Instance.OnHardWareBackClick = null;
             {
                 EventSystem eventSystem = EventSystem.current;
                 eventSystem.SetSelectedGameObject(null);
